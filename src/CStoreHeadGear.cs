@@ -1,0 +1,6 @@
+using UnityEngine;
+using LORROTEC;
+
+public class CStoreHeadGear : CStoreMeshAndTexture
+{
+}

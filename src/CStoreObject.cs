@@ -1,0 +1,7 @@
+using UnityEngine;
+using LORROTEC;
+
+public class CStoreObject : MonoBehaviour
+{
+	public CStoreManager m_storeMgr;
+}

@@ -1,0 +1,7 @@
+public interface IGameplayInstantiatorListener
+{
+	/// <summary>
+	/// Signals that gameplay instantiation has finished; no data is passed.
+	/// </summary>
+	void GameplayInstantiationComplete();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The level-up screen offers either a rechallenge or OK.
+/// </summary>
+public interface INGUILevelUpStateCallBack
+{
+	void OnReChallengeButtonClicked();
+
+	void OnOkButtonClicked();
+}

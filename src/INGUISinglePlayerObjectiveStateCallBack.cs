@@ -1,0 +1,9 @@
+/// <summary>
+/// Continue or quit from the single-player objective screen.
+/// </summary>
+public interface INGUISinglePlayerObjectiveStateCallBack
+{
+	void OnObjectiveContinueButtonClicked();
+
+	void OnObjectiveQuitButtonClicked();
+}
