@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.Vector2: a plain 2D vector with the members the game and the other stand-ins use.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector2 : IEquatable<Vector2>
+	{
+		public const float kEpsilon = 1e-5f;
+
+		public float x;
+		public float y;
+
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+		public static Vector2 one { get { return new Vector2(1f, 1f); } }
+
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+		public float sqrMagnitude { get { return x * x + y * y; } }
+
+		/// <summary>Makes this vector length 1, or zero when it is too short (as Unity does).</summary>
+		public void Normalize()
+		{
+			float m = magnitude;
+			if (m > kEpsilon) { x /= m; y /= m; }
+			else { x = 0f; y = 0f; }
+		}
+
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
+		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+
+		/// <summary>Unity compares vectors approximately: equal when the difference is shorter than 1e-5.</summary>
+		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < kEpsilon * kEpsilon; }
+		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+
+		/// <summary>Drops z.</summary>
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		/// <summary>z becomes 0.</summary>
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+
+		public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
+		public override bool Equals(object other) { return other is Vector2 && Equals((Vector2)other); }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+		}
+	}
+}
