@@ -228,7 +228,8 @@ public class BinarySerializer
     }
     /// <summary>
     /// The TypeCode is taken from the runtime value, not from T. Boxed or interface-typed arguments
-    /// are therefore written as their real type. A null argument throws and only logs.
+    /// are therefore written as their real type. A null argument (a string not set) is written as an
+    /// empty string, so the fields after it stay in place.
     /// </summary>
     public void SerializePrimitive<T>(T a_obj) where T : IConvertible
     {
@@ -237,7 +238,7 @@ public class BinarySerializer
 
             if (Writer != null)
             {
-                TypeCode enumType = Type.GetTypeCode(a_obj.GetType());
+                TypeCode enumType = a_obj == null ? TypeCode.String : Type.GetTypeCode(a_obj.GetType());
 
                 switch (enumType)
                 {
@@ -271,7 +272,7 @@ public class BinarySerializer
                         } break;
                     case TypeCode.String:
                         {
-                            Writer.Write(a_obj.ToString());
+                            Writer.Write(a_obj == null ? string.Empty : a_obj.ToString());
                         } break;
                     case TypeCode.Single:
                         {
@@ -613,13 +614,6 @@ public class BinarySerializer
         try{
             if (a_mode == BinaryFileMode.WRITE)
             {
-                // This check uses the raw file name, not the documents path, so it does not look
-                // at the file that is created below. File.Create truncates that file anyway.
-                if (File.Exists(a_Filename))
-                {
-                    File.Delete(a_Filename);
-                }
-    
                string  path = pathForDocumentsFile(a_Filename);
                 m_fileStream = File.Create(path);
                 if (m_fileStream != null)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDataEnums;
 
 /// <summary>
 /// Asks whether to add the last opponent as a friend and logs the answer to Flurry.

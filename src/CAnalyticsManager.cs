@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using P31RestKit;
 
 public class CAnalyticsManager : CSuperstarGameManager
 {

@@ -1,6 +1,5 @@
 using LORROTEC;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 
 /// <summary>

@@ -65,6 +65,24 @@ public class CChallengeInboxPage : CNguiPage
 
     }
 
+    /// <summary>
+    /// The three tabs, valued as the iFacebookPage.EType codes that ShowChallenges(int) takes.
+    /// </summary>
+    public enum EChallengeStatus
+    {
+        Challenges_Sent = (int)iFacebookPage.EType.CHALLENGES_SENT,
+        Incoming_Challenges = (int)iFacebookPage.EType.CHALLENGES_RECEIVED,
+        Results = (int)iFacebookPage.EType.CHALLENGES_RESULTS,
+    }
+
+    /// <summary>
+    /// Fills the list for one tab.
+    /// </summary>
+    public void ShowChallenges(EChallengeStatus a_type)
+    {
+        ShowChallenges((int)a_type);
+    }
+
     public void ShowChallenges(int a_type)
     {
         if (m_Loader != null)

@@ -328,6 +328,6 @@ public class CChallengeRecord : MonoBehaviour
 
 	public void ShowTick(bool a_bool)
 	{
-		NGUITools.SetActive(m_tick.gameObject, false);	
+		NGUITools.SetActive(m_tick.gameObject, a_bool);	
 	}	
 }

@@ -332,7 +332,7 @@ public class CDailyBonusPage : CNguiPage
 
         // A reward that is neither coins nor cash adds 0 to both totals. It is still recorded by
         // its inventory id and shown in the streak strip.
-        if (dataList[a_region].m_BonusType == CGameData.eDailyBonusType.Coins)
+        if (dataList[a_region].m_BonusType == CGameData.eDailyBonusType.Coin)
         {
             icoins = dataList[a_region].m_Count;
         }

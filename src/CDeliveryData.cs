@@ -2,16 +2,69 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using IG.Core;
 using LORROTEC;
 
 //Holds all infromation that is related to a proper delivery or scentric
 
 [System.Serializable]
-public class DeliveryData
+public class CDeliveryData
 {
+    /// <summary>
+    /// Kind of ball; every kind but Normal is a special delivery the HUD announces.
+    /// </summary>
+    public enum BallType
+    {
+        Normal,
+        FullToss,
+        Invisible,
+        Spiky,
+        TwoDeliveries,
+        Trick,
+        Fast,
+        Slow,
+        Elastic,
+        Gravity
+    }
+
+    /// <summary>
+    /// Which timing zones m_HitRegionModifier resizes while this delivery is bowled.
+    /// </summary>
+    public enum eHitRegionToModify
+    {
+        All,
+        None,
+        PerfectOnly
+    }
+
     public int m_iDeliveryID;
     public string m_strDeliveryName;
+
+    public BallType m_eBallType = BallType.Normal;
+    public CGameData.eDifficultySet m_eDifficultySet = CGameData.eDifficultySet.VeryEasy;
+
+    /// <summary>
+    /// Fraction of the saved zone size added to the zones named by m_HitRegionToModify; -0.2 makes
+    /// them a fifth smaller.
+    /// </summary>
+    public float m_HitRegionModifier;
+    public eHitRegionToModify m_HitRegionToModify = eHitRegionToModify.None;
+
+    /// <summary>
+    /// Index in the ball FSM's delivery list of the see-through second ball a TwoDeliveries ball
+    /// brings.
+    /// </summary>
+    public int m_InvalidDeliveryIndex;
+
+    /// <summary>
+    /// Percent added to the batted distance and to the batted loft.
+    /// </summary>
+    public float m_PowerModifier;
+    public float m_TrajectoryModifier;
+
+    /// <summary>
+    /// 1-based index of the ball FSM's box transform the batted ball starts from.
+    /// </summary>
+    public int m_iBoxID = 1;
 
     public ProjectileData m_BeforeBounce;
     public ProjectileData m_AfterBounce;
@@ -20,8 +73,24 @@ public class DeliveryData
     public GameObject AfterBounceMainObject;
 
     [HideInInspector]
-    public InvisibleBallParameters m_InvisibleParameters;
+    public InvisibleBallParameters m_InvisibleBallParameters;
     public bool m_bShowPath = true;
+
+    /// <summary>
+    /// Where the ball pitches: the before-bounce marker object placed for this delivery.
+    /// </summary>
+    public Vector3 BouncePosition
+    {
+        get { return BeforeBounceMainObject.transform.position; }
+    }
+
+    /// <summary>
+    /// Where the unhit ball ends its after-bounce leg: the after-bounce marker object.
+    /// </summary>
+    public Vector3 EndPosition
+    {
+        get { return AfterBounceMainObject.transform.position; }
+    }
 }
 
 //Holds all the information that is required to through the ball from a point to another.

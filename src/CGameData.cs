@@ -104,6 +104,16 @@ public static class CGameData {
 	public static bool s_MoveTrapsNTargets = false;
 	
 	public static bool m_bTorberenTelretecRequirements = false;
+
+	/// <summary>
+	/// The ball FSM's name for m_bTorberenTelretecRequirements (the first delivery only); both read
+	/// one value.
+	/// </summary>
+	public static bool m_bValneRelRequirements
+	{
+		get { return m_bTorberenTelretecRequirements; }
+		set { m_bTorberenTelretecRequirements = value; }
+	}
 	
 	#region TUTORIAL RELATED VARIABLES
 	
@@ -111,7 +121,9 @@ public static class CGameData {
 	{
 		InGameTutorial,
 		StoreTutorial,
-		Completed
+		Completed,
+		// The sling UI's first-world auto-bowling introduction.
+		eTS_FirstWorldIntroduction
 	}
 	public enum eTutorialScreens{
 		IdleState,
@@ -133,6 +145,14 @@ public static class CGameData {
 		RadarScreen,
 		InGameSlingHitAnimationScreen,
 		ShowTargetScreen
+	}
+	/// <summary>
+	/// The tutorial states the match tests TutorialStatus against: TUTORIAL_PROCESSING is the
+	/// in-game tutorial running.
+	/// </summary>
+	public static class ETutorialFlags
+	{
+		public const eTutorialStatus TUTORIAL_PROCESSING = eTutorialStatus.InGameTutorial;
 	}
 	public static bool TutorialMode = false;
 	public static eTutorialStatus TutorialStatus = eTutorialStatus.InGameTutorial;
@@ -424,7 +444,9 @@ public static class CGameData {
 	public enum eRadarVisibility
 	{
 		On,
-		Off
+		Off,
+		// The radar's name for On: all of it shown.
+		All = On
 	}
 	#endregion
 	
@@ -436,6 +458,8 @@ public static class CGameData {
 		Normal,
 		MovingCameraHigh,
 		MovingCameraLow,
+		// The idle camera's name for Normal: no moving idle camera.
+		None = Normal
 	}
 	#endregion
 	
@@ -458,7 +482,10 @@ public static class CGameData {
 		wickets7,
 		wickets10,
 		balls30,
-		wickets1000
+		wickets1000,
+		// Named by the limited-ball mode, which keeps no limit for them.
+		none,
+		time60Sec
 	}
 	#endregion
 	
@@ -516,6 +543,14 @@ public static class CGameData {
 	}
 	#endregion
 	
+	/// <summary>
+	/// The exit status the main menu tests AdMobExitStatus against.
+	/// </summary>
+	public static class EAdMobExitStatus
+	{
+		public const eAdMobExitStatus NONE = eAdMobExitStatus.None;
+	}
+
 	public static eAdMobExitStatus AdMobExitStatus = eAdMobExitStatus.None;
 	
 	public static bool s_bMultiRivalClicked = false;

@@ -201,6 +201,11 @@ public class CGameState : CSuperstarState
 
     public StateEvents m_stateEvent = StateEvents.None;		//	ID
 
+    /// <summary>
+    /// Challenge log state of a challenge that was played out and cleared from the inbox.
+    /// </summary>
+    public const int CHALLENGE_COMPLETED = (int)CChallengesLog.EChallengeState.Clear;
+
 
 
     /// <summary>

@@ -44,6 +44,10 @@ public class CGameUIManager : CUIManager
         ModeSelection,
         GameTypeSelection,
         none,
+        /// <summary>
+        /// The state's name for the top main-menu page, the same return page as MainMenu.
+        /// </summary>
+        TutotialCompletion = MainMenu,
     }
 
     bool IsGamePaused = false;

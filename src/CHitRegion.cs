@@ -12,7 +12,12 @@ public class CHitRegion : CHitObjects {
         EarlyMiss,
         LateMiss,
         Early,
-        Late
+        Late,
+        /// <summary>
+        /// Perfect, EarlyGood and LateGood taken together, as the camera choice names them; no zone
+        /// has this kind.
+        /// </summary>
+        INNER_REGION
     }
 
     public HitRegionKind m_eType;

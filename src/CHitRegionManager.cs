@@ -328,13 +328,13 @@ public class CHitRegionManager : CObject {
     }
 
     /// <summary>
-    /// Grows the zones by a percentage of their saved sizes; Perfect changes only for
-    /// PerfectNGoodRegionReduced, Early and JustEarly always. A negative percentage shrinks them,
-    /// clamped at zero.
+    /// Grows the zones by a percentage of their saved sizes; Perfect changes for
+    /// PerfectNGoodRegionReduced and ChangePerfectNEarlyRegions, Early and JustEarly always. A
+    /// negative percentage shrinks them, clamped at zero.
     /// </summary>
     public void ChangeRegionIncreasingVolume(int aPercentage, eTimingChangeType aType) {
         float fPrecent = (float)aPercentage / 100.0f;
-        if(aType == eTimingChangeType.PerfectNGoodRegionReduced) {
+        if(aType == eTimingChangeType.PerfectNGoodRegionReduced || aType == eTimingChangeType.ChangePerfectNEarlyRegions) {
             m_PerfectSize += m_PerfectSizeSave * fPrecent;
             if(m_PerfectSize < 0.0f) {
                 m_PerfectSize = 0.0f;

@@ -18,7 +18,7 @@ public class CInAppLoader : CNguiPage
         m_icon.enabled = false;
 
 
-        if (GameUIManager.m_AdditiveLoadingPageType == CGameUIManager.EAdditiveLoadingPageType.Store)
+        if (GameUIManager.m_AdditiveLoadingPageType == CGameUIManager.EAdditiveLoadingPageType.InApp)
         {
             m_icon.spriteName = "diamond_ball_icon";
         }

@@ -185,7 +185,7 @@ public class CInGameHudPage : CNguiPage
         }
 
         // During the tutorial this button acts as stop, so it is hidden after one press.
-        if (CGameData.TutorialStatus == CGameData.TUTORIAL_STATUS.PLAYING && CGameFSM.GameFSM.m_currentChallengeMode == CGameFSM.CurrentChallengeMode.Tutorial)
+        if (CGameData.TutorialStatus == CGameData.eTutorialStatus.InGameTutorial && CGameFSM.GameFSM.m_currentChallengeMode == CGameFSM.CurrentChallengeMode.Tutorial)
         {
             NGUITools.SetActive(m_PauseBtn.gameObject, false);
 
@@ -385,7 +385,7 @@ public class CInGameHudPage : CNguiPage
         string m_strPauseNormalSprite = "pause_button_up";
         string m_strPauseDownSprite = "pause_button_down";
 
-        if (CGameData.TutorialStatus == CGameData.TUTORIAL_STATUS.PLAYING)
+        if (CGameData.TutorialStatus == CGameData.eTutorialStatus.InGameTutorial)
         {
             m_strPauseNormalSprite = "stop_button_up";
             m_strPauseDownSprite = "stop_button_down";

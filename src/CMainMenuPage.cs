@@ -156,7 +156,7 @@ public class CMainMenuPage : CNguiPage
 
         CLog.Add( "CGameData.TutorialStatus: " + CGameData.TutorialStatus );
 
-        if ( CGameData.TutorialStatus == CGameData.eTutorialStatus.Levelling )
+        if ( CGameData.TutorialStatus == CGameData.eTutorialStatus.InGameTutorial )
         {
             InActiveButton( m_playBtn, "play_btn_normal", "play_btn_down", !isInternetAvailable, m_cplay, m_playLabel );
 
@@ -598,7 +598,7 @@ public class CMainMenuPage : CNguiPage
     }
     public void OnStoreButtonClicked()
     {
-        if ( CGameData.TutorialStatus == CGameData.eTutorialStatus.Levelling )
+        if ( CGameData.TutorialStatus == CGameData.eTutorialStatus.InGameTutorial )
             return;
 
         if ( INGUIMainMenuStateCallBack != null )
@@ -690,7 +690,7 @@ public class CMainMenuPage : CNguiPage
     /// </summary>
     public void OnSelectModePanel()
     {
-        if ( CGameData.TutorialStatus == CGameData.eTutorialStatus.Levelling )
+        if ( CGameData.TutorialStatus == CGameData.eTutorialStatus.InGameTutorial )
         {
             m_currentGameFSM.m_currentChallengeMode = CGameFSM.CurrentChallengeMode.Tutorial;
             OnInfiniteButtonClicked();

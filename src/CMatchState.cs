@@ -257,6 +257,14 @@ public class CMatchState : CGameState, ICameraFSMListener, IInAppEventListener
 
     #region ICameraFSMListener
 
+    /// <summary>
+    /// The game mode the cameras work for: the one the game FSM runs or is about to run.
+    /// </summary>
+    public CGame ArcadeGameListener
+    {
+        get { return SuperstarGameFSM.GetCurrentGameMode(); }
+    }
+
     public virtual void OnCameraStateChanged(CCameraState a_prvState, CCameraState a_currentState)
     {
 

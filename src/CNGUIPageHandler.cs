@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataEnums;
 using LORROTEC;
 
 /// <summary>

@@ -32,8 +32,9 @@ public class CNetworkCallCloseChallenge : CNetworkHandler
         }
         else
         {
-            // When offline, nothing is sent and no listener is told.
+            // When offline, nothing is sent and the retryable error popup is shown.
             LORROTEC.CLog.Warn("No internet Connection!  Go to main menu in SinglePlayer Mode");
+            ShowErrorPopup(true, this);
         }
     }
 

@@ -106,7 +106,7 @@ public class CNetworkCallFacebookMapping : CNetworkHandler
                         userData.StrName = (string)responseJson["r"]["name"];
 
                         CUserData pUserData = CGameFSM.GameFSM.GetUserData();
-                        pUserData.StrName = userData.FBName;
+                        pUserData.StrName = userData.StrName;
 
                         LORROTEC.CLog.Add("ParseFacebookMapping :: Name: " + userData.StrName);
 

@@ -88,7 +88,7 @@ public class CNetworkCallFacebookReMapping : CNetworkHandler
                 userData.StrName = (string)responseJson["r"]["name"];
                 
                 CUserData pUserData = CGameFSM.GameFSM.GetUserData();
-                pUserData.StrName = userData.FBName;
+                pUserData.StrName = userData.StrName;
                 
                 LORROTEC.CLog.Add("ParseFacebookReMapping :: Name: " + userData.StrName);
 

@@ -82,6 +82,7 @@ public class CNetworkCallGetConfigData : CNetworkHandler
 				CLog.Add ("Data: " + l_request.response.Text);
 			
 				ParseStore (l_request.response.Text);
+				NetworkManager.DeleteNetworkCall (this);
 				yield break;
 			}
 			yield return new WaitForEndOfFrame ();

@@ -30,6 +30,7 @@ public class CNetworkCallGetFbFriendList : CNetworkHandler
 			// With no connection nothing happens, so no callback is ever sent.
 			GetFBFriendList (NetworkManager.UserID, m_limit);
 		} else {
+			NetworkManager.DeleteNetworkCall (this);
 		}
 		
 	}

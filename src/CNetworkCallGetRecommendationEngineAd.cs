@@ -28,6 +28,7 @@ public class CNetworkCallGetRecommendationEngineAd : CNetworkHandler
         {
             LORROTEC.CLog.Warn("No internet Connection!  Skip Recommendation engine");
             //Inform GameFSM that call back is finished with NULL value;
+            NetworkManager.DeleteNetworkCall(this);
             CGameFSM.GameFSM.GetRecommendationEngineAdCallback(null);
         }
     }
@@ -88,6 +89,7 @@ public class CNetworkCallGetRecommendationEngineAd : CNetworkHandler
                     else
                     {
                         //Inform GameFSM that call back is finished with NULL value;
+                        NetworkManager.DeleteNetworkCall(this);
                         CGameFSM.GameFSM.GetRecommendationEngineAdCallback(null);
                     }
                 }
@@ -96,6 +98,7 @@ public class CNetworkCallGetRecommendationEngineAd : CNetworkHandler
                     LORROTEC.CLog.Warn("Error: " + a_www.error);
 
                     //Inform GameFSM that call back is finished with NULL value;
+                    NetworkManager.DeleteNetworkCall(this);
                     CGameFSM.GameFSM.GetRecommendationEngineAdCallback(null);
                 }
 
@@ -130,6 +133,7 @@ public class CNetworkCallGetRecommendationEngineAd : CNetworkHandler
         {
             if (a_www.isDone)
             {
+                NetworkManager.DeleteNetworkCall(this);
                 // check for errors
                 if (a_www.error == null)
                 {

@@ -143,12 +143,9 @@ public class CNetworkCallGetRivalList : CNetworkHandler
                     rivalFriendDataList.Add(rivalFriendData);
                 }
 
-                // An empty array sends no callback at all, so the state machine is left waiting; a
-                // response of any other type does the same.
-                if (rivalFriendDataList.Count > 0)
-                {
-                    m_GameFSMListener.GetRivalListDataCallback(rivalFriendDataList);
-                }
+                // An empty array is reported as an empty list; a response of any other type sends no
+                // callback.
+                m_GameFSMListener.GetRivalListDataCallback(rivalFriendDataList);
             }
         }
     }

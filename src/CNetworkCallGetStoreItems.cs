@@ -27,6 +27,7 @@ public class CNetworkCallGetStoreItems : CNetworkHandler
         }
         else
         {
+            NetworkManager.DeleteNetworkCall(this);
         }
     }
 

@@ -65,10 +65,9 @@ public class CNetworkCallGetWorldBulk : CNetworkHandler {
 		IXVANIAFlurryAnalyticsManager.EndTimedEvent(CGameData.s_eFlurryEvent.TIMED_CUST_WORLD_PLAYER.ToString());
 		try{
 			JSON jsonObject = new JSON (www.text.ToString());
-			// ToString on the node does not return null for a missing "r", so the null branch is
-			// not reached through this check. A malformed entry ends up in the catch, and no
+			// A missing or null "r" reports null. A malformed entry ends up in the catch, and no
 			// callback is made.
-			if(jsonObject["r"].ToString() != null)
+			if(jsonObject["r"].Type != JSONType.NULL)
 			{
 				CLog.Add("no of world friends: " + jsonObject["r"].Count);
 				string tempString;
@@ -92,6 +91,7 @@ public class CNetworkCallGetWorldBulk : CNetworkHandler {
 		catch(System.Exception e)
 		{
 			CLog.Warn("Exception:: " + e.Message);
+			m_GameFSMListener.GetWorldBulkCallBack(null);
 		}
 	}
 }

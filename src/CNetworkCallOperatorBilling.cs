@@ -28,8 +28,7 @@ public class CNetworkCallOperatorBilling : CNetworkHandler {
 
 	public void OperatorBilling(int uid, List<COfflineOperatorBillingData> a_operatorBillingDataList)
 	{
-		// The state reuses SET_MATCH_DATA, so logs for this call show that name.
-		currentState = NetworkState.SET_MATCH_DATA;
+		currentState = NetworkState.OPERATING_BILLING;
 		string serviceName =  "Player";
 		string actionName = "OperatorBilling";
 		

@@ -2,7 +2,6 @@ using System.Text;
 using System.Collections.Generic;
 using LORROTEC;
 using LitJson;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -129,7 +128,8 @@ public class CNetworkCallPurchaseItem : CNetworkHandler
     }
 
     /// <summary>
-    /// Sends the store type and name of the bought item to Flurry, only on Android.
+    /// Sends the store type and name of the bought item to Flurry, only on Android. A refused
+    /// purchase answers item 0, which has no event.
     /// </summary>
     private void SetFlurryMappedEventForPurchase(int a_itemid)
     {
@@ -137,6 +137,8 @@ public class CNetworkCallPurchaseItem : CNetworkHandler
             GameUIManager = CGameManager.GetInstance<CGameUIManager>();
 
         CCustmizeObject a_obj = GameUIManager.StoreManager.Store.GetObjectByID(a_itemid);
+        if (a_obj == null)
+            return;
         CLog.Add(" (((((((SetFlurryMappedEventForPurchase (((( : " + a_obj.m_strName);
         CLog.Add(" (((((((a_obj.m_StoreObjectType.ToString() (((( : " + a_obj.m_StoreObjectType.ToString());
         CLog.Add(" (((((((a_obj.StoreObjectName.ToString() (((( : " + a_obj.StoreObjectName.ToString());

@@ -2,7 +2,6 @@ using System.Text;
 using System.Collections.Generic;
 using LORROTEC;
 using LitJson;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>

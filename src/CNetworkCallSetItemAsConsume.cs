@@ -2,7 +2,6 @@ using System.Text;
 using System.Collections.Generic;
 using LORROTEC;
 using LitJson;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -34,7 +33,9 @@ public class CNetworkCallSetItemAsConsume : CNetworkHandler
 
         if (a_internetAvialble)
         {
-            SetItemAsConsumeBulk(NetworkManager.UserID, m_listOfItemIDs);
+            // A single item (m_itemID) is sent when no list was given.
+            if (m_listOfItemIDs == null) SetItemAsConsume(NetworkManager.UserID, m_itemID);
+            else SetItemAsConsumeBulk(NetworkManager.UserID, m_listOfItemIDs);
         }
         else
         {

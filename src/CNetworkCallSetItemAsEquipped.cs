@@ -2,7 +2,6 @@ using System.Text;
 using System.Collections.Generic;
 using LORROTEC;
 using LitJson;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +29,9 @@ public class CNetworkCallSetItemAsEquipped : CNetworkHandler
 
         if (a_internetAvialble)
         {
-            SetItemAsEquippedBulk(NetworkManager.UserID, m_listOfItemIDs);
+            // A single item (m_itemID) is sent when no list was given.
+            if (m_listOfItemIDs == null) SetItemAsEquipped(NetworkManager.UserID, m_itemID);
+            else SetItemAsEquippedBulk(NetworkManager.UserID, m_listOfItemIDs);
         }
         else
         {

@@ -28,7 +28,7 @@ public class CNetworkCallSetPokePushNotification : CNetworkHandler
         }
         else
         {
-            
+            NetworkManager.DeleteNetworkCall(this);
         }
     }
 

@@ -36,7 +36,9 @@ public class CNetworkCallSetScore : CNetworkHandler
 
         if (a_internetAvialble)
         {
-			SetScore(NetworkManager.UserID,m_score,m_mode);
+			// A queued list goes up as one bulk request; otherwise the single score and mode.
+			if (m_listOfOfflineScoreData != null) SetScoreBulk(NetworkManager.UserID, m_listOfOfflineScoreData);
+			else SetScore(NetworkManager.UserID,m_score,m_mode);
         }
         else
         {
@@ -134,9 +136,9 @@ public class CNetworkCallSetScore : CNetworkHandler
     {
         base.ParseCallback(www, a_object);
 
-        // Every response goes to ParseSetScore, including replies to SetScoreBulk;
-        // ParseSetScoreBulk is never reached from here.
-        ParseSetScore(www, a_object);
+        // A reply to SetScoreBulk goes to ParseSetScoreBulk, any other to ParseSetScore.
+        if (m_listOfOfflineScoreData != null) ParseSetScoreBulk(www, a_object);
+        else ParseSetScore(www, a_object);
     }
 
 
@@ -160,9 +162,6 @@ public class CNetworkCallSetScore : CNetworkHandler
 
     private void ParseSetScore(WWW www, CNetworkHandler a_object)
     {
-        // The base parse runs a second time here, since ParseCallback already called it.
-        base.ParseCallback(www, a_object);
-
         LORROTEC.CLog.Add("ParseSetScore :: " + www.text.ToString());
 
         try

@@ -1,5 +1,4 @@
 using System.Collections;
-using IG.Extensions;
 using LitJson;
 using UnityEngine;
 using System.Text;
@@ -404,6 +403,14 @@ public class CNetworkHandler : CGameBehaviour
 		WWW www = new WWW(url,form);
 		StartCoroutine( WaitForPostRequest(www) );
 	}
+	/// <summary>
+	/// A call with no JSON body: only class, method, uid and platform are posted.
+	/// </summary>
+	public void LoadPostRequest( string a_serviceName,string a_actionName,int a_uid )
+	{
+		LoadPostRequest(a_serviceName, a_actionName, a_uid, null);
+	}
+
 	public void InternetNotAvailableError()
 	{
 		(CGameFSM.GameFSM as CGameFSM).m_errorType = CGameFSM.EErrorType.NetworkError;
@@ -446,12 +453,13 @@ public class CNetworkHandler : CGameBehaviour
 				}
 				else
 				{
+					string l_error = a_www.error;
 					CLog.Add("www error!: " + a_www.error + ", " + a_www.error.Contains("500 Internal Server Error"));
 					a_www.Dispose();
 					a_www = null;
 					StopCoroutine("WaitForPostRequest");
 					
-		
+					(CGameFSM.GameFSM as CGameFSM).m_errorType = l_error.Contains("500 Internal Server Error") ? CGameFSM.EErrorType.InternalServerError500 : CGameFSM.EErrorType.NetworkError;
 					(CGameFSM.GameFSM as CGameFSM).ShowErrorPopup(true,this);
 					
 					NetworkManager.IsInternetAvailable = false;
@@ -475,9 +483,9 @@ public class CNetworkHandler : CGameBehaviour
 	
 	public virtual void ParseCallback( WWW www,CNetworkHandler a_object)
 	{
-		// The base implementation only drops the queued call for this state. Overrides that parse
+		// The base implementation only drops this call from the active list. Overrides that parse
 		// the response should call it or remove the call themselves.
-		NetworkManager.DeleteNetworkCall(a_object.currentState);
+		NetworkManager.DeleteNetworkCall(a_object);
 	}
 
 	

@@ -59,11 +59,13 @@ public class CNetworkManager : CSuperstarGameManager
     {
         get
         {
-            // The fallback handler is built with new instead of being instantiated from a prefab,
-            // and it is not added to the active list.
+            // The fallback handler gets an object of its own under this manager instead of a
+            // prefab, and it is not added to the active list; DoStart sets its URLs.
             if (m_networkHandler == null)
             {
-                m_networkHandler = new CNetworkHandler();
+                m_networkHandler = new GameObject("CNetworkHandler").AddComponent<CNetworkHandler>();
+                m_networkHandler.transform.parent = this.transform;
+                m_networkHandler.DoStart();
             }
             return m_networkHandler;
         }
@@ -250,11 +252,12 @@ public class CNetworkManager : CSuperstarGameManager
             a_userLoginData.UnityIdentifier = SystemInfo.deviceUniqueIdentifier;
             Serializer.Instance.SaveData(a_userLoginData, "UserLoginData.DAT");
 
-            // The display name is set to the numeric id only for a real id. This needs UserData to
-            // be non-null, which OnStart ensures.
+            // The profile's id and display name are set to the numeric id only for a real id. This
+            // needs UserData to be non-null, which OnStart ensures.
             if (m_iUserID != 0)
             {
                 CUserData a_userData = UserData;
+                a_userData.Id = m_iUserID;
                 a_userData.StrName = string.Empty + m_iUserID;
             }
         }
@@ -377,6 +380,7 @@ public class CNetworkManager : CSuperstarGameManager
 
     public void ConvertCash(int cash)
     {
+        m_cash = cash;
         SetNetworkCalls(CNetworkHandler.NetworkState.CONVERT_CASH);
     }
 
@@ -560,21 +564,17 @@ public class CNetworkManager : CSuperstarGameManager
     public void RetryLastRequest(CNetworkHandler a_object)
     {
         CLog.Add("RETEY::a_object.currentState: " + a_object.currentState);
-        // The loop only checks that a handler with the same state is still active. The retry then
-        // deletes the first handler with that state, makes a new one and carries over only
-        // m_opponentID; any other request field set on the old handler is lost.
-        foreach (CNetworkHandler a in m_listOfActiveNetworkHandlers)
+        // Only a handler still in the active list is retried. The new handler is a copy of the
+        // failed one, so every request field set on it is sent again; the failed one is then
+        // deleted.
+        if (m_listOfActiveNetworkHandlers != null && m_listOfActiveNetworkHandlers.Contains(a_object))
         {
-            if (a.currentState == a_object.currentState)
-            {
-                // Deleting inside the foreach is safe only because of the break that follows it;
-                // changing the list and then continuing the loop would throw.
-                DeleteNetworkCall(a_object.currentState);
-                CNetworkHandler a_call = CreateNetworkCall(a_object.currentState);
-                a_call.m_opponentID = a_object.m_opponentID;
-                a_call.DoStart();
-                break;
-            }
+            CNetworkHandler a_call = ((GameObject)Instantiate(a_object.gameObject)).GetComponent<CNetworkHandler>();
+            a_call.transform.parent = this.transform;
+            a_call.CALL_ID = m_NetworkHandlerNextId++;
+            ListOfActiveNetworkHandlers.Add(a_call);
+            DeleteNetworkCall(a_object);
+            a_call.DoStart();
         }
     }
 
@@ -617,7 +617,8 @@ public class CNetworkManager : CSuperstarGameManager
 
     public void SetDailyBonus_OnlineSynch(List<int> a_listOfItemIds, string a_time)
     {
-        SetNetworkCalls(CNetworkHandler.NetworkState.SET_DAILY_BONUS_ONLINE_SYNCH);
+        // No handler serves SET_DAILY_BONUS_ONLINE_SYNCH; the grant goes up as SET_DAILY_BONUS does.
+        SetDailyBonus(a_listOfItemIds, a_time);
     }
 
     public void SetGuestUserCallBack(int uid)
@@ -684,9 +685,8 @@ public class CNetworkManager : CSuperstarGameManager
                 if (ItemCount > 0)
                 {
                     // Random.Range(int, int) leaves out the upper bound, so tempCount runs from 1
-                    // to ItemCount-1 and the last unowned item is never picked. With one unowned
-                    // item the range collapses to 1..1, which returns 1 and picks that item.
-                    int tempCount = UnityEngine.Random.Range(1, ItemCount);
+                    // to ItemCount and any unowned item can be picked.
+                    int tempCount = UnityEngine.Random.Range(1, ItemCount + 1);
                     int tempCounter = 0;
                     foreach (CCustmizeObject a_Object1 in a_Object.m_lstOfPackageItem)
                     {
@@ -705,10 +705,9 @@ public class CNetworkManager : CSuperstarGameManager
                 }
                 else
                 {
-                    // The int overload already leaves out the upper bound, and the -1 also drops
-                    // the last power-up. With two power-ups the range (0, 1) always gives index 0.
+                    // The int overload leaves out the upper bound, so any power-up can be picked.
                     // An empty power-up list makes the indexing throw.
-                    int tempCount = UnityEngine.Random.Range(0, m_StoreMgr.m_Store.m_lstOfStorePowerUps.Count - 1);
+                    int tempCount = UnityEngine.Random.Range(0, m_StoreMgr.m_Store.m_lstOfStorePowerUps.Count);
 
                     CCustmizeObject tempObj = m_StoreMgr.m_Store.m_lstOfStorePowerUps[tempCount];
                     a_extraItemID = tempObj.m_iID;
@@ -718,7 +717,7 @@ public class CNetworkManager : CSuperstarGameManager
             {
                 //Bonus Item+Bomb
                 //Get the Random Bomb ID
-                int tempCount = UnityEngine.Random.Range(0, m_StoreMgr.m_Store.m_lstOfStorePowerUps.Count - 1);
+                int tempCount = UnityEngine.Random.Range(0, m_StoreMgr.m_Store.m_lstOfStorePowerUps.Count);
 
                 CCustmizeObject tempObj = m_StoreMgr.m_Store.m_lstOfStorePowerUps[tempCount];
                 a_extraItemID = tempObj.m_iID;
@@ -951,12 +950,11 @@ public class CNetworkManager : CSuperstarGameManager
 
     internal void UpdateProfileDataB4DailyBonus_A(int a_coins, int a_cash, int a_xp)
     {
-        // Unlike the other two daily-bonus updates, type 1 sets the values on the call itself.
-        CNetworkHandler a_call = CreateNetworkCall(CNetworkHandler.NetworkState.UPDATE_PROFILE_DATA, 1);
-        a_call.m_coins = a_coins;
-        a_call.m_cash = a_cash;
-        a_call.m_xp = a_xp;
-        a_call.DoStart();
+        // As in the other two daily-bonus updates, the handler sends the values set on this manager.
+        m_coins = a_coins;
+        m_cash = a_cash;
+        m_xp = a_xp;
+        SetNetworkCalls(CNetworkHandler.NetworkState.UPDATE_PROFILE_DATA, 1);
     }
 
     internal void UpdateProfileDataAfterDailyBonus(int a_coins, int a_cash, int a_xp)
@@ -1150,7 +1148,7 @@ public class CNetworkManager : CSuperstarGameManager
     {
         if (m_listOfActiveNetworkHandlers != null)
         {
-            int index = 0;
+            int index = -1;
             for (int i = 0; i < m_listOfActiveNetworkHandlers.Count; i++)
             {
                 CNetworkHandler NW_Obj = m_listOfActiveNetworkHandlers[i];
@@ -1162,9 +1160,8 @@ public class CNetworkManager : CSuperstarGameManager
                     break;
                 }
             }
-            // If no handler matched, index is still 0 and the first entry in the list is removed
-            // anyway; whenever the list is non-empty exactly one entry is removed.
-            if (m_listOfActiveNetworkHandlers.Count > 0)
+            // Only the matching handler is removed; when none matches, the list is left as it is.
+            if (index >= 0)
             {
                 CLog.Add("m_listOfActiveNetworkHandlers " + m_listOfActiveNetworkHandlers.Count);
                 CLog.Add("index " + index);

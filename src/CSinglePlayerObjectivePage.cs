@@ -1,5 +1,4 @@
 using LORROTEC;
-using MOPConstants;
 using UnityEngine;
 
 /// <summary>

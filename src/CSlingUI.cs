@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LORROTEC;
-using IG.State;
+using static CGameData;
 using System;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using LORROTEC;
-using MOPConstants;
-using Pathfinding;
 using UnityEngine;
 
 public class CSplashPage : CNguiPage {

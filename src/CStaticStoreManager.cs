@@ -54,7 +54,18 @@ public class CCustmizeObject : IComparable<CCustmizeObject>, IBinarySerializable
         TwoBalls,
         Slowdown,
         SpeedUp,
-        FullToss
+        FullToss,
+        AttractAndRepel,
+        DoublePepper,
+        DiscoFlash
+    }
+
+    /// <summary>
+    /// Value of m_iEquip: 1 while the item is worn.
+    /// </summary>
+    public enum EPurchasedAndEquppedState
+    {
+        Equiped = 1
     }
 
     public CCustmizeObject ()

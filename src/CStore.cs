@@ -343,9 +343,9 @@ public class CStore : IBinarySerializable
                 m_lstOfStoreFeaturedItem.Add(item);
             }
 
-            // Stadium items never enter the owned view even when m_iOwned is 1, so the owned tab
-            // shows only wearable and playable items.
-            if (item.m_iOwned == 1 && !m_lstOfStoreOwnedItem.Contains(item) && item.m_StoreObjectType !=
+            // Stadium items never enter the owned view even when owned, so the owned tab shows only
+            // wearable and playable items. Power-ups count how many are owned.
+            if (item.m_iOwned >= 1 && !m_lstOfStoreOwnedItem.Contains(item) && item.m_StoreObjectType !=
                 CCustmizeObject.EStoreObjectType.Stadium)
             {	
                 m_lstOfStoreOwnedItem.Add(item);

@@ -82,7 +82,7 @@ public class IXVANIAFlurryAnalyticsManager : CSuperstarGameManager
 	/// <summary>
 	/// The two flags choose the services independently; with both false nothing is logged.
 	/// </summary>
-	public static void LogEvent(string a_event, Boolean a_bFlurryEvent, Boolean a_bDMOEvent)
+	public static void LogEvent(string a_event, Boolean a_bFlurryEvent = true, Boolean a_bDMOEvent = false)
 	{
 		if(CPlatform.GetAndroidPlatform())
 		{

@@ -267,14 +267,10 @@ public class CMatchData : IBinarySerializable
 		a_serializer.SerializePrimitive(TimeSpent);
 		
 		// BallFaced is taken from the per-ball list at save time, overwriting any value set by
-		// hand; a null list saves zero.
+		// hand; a record read back from a file has no list and keeps its count.
 		if (m_listOfPerBallData != null)
 		{
 			BallFaced = m_listOfPerBallData.Count;
-		}
-		else
-		{
-			BallFaced = 0;	
 		}
 		a_serializer.SerializePrimitive(BallFaced);
 		

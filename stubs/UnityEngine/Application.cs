@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Application and RuntimePlatform: data folders under Engine.SaveFolder, a desktop
-// platform, LoadLevel / LoadLevelAdditive that load nothing and send OnLevelWasLoaded on the next frame, OpenURL
+// platform, LoadLevel / LoadLevelAdditive that load what Engine.LevelLoader builds (else nothing) and send OnLevelWasLoaded
+// on the next frame, OpenURL
 // that only logs.
 using System.Collections.Generic;
 using System.IO;
@@ -37,13 +38,13 @@ namespace UnityEngine
 			return l_path;
 		}
 
-		/// <summary>Loads nothing (no scenes here); OnLevelWasLoaded follows on the next frame. Nothing is destroyed.</summary>
+		/// <summary>Loads what Engine.LevelLoader builds (no scenes here); OnLevelWasLoaded follows on the next frame. Nothing is destroyed.</summary>
 		public static void LoadLevel(string a_name)
 		{
 			Engine.QueueLevelLoaded(a_name);
 		}
 
-		/// <summary>Loads nothing; OnLevelWasLoaded follows on the next frame.</summary>
+		/// <summary>Loads what Engine.LevelLoader builds; OnLevelWasLoaded follows on the next frame.</summary>
 		public static void LoadLevelAdditive(string a_name)
 		{
 			Engine.QueueLevelLoaded(a_name);

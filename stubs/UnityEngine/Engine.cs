@@ -1,7 +1,7 @@
 // Stand-in only (no Unity counterpart): the player's frame loop and scene bookkeeping. Step runs one frame in
 // Unity's order: level-loaded messages, pending Start, FixedUpdate + physics on the fixed step, Update,
 // coroutines, animation, LateUpdate, end-of-frame coroutines, deferred Destroy. Exceptions in a callback are
-// logged and the loop goes on. Also the save folder, the server redirect and the log sink the stand-ins share.
+// logged and the loop goes on. Also the save folder, the server redirect, the level loader and the log sink the stand-ins share.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,7 @@ namespace UnityEngine
 		private static readonly List<MonoBehaviour> s_pendingStart = new List<MonoBehaviour>();
 		private static readonly List<KeyValuePair<Object, double>> s_destroyQueue = new List<KeyValuePair<Object, double>>();
 		private static readonly List<string> s_loadedLevels = new List<string>();
+		private static readonly List<string> s_levelsToBuild = new List<string>();
 		private static readonly object s_logLock = new object();
 		private static bool s_inStep;
 		private static string s_saveFolder;
@@ -39,6 +40,13 @@ namespace UnityEngine
 
 		/// <summary>Debug.Log / LogWarning / LogError / LogException text.</summary>
 		public static event Action<string> LogWritten;
+
+		/// <summary>
+		/// Stand-in only: builds a loaded level's objects (no scene files here), called with the level's name at the end
+		/// of the frame the level was asked for, before end-of-frame coroutines (OnLevelWasLoaded follows on the next
+		/// frame). Null: levels load nothing.
+		/// </summary>
+		public static Action<string> LevelLoader { get; set; }
 
 		/// <summary>Also write the log to Console.Out (default true).</summary>
 		public static bool EchoLog { get; set; } = true;
@@ -94,6 +102,7 @@ namespace UnityEngine
 				Coroutines.Run(false);
 				Animation.AdvanceAll(Time.deltaTime);
 				CallAll("LateUpdate");
+				BuildQueuedLevels();
 				Coroutines.Run(true);
 				s_endOfFrameDone = true;
 				ProcessDestroys();
@@ -123,6 +132,7 @@ namespace UnityEngine
 			s_pendingStart.Clear();
 			s_destroyQueue.Clear();
 			s_loadedLevels.Clear();
+			s_levelsToBuild.Clear();
 			Coroutines.Clear();
 			Physics.ResetState();
 			Time.ResetState();
@@ -223,10 +233,24 @@ namespace UnityEngine
 		internal static void QueueLevelLoaded(string a_levelName)
 		{
 			s_loadedLevels.Add(a_levelName);
+			s_levelsToBuild.Add(a_levelName);
+		}
+
+		/// <summary>A level's objects come at the end of the frame it was asked for (or at the next frame's start).</summary>
+		private static void BuildQueuedLevels()
+		{
+			while (s_levelsToBuild.Count > 0)
+			{
+				string l_level = s_levelsToBuild[0];
+				s_levelsToBuild.RemoveAt(0);
+				if (LevelLoader != null)
+					LevelLoader(l_level);
+			}
 		}
 
 		private static void AnnounceLoadedLevels()
 		{
+			BuildQueuedLevels();
 			if (s_loadedLevels.Count == 0)
 				return;
 			string[] l_levels = s_loadedLevels.ToArray();

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the characters (batsman, bowler). Its FSM starts and updates it.
+/// </summary>
+public class CGameCharacter : CGameBehaviour
+{
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// One category of the store carousel (bats, head gear, power-ups...), cloned from the page's
+/// template by CNewStorePage.ShowStoreItems, which fills every field.
+/// </summary>
+public class CStoreMenuItem : MonoBehaviour
+{
+    public INGUINewStoreStateCallBack m_INGUINewStoreStateCallBack;
+
+    public UIDraggablePanel m_DraggablePanel;
+
+    public UIGrid m_RootGrid;
+
+    /// <summary>
+    /// The category row whose items this entry opens.
+    /// </summary>
+    public CStoreItemType StoreItem;
+
+    public CCustmizeObject.EStoreObjectType m_StoreObjectType;
+
+    public UISprite m_Icon;
+
+    /// <summary>
+    /// Category title shown above the carousel while this entry is selected.
+    /// </summary>
+    public string m_strCategory;
+
+    /// <summary>
+    /// The category's EStoreObjectType as a number.
+    /// </summary>
+    public int m_id;
+
+    /// <summary>
+    /// Shows the entry once its fields are filled; the template it was cloned from stays hidden.
+    /// </summary>
+    public void ShowStoreMenuItem()
+    {
+        NGUITools.SetActive(gameObject, true);
+    }
+
+    /// <summary>
+    /// A tap opens the category: its items are listed, and the carousel springs to centre this
+    /// entry the way the page snaps after a drag.
+    /// </summary>
+    public void OnButtonClick()
+    {
+        if (m_INGUINewStoreStateCallBack != null)
+        {
+            m_INGUINewStoreStateCallBack.OnItemClicked(m_StoreObjectType, StoreItem, m_id);
+        }
+
+        if (m_DraggablePanel != null)
+        {
+            Vector3 l_position = m_DraggablePanel.transform.worldToLocalMatrix.MultiplyPoint3x4(transform.position);
+            SpringPanel.Begin(m_DraggablePanel.gameObject, -l_position, 8f);
+        }
+    }
+}

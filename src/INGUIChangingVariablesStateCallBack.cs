@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the state that owns the debug variables page; the page keeps it as its callback.
+/// </summary>
+public interface INGUIChangingVariablesStateCallBack
+{
+}

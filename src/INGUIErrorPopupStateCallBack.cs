@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the state that owns the error popup page; the page keeps it as its callback.
+/// </summary>
+public interface INGUIErrorPopupStateCallBack
+{
+}

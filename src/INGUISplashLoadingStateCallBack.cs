@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the state that owns the splash loader page; the page keeps it as its callback.
+/// </summary>
+public interface INGUISplashLoadingStateCallBack
+{
+}

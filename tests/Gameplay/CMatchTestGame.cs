@@ -1,0 +1,151 @@
+// A match as the program starts it: the start's first scene (with the match objects of
+// CGameplayScene), the striker set up as the main menu does, the mode chosen as the menu buttons do
+// (OpenGame), and the level entered as the tip screen does (fadeinCompleteCallback). The player's
+// finger is the stand-in Input's pointer on the sling panel.
+using System;
+using UnityEngine;
+
+internal static class CMatchTestGame
+{
+	/// <summary>
+	/// Screen height the sling's power is measured against: a pull of 40% of it is full power.
+	/// </summary>
+	public const int c_iScreenHeight = 720;
+
+	/// <summary>
+	/// Where a release meets the ball in the perfect zone.
+	/// </summary>
+	public const float c_fPerfectZ = 6.3f;
+
+	private static readonly Vector3 s_vecSlingStart = new Vector3(640f, 200f, 0f);
+
+	/// <summary>
+	/// A game (no server) in the mode, after the gameplay scene is built and the match initialised.
+	/// The shared random source is seeded so the AI's picks repeat.
+	/// </summary>
+	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode)
+	{
+		Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New(a_strName), false);
+		Screen.width = 1280;
+		Screen.height = c_iScreenHeight;
+		// A player past the tutorial (a new one's first match bowls by itself).
+		PlayerPrefs.SetInt("TutorialStatus", 2);
+		l_game.Step();
+		CGame.s_random = new System.Random(7);
+
+		CStrikeBatsmanFSM l_striker = l_game.GameFSM.UserBatting.m_StrikerBatsmanFSM;
+		l_striker.CurrentBatsman = ((GameObject)UnityEngine.Object.Instantiate(l_game.GameFSM.m_BatsmanPerfab)).GetComponent<CBatsman>();
+		l_striker.Init();
+
+		l_game.GameFSM.m_SwitchToGameState = a_eMode;
+		l_game.GameFSM.CurrentGameMode = CGameFSM.ECurrentGameMode.SinglePlayer;
+		GameUIManager.OpenGame();
+		l_game.GameFSM.fadeinCompleteCallback("SuperStar", CGameState.StateEvents.Arcade);
+		if (!l_game.RunUntil(() => Game != null && Game.m_BallFSM.CurrentBall != null, 5f))
+		{
+			throw new InvalidOperationException("the match did not start");
+		}
+		return l_game;
+	}
+
+	public static CGame Game
+	{
+		get { return CGameFSM.GameFSM.GetCurrentGameMode(); }
+	}
+
+	public static CGameUIManager GameUIManager
+	{
+		get { return LORROTEC.CGameManager.GetInstance<CGameUIManager>(); }
+	}
+
+	public static Transform Ball
+	{
+		get { return Game.m_BallFSM.CurrentBall.transform; }
+	}
+
+	public static CBallState.StateEvents BallState
+	{
+		get { return Game.m_BallFSM.CurrentState.TransitionEvent; }
+	}
+
+	/// <summary>
+	/// Presses the sling panel and pulls by a_vecDrag pixels (screen y up); the next frame reads the
+	/// pull.
+	/// </summary>
+	public static void Pull(Bootstrap a_game, Vector2 a_vecDrag)
+	{
+		Input.SetMousePosition(s_vecSlingStart);
+		Input.SetMouseButton(0, true);
+		GameUIManager.SlingPanelClicked();
+		Input.SetMousePosition(s_vecSlingStart + new Vector3(a_vecDrag.x, a_vecDrag.y, 0f));
+		a_game.Step();
+	}
+
+	/// <summary>
+	/// Lets go of the sling: the swing, read on the next frame.
+	/// </summary>
+	public static void Release(Bootstrap a_game)
+	{
+		Input.SetMouseButton(0, false);
+		a_game.Step();
+	}
+
+	/// <summary>
+	/// A pull straight down the screen with the given power (0.2 to 1): the shot goes straight back
+	/// past the bowler.
+	/// </summary>
+	public static Vector2 StraightPull(float a_fPower)
+	{
+		float l_fFull = c_iScreenHeight * 0.4f;
+		float l_fBase = l_fFull * 0.5f;
+		return new Vector2(0f, -(l_fBase + (a_fPower - 0.2f) / 0.8f * (l_fFull - l_fBase)));
+	}
+
+	/// <summary>
+	/// Frames until the bowled ball has reached z (false when it does not within 4 s).
+	/// </summary>
+	public static bool RunUntilBallAt(Bootstrap a_game, float a_fZ)
+	{
+		return a_game.RunUntil(() => BallState == CBallState.StateEvents.Projectile && Ball.position.z >= a_fZ, 4f);
+	}
+
+	/// <summary>
+	/// Lets go of the sling as the bowled ball reaches a_fZ, in short frames near it so the swing
+	/// meets the ball there (the perfect zone is z 6 to 8).
+	/// </summary>
+	public static void ReleaseAt(Bootstrap a_game, float a_fZ)
+	{
+		RunUntilBallAt(a_game, a_fZ - 3f);
+		for (int i = 0; i < 400 && !(BallState == CBallState.StateEvents.Projectile && Ball.position.z >= a_fZ); i++)
+		{
+			Engine.Step(0.01f);
+		}
+		Input.SetMouseButton(0, false);
+		Engine.Step(0.01f);
+	}
+
+	/// <summary>
+	/// One ball from the pull to its end: released in the perfect zone when a_bSwing, else left
+	/// alone; then the score page's part (SetNormalStateAfterRunShown) readies the next ball.
+	/// </summary>
+	public static void PlayBall(Bootstrap a_game, bool a_bSwing, float a_fPower = 0.6f)
+	{
+		Pull(a_game, StraightPull(a_fPower));
+		if (a_bSwing)
+		{
+			ReleaseAt(a_game, c_fPerfectZ);
+		}
+		a_game.RunUntil(() => BallState == CBallState.StateEvents.BallPause || IsScored(), 8f);
+		a_game.Wait(0.6f);
+		if (!a_bSwing)
+		{
+			Release(a_game);
+		}
+		GameUIManager.SetNormalStateAfterRunShown();
+	}
+
+	private static bool IsScored()
+	{
+		return BallState == CBallState.StateEvents.OnGround && Game.m_BallFSM.GetProjectileState() == CBallProjectileState.BallProjectileState.Fielding;
+	}
+}

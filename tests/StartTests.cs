@@ -1,0 +1,193 @@
+// J1 and J2 of the jobs (start the game; splash to main menu) through the start's own first-scene
+// builder, and the game FSM rules they rest on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A save folder of the test's own, empty.
+/// </summary>
+internal static class CTestSaveFolder
+{
+	public static string New(string a_strName)
+	{
+		string l_strFolder = Path.Combine(Path.GetTempPath(), "game-tests", a_strName + "-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(l_strFolder);
+		return l_strFolder;
+	}
+}
+
+public class StartTests
+{
+	[Fact]
+	public void J1_StartBuildsTheRootAndEntersTheSplashFirst()
+	{
+		using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j1")))
+		{
+			Assert.Same(l_game.GameFSM, CGameFSM.GameFSM);
+			Assert.Same(CGameFSM.GameFSM, CGameFSM.g_fsm);
+			Assert.Equal(CGameState.StateEvents.None, l_game.CurrentState);
+
+			l_game.Step();
+
+			Assert.Equal(CGameState.StateEvents.NGUISplash, l_game.CurrentState);
+			Assert.NotNull(LORROTEC.CGameManager.GetInstance<CGameUIManager>());
+			Assert.NotNull(LORROTEC.CGameManager.GetInstance<CNetworkManager>());
+			Assert.NotNull(LORROTEC.CGameManager.GetInstance<CStoreManager>());
+			Assert.NotNull(LORROTEC.CGameManager.GetInstance<CGameSoundManager>());
+			Assert.NotNull(LORROTEC.CGameManager.GetInstance<CObjectManager>());
+			Assert.NotNull(l_game.GameFSM.UserBatting);
+			Assert.Same(l_game.GameFSM, LORROTEC.CGameManager.GetInstance<CGameUIManager>().SuperstarGameFSM);
+			// Each state lives on a child named after its event.
+			Assert.IsType<CNGUIMainMenuState>(l_game.GameFSM.GetStateByTransitionEvent<CGameState>(CGameState.StateEvents.NGUIMainMenu));
+			Assert.Equal("NGUIMainMenu", l_game.GameFSM.GetStateByTransitionEvent<CGameState>(CGameState.StateEvents.NGUIMainMenu).name);
+		}
+	}
+
+	[Fact]
+	public void J2_SplashGoesThroughGuestLoginToTheMainMenu()
+	{
+		List<string> l_lstTransitions = new List<string>();
+		Action<string> l_log = a_strText =>
+		{
+			int l_iAt = a_strText.IndexOf("will transit to state: ", StringComparison.Ordinal);
+			if (a_strText.StartsWith("Game FSM", StringComparison.Ordinal) && l_iAt >= 0)
+			{
+				l_lstTransitions.Add(a_strText.Substring(l_iAt + 23).Split(' ')[0]);
+			}
+		};
+		Engine.LogWritten += l_log;
+		try
+		{
+			using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j2")))
+			{
+				Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, 60f), "last state: " + l_game.CurrentState);
+
+				Assert.Equal("NGUISplash", l_lstTransitions[0]);
+				AssertInOrder(l_lstTransitions, "NGUISplash", "NGUILoading", "NGUIMode", "NGUIGuestLogin", "NGUILoading", "NGUIMainMenu");
+				// The guest the server registered is the player.
+				Assert.NotEqual(0, l_game.GameFSM.UserID);
+				Assert.NotNull(l_game.Server.User(l_game.GameFSM.UserID));
+			}
+		}
+		finally
+		{
+			Engine.LogWritten -= l_log;
+		}
+	}
+
+	[Fact]
+	public void J2_TheSplashHoldsForThreeSeconds()
+	{
+		using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j2-splash")))
+		{
+			l_game.Wait(2.8f);
+			Assert.Equal(CGameState.StateEvents.NGUISplash, l_game.CurrentState);
+			l_game.Wait(0.4f);
+			Assert.NotEqual(CGameState.StateEvents.NGUISplash, l_game.CurrentState);
+		}
+	}
+
+	private static void AssertInOrder(List<string> a_lstActual, params string[] a_arrExpected)
+	{
+		int l_iAt = 0;
+		foreach (string l_strExpected in a_arrExpected)
+		{
+			l_iAt = a_lstActual.IndexOf(l_strExpected, l_iAt);
+			Assert.True(l_iAt >= 0, l_strExpected + " missing in order from: " + string.Join(", ", a_lstActual));
+			l_iAt++;
+		}
+	}
+}
+
+/// <summary>
+/// A state that records whether the FSM already had it as current when it was entered, and can go
+/// on to another state from OnEnter.
+/// </summary>
+public class CProbeState : CGameState
+{
+	public bool m_bCurrentAtEnter;
+	public int m_iEntered;
+	public StateEvents m_nextFromEnter = StateEvents.None;
+
+	public override void OnEnter()
+	{
+		base.OnEnter();
+		m_iEntered++;
+		m_bCurrentAtEnter = GetFSM().CurrentState == this;
+		if (m_nextFromEnter != StateEvents.None)
+		{
+			TransitionTo(m_nextFromEnter);
+		}
+	}
+}
+
+public class GameFSMRuleTests
+{
+	private static CGameFSM NewFSM(out CProbeState a_splash, out CProbeState a_mode)
+	{
+		Engine.Reset();
+		Engine.SaveFolder = CTestSaveFolder.New("fsm");
+		GameObject l_root = new GameObject("GameFSM");
+		CGameFSM l_fsm = l_root.AddComponent<CGameFSM>();
+		a_splash = NewState(l_root, CGameState.StateEvents.NGUISplash);
+		a_mode = NewState(l_root, CGameState.StateEvents.NGUIMode);
+		return l_fsm;
+	}
+
+	private static CProbeState NewState(GameObject a_root, CGameState.StateEvents a_event)
+	{
+		GameObject l_object = new GameObject(a_event.ToString());
+		l_object.transform.parent = a_root.transform;
+		CProbeState l_state = l_object.AddComponent<CProbeState>();
+		l_state.m_stateEvent = a_event;
+		return l_state;
+	}
+
+	[Fact]
+	public void CurrentStateIsSetBeforeOnEnterSoATransitionFromOnEnterStays()
+	{
+		CProbeState l_splash, l_mode;
+		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
+		l_splash.m_nextFromEnter = CGameState.StateEvents.NGUIMode;
+
+		l_fsm.Init();
+
+		Assert.True(l_splash.m_bCurrentAtEnter);
+		Assert.True(l_mode.m_bCurrentAtEnter);
+		Assert.Same(l_mode, l_fsm.CurrentState);
+		Assert.Same(l_fsm.m_currentState, l_fsm.CurrentState);
+	}
+
+	[Fact]
+	public void AnEventWithoutAStateIsIgnored()
+	{
+		CProbeState l_splash, l_mode;
+		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
+		l_fsm.Init();
+
+		l_fsm.TransitionTo(CGameState.StateEvents.NGUITutorial);
+		l_fsm.TransitionTo(CGameState.StateEvents.Login);
+
+		Assert.Same(l_splash, l_fsm.CurrentState);
+		Assert.Equal(1, l_splash.m_iEntered);
+		Assert.Null(l_fsm.GetStateByTransitionEvent<CGameState>(CGameState.StateEvents.NGUITutorial));
+	}
+
+	[Fact]
+	public void GetInstanceFindsOnlyALiveManager()
+	{
+		Engine.Reset();
+		Assert.Null(LORROTEC.CGameManager.GetInstance<CEnergyManager>());
+
+		GameObject l_object = new GameObject("CEnergyManager");
+		CEnergyManager l_manager = l_object.AddComponent<CEnergyManager>();
+		Assert.Same(l_manager, LORROTEC.CGameManager.GetInstance<CEnergyManager>());
+		Assert.Null(LORROTEC.CGameManager.GetInstance<CInAppManager>());
+
+		UnityEngine.Object.DestroyImmediate(l_object);
+		Assert.Null(LORROTEC.CGameManager.GetInstance<CEnergyManager>());
+	}
+}
