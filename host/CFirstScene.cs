@@ -1,8 +1,9 @@
 // The first scene of the game, built in code as the Unity scene holds it (no scene file ships with the
 // scripts): one root object with the game FSM, its camera FSM, the player's batting, every manager the
 // code finds through CGameManager.GetInstance, the data handler and the sound and animation vaults,
-// the offline data and the NGUI root; with the inspector data its jobs need, read from the plain data
-// files in the game's Data folder.
+// the offline data, the NGUI root and the match objects (CGameplayScene); with the inspector data its
+// jobs need, read from the plain data files in the game's Data folder (FirstScene.json,
+// NetworkHandlers.txt, Store/ through CGameFSM.SetStoreSceneData); and the page prefabs (CPagePrefabs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -110,6 +111,7 @@ public static class CFirstScene
 		l_root.GetComponentsInChildren<CNetworkManager>(true)[0].m_lstOfNetworkHandler = ReadNetworkHandlers(Path.Combine(a_strDataFolder, "NetworkHandlers.txt"));
 		ApplySettings(l_root, Path.Combine(a_strDataFolder, "FirstScene.json"));
 		l_fsm.SetStoreSceneData(Path.Combine(a_strDataFolder, "Store"));
+		CPagePrefabs.Build(a_strDataFolder);
 
 		l_root.SetActive(true);
 		return l_fsm;

@@ -157,21 +157,23 @@ public static class CPagePrefabs
 			a_object.tag = l_strTag;
 			l_dictOptions.Remove("tag");
 		}
-		Furnish(l_page, a_strPath, l_dictOptions, 0);
+		Furnish(l_page, a_object, a_strPath, l_dictOptions, 0);
 		return l_page;
 	}
 
 	/// <summary>
-	/// The serialized fields of a widget-holding component: a blank widget on a child object named
-	/// after the field for each widget or object field (on the component's own object when the option
-	/// says "self"), n of them for an array or list the options size, the option's value for a plain
-	/// field; other fields as Unity's serializer leaves them. Links to the scene (managers, states,
-	/// pages, network handlers) stay null, as a prefab cannot hold them.
+	/// The serialized fields of a widget-holding component (or of a [Serializable] part of one whose
+	/// objects hang under a_owner): a blank widget on a child object named after the field for each
+	/// widget or object field, n of them for an array or list the options size; the option's value
+	/// for a plain field; other fields as Unity's serializer leaves them. Links to the scene
+	/// (managers, states, pages, network handlers) stay null, as a prefab cannot hold them. Options:
+	/// "field" (self, [n], a value), "field+" (one more component on the field's object) and
+	/// "field.…" (the options of the field's widget).
 	/// </summary>
-	private static void Furnish(Component a_component, string a_strPath, Dictionary<string, string> a_dictOptions, int a_iDepth)
+	private static void Furnish(object a_target, GameObject a_owner, string a_strPath, Dictionary<string, string> a_dictOptions, int a_iDepth)
 	{
-		CFirstScene.InitSerializedFields(a_component, 0);
-		for (Type l_type = a_component.GetType(); l_type != null && l_type.Assembly == typeof(CNguiPage).Assembly; l_type = l_type.BaseType)
+		CFirstScene.InitSerializedFields(a_target, 0);
+		for (Type l_type = a_target.GetType(); l_type != null && l_type.Assembly == typeof(CNguiPage).Assembly; l_type = l_type.BaseType)
 		{
 			foreach (FieldInfo l_field in l_type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
@@ -181,24 +183,57 @@ public static class CPagePrefabs
 				}
 				string l_strOption;
 				a_dictOptions.TryGetValue(l_field.Name, out l_strOption);
+				Dictionary<string, string> l_dictInner = InnerOptions(a_dictOptions, l_field.Name + ".");
 				Type l_fieldType = l_field.FieldType;
 				if (l_strOption != null && l_strOption.StartsWith("[", StringComparison.Ordinal))
 				{
 					int l_iCount = int.Parse(l_strOption.Trim('[', ']'), CultureInfo.InvariantCulture);
-					l_field.SetValue(a_component, Widgets(a_component.gameObject, a_strPath, l_field.Name, l_fieldType, l_iCount, a_iDepth));
+					l_field.SetValue(a_target, Widgets(a_owner, a_strPath, l_field.Name, l_fieldType, l_iCount, a_iDepth));
 				}
-				else if (IsWidget(l_fieldType) && l_field.GetValue(a_component) as UnityEngine.Object == null)
+				else if (IsWidget(l_fieldType) && l_field.GetValue(a_target) as UnityEngine.Object == null)
 				{
-					GameObject l_object = l_strOption == "self" ? a_component.gameObject : Child(a_component.gameObject, a_strPath, l_field.Name);
-					l_field.SetValue(a_component, Widget(l_object, a_strPath + "/" + l_field.Name, l_fieldType, a_iDepth));
+					GameObject l_object = l_strOption == "self" ? a_owner : Child(a_owner, a_strPath, l_field.Name);
+					l_field.SetValue(a_target, Widget(l_object, a_strPath + "/" + l_field.Name, l_fieldType, l_dictInner, a_iDepth));
 				}
-				else if (l_strOption != null)
+				else if (l_strOption != null && l_strOption != "self")
 				{
-					l_field.SetValue(a_component, l_fieldType.IsEnum ? Enum.Parse(l_fieldType, l_strOption)
-						: Convert.ChangeType(l_strOption, l_fieldType, CultureInfo.InvariantCulture));
+					l_field.SetValue(a_target, Value(l_strOption, l_fieldType));
+				}
+
+				string l_strExtra;
+				if (a_dictOptions.TryGetValue(l_field.Name + "+", out l_strExtra))
+				{
+					object l_widget = l_field.GetValue(a_target);
+					GameObject l_object = l_widget as GameObject ?? ((Component)l_widget).gameObject;
+					Type l_extraType = typeof(CNguiPage).Assembly.GetType(l_strExtra) ?? typeof(UIWidget).Assembly.GetType(l_strExtra, true);
+					if (l_object.GetComponent(l_extraType) == null)
+					{
+						l_object.AddComponent(l_extraType);
+					}
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The options that start with a_strPrefix, without it.
+	/// </summary>
+	private static Dictionary<string, string> InnerOptions(Dictionary<string, string> a_dictOptions, string a_strPrefix)
+	{
+		Dictionary<string, string> l_dictInner = new Dictionary<string, string>();
+		foreach (KeyValuePair<string, string> l_option in a_dictOptions)
+		{
+			if (l_option.Key.StartsWith(a_strPrefix, StringComparison.Ordinal))
+			{
+				l_dictInner[l_option.Key.Substring(a_strPrefix.Length)] = l_option.Value;
+			}
+		}
+		return l_dictInner;
+	}
+
+	private static object Value(string a_strValue, Type a_type)
+	{
+		return a_type.IsEnum ? Enum.Parse(a_type, a_strValue) : Convert.ChangeType(a_strValue, a_type, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -218,9 +253,10 @@ public static class CPagePrefabs
 
 	/// <summary>
 	/// The object itself, its transform, or a component of the type on it (NGUI's image button with
-	/// its sprite, an input with its label; a widget of the project's own filled in in turn).
+	/// its sprite and collider, an input with its label, an NGUI widget's values from the options; a
+	/// widget of the project's own filled in in turn).
 	/// </summary>
-	private static object Widget(GameObject a_object, string a_strPath, Type a_type, int a_iDepth)
+	private static object Widget(GameObject a_object, string a_strPath, Type a_type, Dictionary<string, string> a_dictOptions, int a_iDepth)
 	{
 		if (a_type == typeof(GameObject))
 		{
@@ -235,21 +271,51 @@ public static class CPagePrefabs
 		if (l_button != null)
 		{
 			l_button.target = a_object.GetComponent<UISprite>() ?? a_object.AddComponent<UISprite>();
+			if (a_object.GetComponent<BoxCollider>() == null)
+			{
+				a_object.AddComponent<BoxCollider>();
+			}
 		}
 		UIInput l_input = l_component as UIInput;
 		if (l_input != null)
 		{
 			l_input.label = Child(a_object, a_strPath, "Label").AddComponent<UILabel>();
 		}
-		if (l_component.GetType().Assembly == typeof(CNguiPage).Assembly && a_iDepth < c_iMaxDepth)
+		if (l_component.GetType().Assembly == typeof(CNguiPage).Assembly)
 		{
-			Furnish(l_component, a_strPath, new Dictionary<string, string>(), a_iDepth + 1);
+			if (a_iDepth < c_iMaxDepth)
+			{
+				Furnish(l_component, a_object, a_strPath, a_dictOptions, a_iDepth + 1);
+			}
+		}
+		else
+		{
+			foreach (KeyValuePair<string, string> l_option in a_dictOptions)
+			{
+				SetMember(l_component, l_option.Key, l_option.Value);
+			}
 		}
 		return l_component;
 	}
 
 	/// <summary>
-	/// An array or list of a_iCount widgets, each on a child object named after the field and its index.
+	/// A field or property of an NGUI widget (an input's text).
+	/// </summary>
+	private static void SetMember(object a_target, string a_strMember, string a_strValue)
+	{
+		FieldInfo l_field = a_target.GetType().GetField(a_strMember);
+		if (l_field != null)
+		{
+			l_field.SetValue(a_target, Value(a_strValue, l_field.FieldType));
+			return;
+		}
+		PropertyInfo l_property = a_target.GetType().GetProperty(a_strMember);
+		l_property.SetValue(a_target, Value(a_strValue, l_property.PropertyType));
+	}
+
+	/// <summary>
+	/// An array or list of a_iCount widgets (or [Serializable] parts holding widgets), each on a child
+	/// object named after the field and its index.
 	/// </summary>
 	private static object Widgets(GameObject a_parent, string a_strPath, string a_strField, Type a_type, int a_iCount, int a_iDepth)
 	{
@@ -258,14 +324,24 @@ public static class CPagePrefabs
 		for (int i = 0; i < a_iCount; i++)
 		{
 			string l_strName = a_strField + i;
-			object l_widget = Widget(Child(a_parent, a_strPath, l_strName), a_strPath + "/" + l_strName, l_elementType, a_iDepth);
-			if (a_type.IsArray)
+			GameObject l_object = Child(a_parent, a_strPath, l_strName);
+			object l_element;
+			if (IsWidget(l_elementType))
 			{
-				l_list[i] = l_widget;
+				l_element = Widget(l_object, a_strPath + "/" + l_strName, l_elementType, new Dictionary<string, string>(), a_iDepth);
 			}
 			else
 			{
-				l_list.Add(l_widget);
+				l_element = Activator.CreateInstance(l_elementType);
+				Furnish(l_element, l_object, a_strPath + "/" + l_strName, new Dictionary<string, string>(), a_iDepth + 1);
+			}
+			if (a_type.IsArray)
+			{
+				l_list[i] = l_element;
+			}
+			else
+			{
+				l_list.Add(l_element);
 			}
 		}
 		return l_list;

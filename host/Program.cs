@@ -1,7 +1,8 @@
 // The start: `dotnet run --project host [-- --save <folder>]`. Builds the game as the Unity player
-// starts it, runs it to the main menu (at most 60 seconds of game time), then runs the typed commands
-// from standard input (wait, send, quit); at the end of the input it quits. The log is printed as the
-// game writes it, and each state the game FSM enters as "== state: <event>".
+// starts it, runs it to the main menu, or to the daily bonus wheel that waits for the player (at most
+// 60 seconds of game time), then runs the typed commands from standard input (wait, send, quit); at
+// the end of the input it quits. The log is printed as the game writes it, and each state the game FSM
+// is in after a frame or command as "== state: <event>" (every transition is in the log as well).
 using System;
 using System.IO;
 using UnityEngine;
@@ -39,7 +40,14 @@ public static class Program
 			l_game.StateChanged += a_state => Console.WriteLine("== state: " + a_state);
 			Console.WriteLine("== save folder: " + l_game.SaveFolder + ", game server: " + Engine.ServerRedirect);
 
-			if (!l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, c_fStartTimeLimit))
+			// On the first start of a day the daily bonus wheel comes before the main menu and waits for
+			// the player (its page's buttons: OnSkipButtonClicked, or a spin).
+			l_game.RunUntil(() => l_game.CurrentState == CGameState.StateEvents.NGUIMainMenu || l_game.CurrentState == CGameState.StateEvents.NGUIDailyBonus, c_fStartTimeLimit);
+			if (l_game.CurrentState == CGameState.StateEvents.NGUIDailyBonus)
+			{
+				Console.WriteLine("== the daily bonus waits for the player, e.g.: send DailyBonus OnSkipButtonClicked");
+			}
+			else if (l_game.CurrentState != CGameState.StateEvents.NGUIMainMenu)
 			{
 				Console.WriteLine("== the main menu was not reached in " + c_fStartTimeLimit + " s");
 			}

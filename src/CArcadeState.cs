@@ -78,6 +78,7 @@ public class CArcadeState : CGame, IPowerUpSlowDownCallBack, INGUIInGameHudState
         }
         
         GameUIManager.HidePauseMenuPage();
+        GameUIManager.HideInGameHudPage();
         GameUIManager.RemoveAllInGameReferences();
         
         if (m_BallFSM != null)

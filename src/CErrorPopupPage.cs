@@ -123,14 +123,14 @@ public class CErrorPopupPage : CNguiPage,INGUIErrorPopupStateCallBack
     }
     
     /// <summary>
-    /// Continue confirms the HIGH graphics setting: it sets quality index 1, refreshes the settings
+    /// Continue confirms the HIGH graphics setting: it sets quality index 2, refreshes the settings
     /// page, applies it, closes this popup and shows settings again.
     /// </summary>
     public void ContinueButtonClicked()
     {
         CGameSoundManager.GetSoundManagerInstance().PlayDefaultMenuButtonSound();
         IXVANIAFlurryAnalyticsManager.LogEvent(CGameData.s_eFlurryEvent.GRAPHICS_HIGH.ToString(), true);
-        GameUIManager.QualitySelected = 1;
+        GameUIManager.QualitySelected = 2;
 
         // The settings page is assumed to be in the active list. If it is not, the cast gives null
         // and the next line throws.

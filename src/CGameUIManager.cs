@@ -1909,6 +1909,8 @@ public class CGameUIManager : CUIManager
         else
         {
             LORROTEC.CLog.Add("DailyBonusToMainMenu  RedirectToMainMenu : ");
+            // Pages still shown from before the sync (the loading page, a match's HUD) go first.
+            SuperstarGameFSM.DeleteAllPagesBeforeReturningToMainMenu();
             SuperstarGameFSM.RedirectToMainMenu();
         }
             

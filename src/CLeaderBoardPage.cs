@@ -254,8 +254,6 @@ public class CLeaderBoardPage : CNguiPage
             }
 		   dragPanel.ResetPosition();
            RootGrid.repositionNow = true;
-         // Turned on even when the list is empty, which undoes the hiding above.
-         m_highscoreLabel.gameObject.active = true;
          // With five or more rows the list can scroll, so only the down arrow shows at the top.
          if(m_leaderBoardDataList.Count >= 5)
             {

@@ -269,9 +269,7 @@ public class CMainMenuPage : CNguiPage
     {
         GameUIManager.DestroyOpponenet3DModel();
         m_OriginalCenterPos = m_centerPanel.transform.position;
-        // m_LocalCenterPos is taken from the mode panel, not the centre panel, so setToOriginal
-        // puts the centre panel at the mode panel's local position.
-        m_LocalCenterPos = m_modeCenterPanel.transform.localPosition;
+        m_LocalCenterPos = m_centerPanel.transform.localPosition;
 
         m_OriginalModeCenterPos = m_modeCenterPanel.transform.position;
         m_LocalModeCenterPos = m_modeCenterPanel.transform.localPosition;

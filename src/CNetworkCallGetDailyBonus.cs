@@ -27,7 +27,7 @@ public class CNetworkCallGetDailyBonus : CNetworkHandler
 		
 		if (a_internetAvialble == true) 
 		{
-
+			NetworkManager.DeleteNetworkCall ((CNetworkHandler) this);
 			OfflineDailyBonusFlow(); // Default Daily Bonus Flow
 		} 
 		else 

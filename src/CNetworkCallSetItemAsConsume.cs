@@ -34,7 +34,7 @@ public class CNetworkCallSetItemAsConsume : CNetworkHandler
         if (a_internetAvialble)
         {
             // A single item (m_itemID) is sent when no list was given.
-            if (m_listOfItemIDs == null) SetItemAsConsume(NetworkManager.UserID, m_itemID);
+            if (m_listOfItemIDs == null || m_listOfItemIDs.Count == 0) SetItemAsConsume(NetworkManager.UserID, m_itemID);
             else SetItemAsConsumeBulk(NetworkManager.UserID, m_listOfItemIDs);
         }
         else

@@ -30,7 +30,7 @@ public class CNetworkCallSetItemAsEquipped : CNetworkHandler
         if (a_internetAvialble)
         {
             // A single item (m_itemID) is sent when no list was given.
-            if (m_listOfItemIDs == null) SetItemAsEquipped(NetworkManager.UserID, m_itemID);
+            if (m_listOfItemIDs == null || m_listOfItemIDs.Count == 0) SetItemAsEquipped(NetworkManager.UserID, m_itemID);
             else SetItemAsEquippedBulk(NetworkManager.UserID, m_listOfItemIDs);
         }
         else

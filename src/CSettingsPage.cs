@@ -1063,10 +1063,10 @@ public class CSettingsPage : CNguiPage
 			CGameData.s_TimerOption = CGameData.s_eTimerOption.Option1;
 			break;
 		case "Option_2":
-			CGameData.s_TimerOption = CGameData.s_eTimerOption.Option1;
+			CGameData.s_TimerOption = CGameData.s_eTimerOption.Option2;
 			break;
 		case "Option_3":
-			CGameData.s_TimerOption = CGameData.s_eTimerOption.Option1;
+			CGameData.s_TimerOption = CGameData.s_eTimerOption.Option3;
 			break;
 		}
 	}

@@ -94,8 +94,7 @@ public class CTipScreenPage : CNguiPage
         AssignColor(m_background, ref m_BackgroundColor);
         AssignColor(m_powerbooster, ref m_PowerboosterColor);
         AssignColor(m_slomo, ref m_SlomoColor);
-        // Passes m_splitter with the power booster colour, so m_SplitterColor is never written.
-        AssignColor(m_splitter,ref m_PowerboosterColor);
+        AssignColor(m_splitter,ref m_SplitterColor);
         AssignColor(m_timingbooster, ref m_TimingboosterColor);
         AssignColor(m_magnet, ref m_MagnetColor);
     }

@@ -390,7 +390,7 @@ public class SinglePlayerResultPage : CNguiPage
 		yield return new WaitForSeconds(a_wait);
 		a_bubble.Play(false);
 		yield return new WaitForSeconds(a_reversetime);
-		NGUITools.SetActive(a_bubble.gameObject, true);
+		NGUITools.SetActive(a_bubble.gameObject, false);
 		CGameSoundManager.GetSoundManagerInstance().PlaySound(SoundType.result_bubble_pop);
 	}
 

@@ -63,10 +63,14 @@ public class StartTests
 		{
 			using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j2")))
 			{
-				Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, 60f), "last state: " + l_game.CurrentState);
+				// A new player gets the day-1 bonus wheel, which waits for the player: skipping it
+				// leads on to the main menu.
+				Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 60f), "last state: " + l_game.CurrentState);
+				Assert.True(l_game.Send("DailyBonus", "OnSkipButtonClicked", null));
+				Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, 5f), "last state: " + l_game.CurrentState);
 
 				Assert.Equal("NGUISplash", l_lstTransitions[0]);
-				AssertInOrder(l_lstTransitions, "NGUISplash", "NGUILoading", "NGUIMode", "NGUIGuestLogin", "NGUILoading", "NGUIMainMenu");
+				AssertInOrder(l_lstTransitions, "NGUISplash", "NGUILoading", "NGUIMode", "NGUIGuestLogin", "NGUILoading", "NGUIDailyBonus", "NGUIMainMenu");
 				// The guest the server registered is the player.
 				Assert.NotEqual(0, l_game.GameFSM.UserID);
 				Assert.NotNull(l_game.Server.User(l_game.GameFSM.UserID));
@@ -75,6 +79,25 @@ public class StartTests
 		finally
 		{
 			Engine.LogWritten -= l_log;
+		}
+	}
+
+	[Fact]
+	public void J2_TheMainMenusArcadeButtonTypedAtTheStartOpensTheGame()
+	{
+		using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j2-arcade")))
+		{
+			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 60f), "last state: " + l_game.CurrentState);
+			l_game.Execute("send DailyBonus OnSkipButtonClicked");
+			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, 5f), "last state: " + l_game.CurrentState);
+
+			Assert.True(l_game.Execute("send NGUIMainMenu OnArcadeButtonClicked"));
+
+			// CGameUIManager.OpenGame ran: the arcade match is the one started, behind the tip screen.
+			Assert.Equal(CGameState.StateEvents.LimitedBall, l_game.GameFSM.m_GameModeLastStarted);
+			Assert.Equal(CNGUITipScreenPageHandler.ETipScreenType.InGame, l_game.GameFSM.m_TipScreenType);
+			Assert.Equal(CGameFSM.ECurrentGameMode.SinglePlayer, l_game.GameFSM.CurrentGameMode);
+			Assert.False(l_game.Execute("quit"));
 		}
 	}
 
@@ -111,6 +134,20 @@ public class CProbeState : CGameState
 	public bool m_bCurrentAtEnter;
 	public int m_iEntered;
 	public StateEvents m_nextFromEnter = StateEvents.None;
+	public int m_iBackPressed;
+	public int m_iUpdates;
+
+	public override void DeviceBackButtonPressed()
+	{
+		base.DeviceBackButtonPressed();
+		m_iBackPressed++;
+	}
+
+	public override void GameUpdate(float a_fDeltaTime)
+	{
+		base.GameUpdate(a_fDeltaTime);
+		m_iUpdates++;
+	}
 
 	public override void OnEnter()
 	{
@@ -174,6 +211,25 @@ public class GameFSMRuleTests
 		Assert.Same(l_splash, l_fsm.CurrentState);
 		Assert.Equal(1, l_splash.m_iEntered);
 		Assert.Null(l_fsm.GetStateByTransitionEvent<CGameState>(CGameState.StateEvents.NGUITutorial));
+	}
+
+	[Fact]
+	public void TheFirstFrameEntersTheInitialStateWhichThenGetsUpdatesAndTheBackKey()
+	{
+		CProbeState l_splash, l_mode;
+		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
+
+		Engine.Step(0.1f);
+		Assert.Same(l_splash, l_fsm.CurrentState);
+		Engine.Step(0.1f);
+		Assert.Equal(2, l_splash.m_iUpdates);
+		Assert.Equal(0, l_splash.m_iBackPressed);
+
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step(0.1f);
+		Engine.Step(0.1f);
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.Equal(1, l_splash.m_iBackPressed);
 	}
 
 	[Fact]

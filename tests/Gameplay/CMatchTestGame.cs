@@ -126,7 +126,8 @@ internal static class CMatchTestGame
 
 	/// <summary>
 	/// One ball from the pull to its end: released in the perfect zone when a_bSwing, else left
-	/// alone; then the score page's part (SetNormalStateAfterRunShown) readies the next ball.
+	/// alone; the ball is scored and the score page, once it has shown the score, readies the next
+	/// ball itself (SetNormalStateAfterRunShown) and goes.
 	/// </summary>
 	public static void PlayBall(Bootstrap a_game, bool a_bSwing, float a_fPower = 0.6f)
 	{
@@ -136,12 +137,23 @@ internal static class CMatchTestGame
 			ReleaseAt(a_game, c_fPerfectZ);
 		}
 		a_game.RunUntil(() => BallState == CBallState.StateEvents.BallPause || IsScored(), 8f);
-		a_game.Wait(0.6f);
+		if (!a_game.RunUntil(() => ScorePage != null, 2f))
+		{
+			throw new InvalidOperationException("the ball was not scored");
+		}
 		if (!a_bSwing)
 		{
 			Release(a_game);
 		}
-		GameUIManager.SetNormalStateAfterRunShown();
+		if (!a_game.RunUntil(() => ScorePage == null && BallState == CBallState.StateEvents.Idle, 4f))
+		{
+			throw new InvalidOperationException("the score page did not ready the next ball");
+		}
+	}
+
+	private static CNguiPage ScorePage
+	{
+		get { return GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.Score); }
 	}
 
 	private static bool IsScored()

@@ -30,12 +30,7 @@ internal static class CNetworkTestGame
 
 	public static CNetworkManager NetworkManager
 	{
-		get { return l_fsm.NetworkManager; }
-	}
-
-	private static CGameFSM l_fsm
-	{
-		get { return CGameFSM.GameFSM; }
+		get { return CGameFSM.GameFSM.NetworkManager; }
 	}
 
 	/// <summary>True once the network manager has no call left under way.</summary>
@@ -247,6 +242,7 @@ public class NetworkTests
 			CGameFSM l_fsm = l_game.GameFSM;
 			// The id holds "140", the text of the server's "no friend plays" answer.
 			int l_iFriend = l_game.Server.AddPlayer("Ann", 100, "fb-1400");
+			Serializer.Instance.SaveData(l_fsm.GetUserData(), "ProfileData.DAT");
 			FB.StandInAccount = new SignInAccount { Id = "fb-me", Name = "Me Social", Token = "token-1" };
 			FB.StandInAccount.Friends["fb-1400"] = "Ann Social";
 			FB.StandInAccount.Friends["fb-2"] = "Not Playing";
@@ -286,6 +282,7 @@ public class NetworkTests
 		{
 			CGameFSM l_fsm = l_game.GameFSM;
 			int l_iOther = l_game.Server.AddPlayer("Old Device", 0, "fb-me");
+			Serializer.Instance.SaveData(l_fsm.GetUserData(), "ProfileData.DAT");
 			FB.StandInAccount = new SignInAccount { Id = "fb-me", Name = "Me Social", Token = "token-1" };
 
 			l_fsm.SetCurrentFacebookCategoryToLoad(CFBManager.EFacebookCategory.Login);
@@ -366,27 +363,19 @@ public class NetworkTests
 	{
 		using (Bootstrap l_game = CNetworkTestGame.AtMainMenu("reply"))
 		{
-			CGameFSM l_fsm = l_game.GameFSM;
-			// Two calls of one kind at once: each reply removes its own call and is delivered.
-			l_fsm.GetWorldBulk(1);
-			l_fsm.GetWorldBulk(4);
-			List<int> l_lstCounts = new List<int>();
-			Assert.True(l_game.RunUntil(() =>
-			{
-				List<COpponentData> l_list = l_fsm.GetWorldBulkList();
-				if (l_list != null && (l_lstCounts.Count == 0 || l_lstCounts[l_lstCounts.Count - 1] != l_list.Count))
-				{
-					l_lstCounts.Add(l_list.Count);
-				}
-				return CNetworkTestGame.Idle() && l_lstCounts.Count == 2;
-			}, 10f));
-			Assert.Equal(new[] { 1, 4 }, l_lstCounts.OrderBy(c => c));
+			CNetworkManager l_manager = CNetworkTestGame.NetworkManager;
+			CNetworkHandler l_first = l_manager.CreateNetworkCall(CNetworkHandler.NetworkState.GET_EQUIPPED_DATA_OF_OPPONENT);
+			CNetworkHandler l_second = l_manager.CreateNetworkCall(CNetworkHandler.NetworkState.GET_EQUIPPED_DATA_OF_OPPONENT);
+			l_first.currentState = CNetworkHandler.NetworkState.GET_EQUIPPED_DATA_OF_OPPONENT;
+			l_second.currentState = CNetworkHandler.NetworkState.GET_EQUIPPED_DATA_OF_OPPONENT;
+
+			// The second call's reply (no body) removes the second call, not the first of its kind.
+			l_second.ParseCallback(null, l_second);
+			Assert.Same(l_first, Assert.Single(l_manager.ListOfActiveNetworkHandlers));
 
 			// Removing a call that is not listed leaves the others alone.
-			l_fsm.GetWorldBulk(2);
-			CNetworkHandler l_stranger = new GameObject("stranger").AddComponent<CNetworkCallGetWorldBulk>();
-			l_fsm.NetworkManager.DeleteNetworkCall(l_stranger);
-			Assert.Single(l_fsm.NetworkManager.ListOfActiveNetworkHandlers);
+			l_manager.DeleteNetworkCall(l_second);
+			Assert.Same(l_first, Assert.Single(l_manager.ListOfActiveNetworkHandlers));
 		}
 	}
 

@@ -16,7 +16,11 @@ internal sealed class CPagesTestGame : IDisposable
 
 	private readonly Action<string> m_log;
 
-	public CPagesTestGame(string a_strName, bool a_bServer = true)
+	/// <summary>
+	/// A new game; a_bTutorialDone: a player past the tutorial (else a new one, whose first match is
+	/// the in-game tutorial). No frame has run yet.
+	/// </summary>
+	public CPagesTestGame(string a_strName, bool a_bTutorialDone = true, bool a_bServer = true)
 	{
 		Errors = new List<string>();
 		m_log = a_strText =>
@@ -28,8 +32,14 @@ internal sealed class CPagesTestGame : IDisposable
 		};
 		Engine.LogWritten += m_log;
 		Game = Bootstrap.Start(CTestSaveFolder.New(a_strName), a_bServer);
-		// Idempotent: the first scene's builder furnishes the page prefabs too.
-		CPagePrefabs.Build(CFirstScene.DefaultDataFolder);
+		PlayerPrefs.SetInt("TutorialStatus", a_bTutorialDone ? 2 : 0);
+		CGameData.LastTutorialScreen = CGameData.eTutorialScreens.IdleState;
+		CGameData.JustPurchasedInTutorial = false;
+		// The opponent's batsman prefab: the first scene does not give one yet (reported).
+		if (Game.GameFSM.m_BatsmanPerfabForOpponent == null)
+		{
+			Game.GameFSM.m_BatsmanPerfabForOpponent = Game.GameFSM.m_BatsmanPerfab;
+		}
 	}
 
 	public CGameUIManager UI
@@ -64,6 +74,33 @@ internal sealed class CPagesTestGame : IDisposable
 	{
 		Assert.True(Game.RunUntilState(a_state, a_fMaxSeconds), "state " + State + " instead of " + a_state + "; errors: " + string.Join("\n", Errors));
 		Game.Wait(a_fSettle);
+	}
+
+	/// <summary>
+	/// From the start (or a sync) to the main menu, skipping the daily bonus wheel when it comes.
+	/// </summary>
+	public void ToMainMenu()
+	{
+		RunUntil(() => State == CGameState.StateEvents.NGUIDailyBonus || State == CGameState.StateEvents.NGUIMainMenu, "main menu or daily bonus", 60f);
+		if (State == CGameState.StateEvents.NGUIDailyBonus)
+		{
+			Game.Wait(0.2f);
+			Press(CNguiPage.ENguiPageType.DailyBonus, "OnSkipButtonClicked");
+		}
+		RunTo(CGameState.StateEvents.NGUIMainMenu, 5f, 0f);
+		// The menu's opening animation ends with its buttons free (HideFaltuObject).
+		RunUntil(() => Page<CMainMenuPage>(CNguiPage.ENguiPageType.MainMenu).cangoback, "main menu animation", 5f);
+	}
+
+	/// <summary>
+	/// The device's back key, read by the game FSM on the next frame.
+	/// </summary>
+	public void BackKey()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		Game.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Game.Step();
 	}
 
 	public void RunUntil(Func<bool> a_condition, string a_strWhat, float a_fMaxSeconds = 20f)

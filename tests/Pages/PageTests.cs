@@ -1,0 +1,385 @@
+// J3, J4, J5 and J36 to J40 of the jobs: the pages as the start builds them (their handler prefabs and
+// additive scenes from Data/Pages.txt), pressed through their button methods, reaching their states.
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class PageTests
+{
+	private static CPagesTestGame AtMainMenu(string a_strName, bool a_bTutorialDone = true)
+	{
+		CPagesTestGame l_game = new CPagesTestGame(a_strName, a_bTutorialDone);
+		l_game.ToMainMenu();
+		return l_game;
+	}
+
+	/// <summary>
+	/// Play, then Arcade: the tip screen, then the arcade match with its HUD.
+	/// </summary>
+	private static void StartArcade(CPagesTestGame a_game)
+	{
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnArcadeButtonClicked");
+		a_game.RunTo(CGameState.StateEvents.LimitedBall, 5f, 0f);
+		a_game.RunUntil(() => a_game.Shown(CNguiPage.ENguiPageType.InGameHud) && !a_game.Shown(CNguiPage.ENguiPageType.TipScreen), "HUD without tip screen", 10f);
+	}
+
+	[Fact]
+	public void J3_AHandlersTemplatesAreShownAndHiddenByTypeAndGoWithTheirState()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j3-pages"))
+		{
+			CGameUIManager l_ui = l_game.UI;
+			CMainMenuPage l_menu = l_game.Page<CMainMenuPage>(CNguiPage.ENguiPageType.MainMenu);
+			// A clone of the handler's template, named after its type, under the pages' root,
+			// joined to its state.
+			Assert.Equal("MainMenu", l_menu.name);
+			Assert.Same(l_ui.m_RootOfAllPage.transform, l_menu.transform.parent);
+			Assert.DoesNotContain(l_menu, l_ui.m_lstNguiPages);
+			Assert.Contains(l_ui.m_lstNguiPages, a_page => a_page.m_NguiPageType == CNguiPage.ENguiPageType.MainMenu);
+			Assert.Same(l_game.FSM.CurrentState, l_menu.INGUIMainMenuStateCallBack);
+
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnSettingsButtonClicked");
+			l_game.Game.Step();
+
+			Assert.Equal(CGameState.StateEvents.NGUISettings, l_game.State);
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.MainMenu));
+			Assert.True(l_menu == null);
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.Settings));
+			// The main menu's handler went with its state, and its templates with it.
+			Assert.DoesNotContain(l_ui.m_lstNguiPages, a_page => a_page.m_NguiPageType == CNguiPage.ENguiPageType.MainMenu);
+			Assert.Contains(l_ui.m_lstNguiPages, a_page => a_page.m_NguiPageType == CNguiPage.ENguiPageType.Settings);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J3_AnAdditiveOverlayIsListedAndTheBackKeyClosesIt()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j3-overlay"))
+		{
+			l_game.UI.ShowQuitGame();
+			l_game.Game.Step();
+
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.QuitGame));
+			Assert.Equal(new[] { CGameUIManager.AdditiveTagName.QuitGame }, l_game.UI.m_lstAdditivePages.ToArray());
+			Assert.Single(GameObject.FindGameObjectsWithTag("QuitGame"));
+
+			l_game.BackKey();
+
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.QuitGame));
+			Assert.Empty(l_game.UI.m_lstAdditivePages);
+			Assert.Empty(GameObject.FindGameObjectsWithTag("QuitGame"));
+			// The overlay's own templates went with its scene.
+			Assert.DoesNotContain(l_game.UI.m_lstNguiPages, a_page => a_page.m_NguiPageType == CNguiPage.ENguiPageType.QuitGame);
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.MainMenu));
+			Assert.Equal(CGameState.StateEvents.NGUIMainMenu, l_game.State);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J4_ArcadeGoesThroughTheTipScreenIntoTheMatchAndItsEndBackToTheMainMenu()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j4"))
+		{
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnArcadeButtonClicked");
+
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.TipScreen));
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.MainMenu));
+			Assert.Equal(CGameData.eGameSessionTimer.balls30, CGameData.s_GameSessionTimer);
+			l_game.RunTo(CGameState.StateEvents.LimitedBall, 5f, 0f);
+			Assert.Equal(CGameFSM.ECurrentGameMode.SinglePlayer, l_game.FSM.CurrentGameMode);
+			l_game.RunUntil(() => !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "the tip screen faded out", 10f);
+			CInGameHudPage l_hud = l_game.Page<CInGameHudPage>(CNguiPage.ENguiPageType.InGameHud);
+			Assert.NotNull(l_hud);
+			Assert.Same(l_game.FSM.CurrentState, l_hud.m_INGUIInGameHudStateCallBack);
+			Assert.Same(l_hud, l_game.UI.m_InGameHudPage);
+
+			// The session's end: the result screen, and its OK back to the main menu.
+			l_game.FSM.GetCurrentGameMode().SetValuesForGameEnd();
+			l_game.RunTo(CGameState.StateEvents.NGUISinglePlayerResult, 5f);
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.InGameHud));
+			// Its store bubble pops up and, after its time, goes again.
+			SinglePlayerResultPage l_result = l_game.Page<SinglePlayerResultPage>(CNguiPage.ENguiPageType.SinglePlayerResult);
+			Assert.True(l_result.m_storebubble.gameObject.activeSelf);
+			l_game.Game.Wait(l_result.bubbleWaitTime + 0.6f);
+			Assert.False(l_result.m_storebubble.gameObject.activeSelf);
+			l_game.Press(CNguiPage.ENguiPageType.SinglePlayerResult, "OnOkButtonClicked");
+			l_game.ToMainMenu();
+
+			Assert.Equal(new[] { "CommonBackground", "MainMenu" }, ActivePages(l_game));
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J4_TheMenuStaysUntilTheTipScreenHasFadedIn()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j4-fade"))
+		{
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnInfiniteButtonClicked");
+			CTipScreenPage l_tip = l_game.Page<CTipScreenPage>(CNguiPage.ENguiPageType.TipScreen);
+
+			// 0.5 s of fade in (m_timer).
+			l_game.Game.Wait(0.4f);
+			Assert.Equal(CGameState.StateEvents.NGUIMainMenu, l_game.State);
+			Assert.True(l_tip._alpha < 1f);
+			l_game.Game.Wait(0.3f);
+			Assert.Equal(CGameState.StateEvents.Endless, l_game.State);
+			Assert.Equal(CGameData.eGameSessionTimer.wickets5, CGameData.s_GameSessionTimer);
+			Assert.Equal(CTipScreenPage.EFadeState.FadeInComplete, l_tip.m_currentFadeState);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J5_PauseResumeAndQuitToTheMainMenu()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j5"))
+		{
+			StartArcade(l_game);
+
+			l_game.Press(CNguiPage.ENguiPageType.InGameHud, "PauseButtonPressed");
+			l_game.Game.Step();
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.PauseMenu));
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Equal(0f, AudioListener.volume);
+
+			l_game.Press(CNguiPage.ENguiPageType.PauseMenu, "OnResumeButtonClicked");
+			l_game.Game.Step();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.PauseMenu));
+			Assert.Empty(l_game.UI.m_lstAdditivePages);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(1f, AudioListener.volume);
+
+			l_game.Press(CNguiPage.ENguiPageType.InGameHud, "PauseButtonPressed");
+			l_game.Game.Step();
+			l_game.Press(CNguiPage.ENguiPageType.PauseMenu, "OnQuitGameButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIMainMenu, 5f);
+
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(CGameFSM.ECurrentGameMode.None, l_game.FSM.CurrentGameMode);
+			Assert.Equal(new[] { "CommonBackground", "MainMenu" }, ActivePages(l_game));
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J5_TheQuitGameScreenContinuesOrQuits()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j5-quit"))
+		{
+			CDownloadManager l_downloads = LORROTEC.CGameManager.GetInstance<CDownloadManager>();
+			l_game.UI.ShowQuitGame();
+			l_game.Game.Step();
+			l_game.Press(CNguiPage.ENguiPageType.QuitGame, "OnContinueButtonClicked");
+			l_game.Game.Step();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.QuitGame));
+
+			l_game.UI.ShowQuitGame();
+			l_game.Game.Step();
+			l_downloads.dictAssetBundleRefs["bundle0"] = new CDownloadedAssetBundleRef(null, 0, CDownloadedAssetBundleRef.EBundleType.EquipItem);
+			l_game.Press(CNguiPage.ENguiPageType.QuitGame, "OnQuitButtonClicked");
+
+			// Leaving the game unloads what was downloaded; the rest is the phone's (home key).
+			Assert.Empty(l_downloads.dictAssetBundleRefs);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J36_SettingsChangeSoundGraphicsRadarAndTutorialAndCloseToTheMainMenu()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j36"))
+		{
+			try
+			{
+				l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnSettingsButtonClicked");
+				l_game.Game.Step();
+				CSettingsPage l_settings = l_game.Page<CSettingsPage>(CNguiPage.ENguiPageType.Settings);
+				Assert.Same(l_game.FSM.CurrentState, l_settings.m_INGUISettingsStateCallBack);
+
+				CGameSoundManager l_sound = LORROTEC.CGameManager.GetInstance<CGameSoundManager>();
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "SoundButtonClicked");
+				Assert.False(l_sound.m_PlaySound);
+				Assert.Equal("OFF", l_settings.m_LblSound.text);
+
+				// High quality asks first, on the graphics warning popup.
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "QLowButtonClicked");
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "QHighButtonClicked");
+				l_game.Game.Step();
+				Assert.False(l_settings.gameObject.activeSelf);
+				Assert.Equal(0, l_game.UI.QualitySelected);
+				l_game.Press(CNguiPage.ENguiPageType.ErrorPopUp, "ContinueButtonClicked");
+				l_game.Game.Step();
+				Assert.Equal(2, l_game.UI.QualitySelected);
+				Assert.True(l_settings.gameObject.activeSelf);
+				Assert.False(l_game.Shown(CNguiPage.ENguiPageType.ErrorPopUp));
+
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "OnRadarTypeSelectionChange", "Option_3");
+				Assert.Equal(CGameData.s_eTimerOption.Option3, CGameData.s_TimerOption);
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "OnTutorialOnOffClicked");
+				Assert.Equal(CGameData.eTutorialStatus.Completed, CGameData.TutorialStatus);
+				Assert.Equal("TURN ON", l_settings.m_LblTutorialOnOff.text);
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "OnTutorialOnOffClicked");
+				Assert.Equal(CGameData.eTutorialStatus.InGameTutorial, CGameData.TutorialStatus);
+
+				l_game.Press(CNguiPage.ENguiPageType.Settings, "OnCloseSettingsPanel");
+				l_game.RunTo(CGameState.StateEvents.NGUIMainMenu, 2f, 0f);
+				Assert.False(l_game.Shown(CNguiPage.ENguiPageType.Settings));
+				l_game.AssertNoErrors();
+			}
+			finally
+			{
+				CGameData.s_TimerOption = CGameData.s_eTimerOption.Option1;
+			}
+		}
+	}
+
+	[Fact]
+	public void J37_TheTutorialMatchsStopButtonGivesTheRewardAndLeadsToTheStoreTutorial()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j37", false))
+		{
+			CUserData l_user = l_game.FSM.GetUserData();
+			int l_iCoins = l_user.Coins;
+			int l_iCash = l_user.Cash;
+
+			// A new player's Play goes straight into the tutorial match.
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.Endless, 5f, 0f);
+			Assert.Equal(CGameFSM.CurrentChallengeMode.Tutorial, l_game.FSM.m_currentChallengeMode);
+			l_game.RunUntil(() => l_game.Shown(CNguiPage.ENguiPageType.InGameHud) && !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "the tutorial match's HUD", 10f);
+
+			// Its pause button is the tutorial's stop.
+			l_game.Press(CNguiPage.ENguiPageType.InGameHud, "PauseButtonPressed");
+			l_game.Game.Step();
+			CTutorialEndScreen l_end = l_game.Page<CTutorialEndScreen>(CNguiPage.ENguiPageType.TutorialEndScreen);
+			Assert.False(l_end.m_ContinueBtn.gameObject.activeSelf);
+			l_game.Game.Wait(2.1f);
+			Assert.True(l_end.m_ContinueBtn.gameObject.activeSelf);
+			l_game.Press(CNguiPage.ENguiPageType.TutorialEndScreen, "OnContinueBtnClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIMainMenu, 5f);
+
+			Assert.Equal(l_iCoins + 3200, l_user.Coins);
+			Assert.Equal(l_iCash + 100, l_user.Cash);
+			Assert.Equal(CGameData.eTutorialStatus.StoreTutorial, CGameData.TutorialStatus);
+			Assert.Equal(1, PlayerPrefs.GetInt("TutorialStatus"));
+			// In the store tutorial Play waits; the store is the way on.
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			Assert.Equal(CGameState.StateEvents.NGUIMainMenu, l_game.State);
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.TipScreen));
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J38_TheSendChallengeScreenSendsTheMatchScoreToTheOpponent()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j38"))
+		{
+			StartChallenge(l_game);
+			l_game.FSM.GetCurrentGameMode().m_TotalScore = 42;
+			l_game.FSM.GetCurrentGameMode().SetValuesForGameEnd();
+			l_game.RunTo(CGameState.StateEvents.NGUISendChallenge, 5f);
+			CSendChallengePage l_page = l_game.Page<CSendChallengePage>(CNguiPage.ENguiPageType.SendChallenge);
+			Assert.Same(l_game.FSM.CurrentState, l_page.m_INGUISendChallengeStateCallBack);
+			int l_iOpponent = l_game.FSM.GetOpponentData().iID;
+
+			l_game.Press(CNguiPage.ENguiPageType.SendChallenge, "OnSendChallengeButtonClicked");
+			l_game.ToMainMenu();
+
+			GameServer.ServerChallenge l_challenge = Assert.Single(l_game.Game.Server.Challenges);
+			Assert.Equal(l_game.FSM.UserID, l_challenge.Uid);
+			Assert.Equal(l_iOpponent, l_challenge.OppUid);
+			Assert.Equal(42, l_challenge.Target);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J39_TheObjectiveScreenLeadsToFriendSelectionAndBackAndIntoTheMatch()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j39"))
+		{
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnMultiPlayerButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIObjective, 5f);
+			Assert.Equal(CGameFSM.CurrentChallengeMode.Create, l_game.FSM.m_currentChallengeMode);
+			Assert.Same(l_game.FSM.CurrentState, l_game.Page<CObjectivePage>(CNguiPage.ENguiPageType.Objective).m_INGUIObjectiveStateCallBack);
+
+			l_game.Press(CNguiPage.ENguiPageType.Objective, "OnCustomMatchButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIFriendList, 5f);
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.Objective));
+			Assert.Same(l_game.FSM.CurrentState, l_game.Page<CFriendSelectionPage>(CNguiPage.ENguiPageType.FriendsList).m_INGUIFriendSelectionStateCallBack);
+			l_game.Press(CNguiPage.ENguiPageType.FriendsList, "OnBackButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIObjective, 5f);
+
+			l_game.Press(CNguiPage.ENguiPageType.Objective, "OnContinueButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.LimitedBall, 5f);
+			Assert.Equal(CGameState.StateEvents.LimitedBall, l_game.FSM.m_GameModeLastStarted);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J40_TheProfileCardShowsThePlayerAndItsBackReturnsToTheMainMenu()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j40"))
+		{
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnAchievmentButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIProfileCard, 2f, 0.1f);
+			CProfileCard l_card = l_game.Page<CProfileCard>(CNguiPage.ENguiPageType.ProfileCard);
+			Assert.Same(l_game.FSM.CurrentState, l_card.m_INGUIProfileCardStateCallBack);
+			Assert.Equal(l_game.FSM.XPObject.GetCurrentLevel().ToString(), l_card.m_levelValueLabel.text);
+
+			l_game.BackKey();
+			l_game.RunTo(CGameState.StateEvents.NGUIMainMenu, 2f, 0f);
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.ProfileCard));
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.MainMenu));
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void AnEmptyLeaderboardSaysSoWithoutItsHeader()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("leaderboard"))
+		{
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnLeaderboardButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUILeaderBoard, 2f, 0f);
+			CLeaderBoardPage l_page = l_game.Page<CLeaderBoardPage>(CNguiPage.ENguiPageType.LeaderBoard);
+			l_game.RunUntil(() => l_page.m_norecordlabel.enabled, "the leaderboard's answer");
+
+			Assert.Empty(l_game.FSM.GetLeaderBoardDataList());
+			Assert.Equal("No Record Found", l_page.m_norecordlabel.text);
+			Assert.False(l_page.m_highscoreLabel.gameObject.activeSelf);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	/// <summary>
+	/// Play, then Multiplayer: the objective screen against a world player, then its start.
+	/// </summary>
+	private static void StartChallenge(CPagesTestGame a_game)
+	{
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnMultiPlayerButtonClicked");
+		a_game.RunTo(CGameState.StateEvents.NGUIObjective, 5f);
+		a_game.Press(CNguiPage.ENguiPageType.Objective, "OnContinueButtonClicked");
+		a_game.RunTo(CGameState.StateEvents.LimitedBall, 5f);
+	}
+
+	private static string[] ActivePages(CPagesTestGame a_game)
+	{
+		List<string> l_lst = new List<string>();
+		foreach (CNguiPage l_page in a_game.UI.m_listOfActiveNguiPages)
+		{
+			l_lst.Add(l_page.name);
+		}
+		return l_lst.ToArray();
+	}
+}
