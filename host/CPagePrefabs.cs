@@ -167,7 +167,7 @@ public static class CPagePrefabs
 	/// widget or object field, n of them for an array or list the options size; the option's value
 	/// for a plain field; other fields as Unity's serializer leaves them. Links to the scene
 	/// (managers, states, pages, network handlers) stay null, as a prefab cannot hold them. Options:
-	/// "field" (self, [n], a value), "field+" (one more component on the field's object) and
+	/// "field" (self, asset, [n], a value), "field+" (one more component on the field's object) and
 	/// "field.…" (the options of the field's widget).
 	/// </summary>
 	private static void Furnish(object a_target, GameObject a_owner, string a_strPath, Dictionary<string, string> a_dictOptions, int a_iDepth)
@@ -192,10 +192,11 @@ public static class CPagePrefabs
 				}
 				else if (IsWidget(l_fieldType) && l_field.GetValue(a_target) as UnityEngine.Object == null)
 				{
-					GameObject l_object = l_strOption == "self" ? a_owner : Child(a_owner, a_strPath, l_field.Name);
+					GameObject l_object = l_strOption == "self" ? a_owner
+						: l_strOption == "asset" ? (GameObject)Resources.Load(a_strPath + "/" + l_field.Name) : Child(a_owner, a_strPath, l_field.Name);
 					l_field.SetValue(a_target, Widget(l_object, a_strPath + "/" + l_field.Name, l_fieldType, l_dictInner, a_iDepth));
 				}
-				else if (l_strOption != null && l_strOption != "self")
+				else if (l_strOption != null && l_strOption != "self" && l_strOption != "asset")
 				{
 					l_field.SetValue(a_target, Value(l_strOption, l_fieldType));
 				}
@@ -231,8 +232,20 @@ public static class CPagePrefabs
 		return l_dictInner;
 	}
 
+	/// <summary>
+	/// A number, true/false, a word, an enum name, or words separated by commas for a list or array
+	/// of words.
+	/// </summary>
 	private static object Value(string a_strValue, Type a_type)
 	{
+		if (a_type == typeof(List<string>))
+		{
+			return new List<string>(a_strValue.Split(','));
+		}
+		if (a_type == typeof(string[]))
+		{
+			return a_strValue.Split(',');
+		}
 		return a_type.IsEnum ? Enum.Parse(a_type, a_strValue) : Convert.ChangeType(a_strValue, a_type, CultureInfo.InvariantCulture);
 	}
 
@@ -299,14 +312,15 @@ public static class CPagePrefabs
 	}
 
 	/// <summary>
-	/// A field or property of an NGUI widget (an input's text).
+	/// A field or property of an NGUI widget (an input's text; "self" for an object field: the
+	/// widget's own object, as a tweener's event receiver).
 	/// </summary>
-	private static void SetMember(object a_target, string a_strMember, string a_strValue)
+	private static void SetMember(Component a_target, string a_strMember, string a_strValue)
 	{
 		FieldInfo l_field = a_target.GetType().GetField(a_strMember);
 		if (l_field != null)
 		{
-			l_field.SetValue(a_target, Value(a_strValue, l_field.FieldType));
+			l_field.SetValue(a_target, l_field.FieldType == typeof(GameObject) && a_strValue == "self" ? a_target.gameObject : Value(a_strValue, l_field.FieldType));
 			return;
 		}
 		PropertyInfo l_property = a_target.GetType().GetProperty(a_strMember);

@@ -201,9 +201,11 @@ public class CGameUIManager : CUIManager
 
         if (m_listOfActiveNguiPages != null)
         {
-            foreach (CNguiPage page in m_listOfActiveNguiPages)
+            // A copy: the tip screen's fade callbacks change the state, which shows and hides
+            // pages; a page hidden meanwhile gets no more updates.
+            foreach (CNguiPage page in m_listOfActiveNguiPages.ToArray())
             {
-                if (page != null)
+                if (page != null && m_listOfActiveNguiPages.Contains(page))
                 {
                     page.GameUpdate(a_fDeltaTime);  
                 }

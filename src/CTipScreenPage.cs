@@ -139,8 +139,9 @@ public class CTipScreenPage : CNguiPage
                 { 
                     _alpha = 1.0f;
 					m_intrimTimer = 0.0f;
-					GameFSM.fadeinCompleteCallback(LevelName,m_stateToTransit);
+                    // Set before the callback: the state it enters may already start the fade out.
                     m_currentFadeState = EFadeState.FadeInComplete;   
+					GameFSM.fadeinCompleteCallback(LevelName,m_stateToTransit);
                 }
                 else
                 {

@@ -379,7 +379,7 @@ public class SinglePlayerResultPage : CNguiPage
 
 	/// <summary>
 	/// Sequence: wait, show the bubble and scale it up, hold it for a_wait, scale it down, then
-	/// wait a_reversetime.
+	/// wait a_reversetime and hide it.
 	/// </summary>
 	public IEnumerator BubblePopUp(TweenScale a_bubble, float a_delay, float a_wait, float a_reversetime) {
 		yield return new WaitForSeconds(a_delay);

@@ -25,7 +25,7 @@ namespace GameServer
         private Thread m_thread;
 
         /// <summary>Base URL ("http://127.0.0.1:port") once started, else null.</summary>
-        public string BaseUrl { get; private set; }
+        private string BaseUrl { get; set; }
 
         /// <summary>When false, ping.php answers "false" (the game then behaves as offline).</summary>
         public bool Online { get; set; } = true;

@@ -12,7 +12,6 @@ namespace Facebook
     public enum HttpMethod
     {
         GET,
-        POST,
     }
 }
 

@@ -20,7 +20,7 @@ internal sealed class CPagesTestGame : IDisposable
 	/// A new game; a_bTutorialDone: a player past the tutorial (else a new one, whose first match is
 	/// the in-game tutorial). No frame has run yet.
 	/// </summary>
-	public CPagesTestGame(string a_strName, bool a_bTutorialDone = true, bool a_bServer = true)
+	public CPagesTestGame(string a_strName, bool a_bTutorialDone = true)
 	{
 		Errors = new List<string>();
 		m_log = a_strText =>
@@ -31,7 +31,7 @@ internal sealed class CPagesTestGame : IDisposable
 			}
 		};
 		Engine.LogWritten += m_log;
-		Game = Bootstrap.Start(CTestSaveFolder.New(a_strName), a_bServer);
+		Game = Bootstrap.Start(CTestSaveFolder.New(a_strName));
 		PlayerPrefs.SetInt("TutorialStatus", a_bTutorialDone ? 2 : 0);
 		CGameData.LastTutorialScreen = CGameData.eTutorialScreens.IdleState;
 		CGameData.JustPurchasedInTutorial = false;
@@ -130,9 +130,14 @@ internal sealed class CPagesTestGame : IDisposable
 		Assert.True(Errors.Count == 0, string.Join("\n", Errors));
 	}
 
+	/// <summary>
+	/// Also puts back the target a multiplayer menu leaves in the game's statics (the match tests
+	/// start from none).
+	/// </summary>
 	public void Dispose()
 	{
 		Engine.LogWritten -= m_log;
 		Game.Dispose();
+		CGameData.s_iTargetScore = 0;
 	}
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class PageTests
+public class PagesTests
 {
 	private static CPagesTestGame AtMainMenu(string a_strName, bool a_bTutorialDone = true)
 	{
@@ -136,6 +136,26 @@ public class PageTests
 	}
 
 	[Fact]
+	public void J4_TheTipScreenLeadsBackToTheMainMenuWhenItIsAskedFor()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j4-back"))
+		{
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnSettingsButtonClicked");
+			l_game.Game.Step();
+			l_game.UI.m_bShowTipScreenForMainMenuTransition = true;
+			l_game.Press(CNguiPage.ENguiPageType.Settings, "OnCloseSettingsPanel");
+
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.TipScreen));
+			Assert.Equal(CGameState.StateEvents.NGUISettings, l_game.State);
+			l_game.RunTo(CGameState.StateEvents.NGUIMainMenu, 2f, 0f);
+			l_game.RunUntil(() => !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "the tip screen faded out", 5f);
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.MainMenu));
+			Assert.False(l_game.UI.m_bShowTipScreenForMainMenuTransition);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
 	public void J5_PauseResumeAndQuitToTheMainMenu()
 	{
 		using (CPagesTestGame l_game = AtMainMenu("j5"))
@@ -163,6 +183,25 @@ public class PageTests
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(CGameFSM.ECurrentGameMode.None, l_game.FSM.CurrentGameMode);
 			Assert.Equal(new[] { "CommonBackground", "MainMenu" }, ActivePages(l_game));
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void TheHudsCoinMultiplierSlidesOutAndBackInWithTheNewValue()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("hud-multiplier"))
+		{
+			StartArcade(l_game);
+			CCoinMultiplierDisplay l_display = l_game.Page<CInGameHudPage>(CNguiPage.ENguiPageType.InGameHud).m_CoinMultiplierDisplay;
+
+			l_display.SetValues(1);
+			Assert.Equal("multiplier_1", l_display.m_MultiplierSprite.spriteName);
+			l_display.SetValues(2);
+			// The new image comes when the slide out has ended (its tweener's callback).
+			Assert.Equal("multiplier_1", l_display.m_MultiplierSprite.spriteName);
+			l_game.Game.Wait(l_display.m_tweener.duration + 0.1f);
+			Assert.Equal("multiplier_2", l_display.m_MultiplierSprite.spriteName);
 			l_game.AssertNoErrors();
 		}
 	}
