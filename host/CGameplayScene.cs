@@ -3,9 +3,10 @@
 // (Endless, LimitedBall) joined to one ball FSM, bowler FSM, AI FSM and internal game FSM, the
 // power-up manager, the trap/target manager's patterns and the animation vault's clips. As prefabs
 // (the Resources placeholders the game loads): "SuperStarScene/MainInstantiator/SuperStarScene" with
-// its instantiator, the stadium it loads (references, camera bone, timing zones), the ball, the
-// second ball, the bowler, the batsman, traps, targets and power-up targets. Inspector values come
-// from Data/Gameplay.json, the patterns from Data/Patterns.xml (read by CPattern.Read).
+// its instantiator, the stadium it loads (references, camera bone, timing zones), the match's own UI it
+// loads (the sling panel and the sling with its atlas), the ball, the second ball, the bowler, the
+// batsman, traps, targets and power-up targets. Inspector values come from Data/Gameplay.json, the
+// patterns from Data/Patterns.xml (read by CPattern.Read).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,11 @@ public static class CGameplayScene
 	/// Path of the stadium prefab the gameplay instantiator loads (its base location plus its item).
 	/// </summary>
 	public const string c_strStadium = "SuperStarScene/Stadium";
+
+	/// <summary>
+	/// Path of the match's own UI prefab (the sling) the gameplay instantiator loads after the stadium.
+	/// </summary>
+	public const string c_strInGameUI = "SuperStarScene/InGameUI";
 
 	public static void Build(GameObject a_root, CGameFSM a_fsm, string a_strDataFolder)
 	{
@@ -444,7 +450,7 @@ public static class CGameplayScene
 		GameObject l_scene = Prefab("SuperStarScene/MainInstantiator/SuperStarScene");
 		CGameplayInstantiator l_instantiator = l_scene.AddComponent<CGameplayInstantiator>();
 		l_instantiator.m_BaseLocation = "SuperStarScene/";
-		l_instantiator.m_InstantiationItems = new List<string>() { "Stadium" };
+		l_instantiator.m_InstantiationItems = new List<string>() { "Stadium", "InGameUI" };
 
 		GameObject l_stadium = Prefab(c_strStadium);
 		CReferences l_references = l_stadium.AddComponent<CReferences>();
@@ -458,6 +464,39 @@ public static class CGameplayScene
 
 		PrefabChild(l_stadium, c_strStadium + "/CameraBone", new Vector3(0f, 3f, 16f)).tag = "CameraBone";
 		BuildHitRegions(l_stadium, a_data.GetProperty("HitRegions"));
+		BuildSlingUI(a_data.GetProperty("SlingUI"));
+	}
+
+	/// <summary>
+	/// The sling panel (the button whose press starts a pull; the sling sends its message to the UI
+	/// manager) and the sling beside it, whose frames are the sprites of its atlas (an asset of its own).
+	/// </summary>
+	private static void BuildSlingUI(JsonElement a_data)
+	{
+		GameObject l_ui = Prefab(c_strInGameUI);
+		GameObject l_panel = PrefabChild(l_ui, c_strInGameUI + "/SlingPanel", Vector3.zero);
+		l_panel.AddComponent<BoxCollider>();
+		l_panel.AddComponent<UIAnchor>().relativeOffset = Vec2(a_data.GetProperty("Offset"));
+		UIButtonMessage l_message = l_panel.AddComponent<UIButtonMessage>();
+		l_message.functionName = a_data.GetProperty("Function").GetString();
+		l_message.trigger = UIButtonMessage.Trigger.OnPress;
+
+		UIAtlas l_atlas = Prefab("SuperStarScene/SlingAtlas").AddComponent<UIAtlas>();
+		foreach (JsonElement l_name in a_data.GetProperty("Sprites").EnumerateArray())
+		{
+			UIAtlas.Sprite l_frame = new UIAtlas.Sprite();
+			l_frame.name = l_name.GetString();
+			l_atlas.spriteList.Add(l_frame);
+		}
+
+		GameObject l_object = PrefabChild(l_ui, c_strInGameUI + "/SlingUI", Vector3.zero);
+		UISprite l_sprite = l_object.AddComponent<UISprite>();
+		l_sprite.atlas = l_atlas;
+		l_sprite.spriteName = l_atlas.spriteList[0].name;
+		l_object.AddComponent<UIAnchor>().relativeOffset = Vec2(a_data.GetProperty("Offset"));
+		CSlingUI l_sling = l_object.AddComponent<CSlingUI>();
+		SetAll(l_sling, a_data);
+		l_sling.m_msg = l_message;
 	}
 
 	/// <summary>
@@ -520,6 +559,11 @@ public static class CGameplayScene
 	private static Vector3 Vec(JsonElement a_value)
 	{
 		return new Vector3(a_value[0].GetSingle(), a_value[1].GetSingle(), a_value[2].GetSingle());
+	}
+
+	private static Vector2 Vec2(JsonElement a_value)
+	{
+		return new Vector2(a_value[0].GetSingle(), a_value[1].GetSingle());
 	}
 
 	/// <summary>

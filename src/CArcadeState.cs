@@ -103,6 +103,7 @@ public class CArcadeState : CGame, IPowerUpSlowDownCallBack, INGUIInGameHudState
         // timeScale may still be 0 from pause or a slow-motion value, so all three speed values go
         // back to 1.
         Time.timeScale = 1.0f;
+        DestroyPrefab();
     }
     
     public override void SetupWorld()

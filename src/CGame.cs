@@ -156,7 +156,9 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 
 	/// <summary>
 	/// Joins the listeners, starts the ball, bowler, AI and internal machines and the managers,
-	/// clears the session's counters and readies the first ball.
+	/// clears the session's counters and readies the first ball. The menu's batsman went with the
+	/// menu (ActivateCharacter(false)), so the striker gets a new clone of the equipped character,
+	/// which DestroyBatsmanGameObject takes from it again.
 	/// </summary>
 	public override void OnGameplayInit()
 	{
@@ -171,6 +173,8 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 		if (m_StrikerBatsmanFSM != null)
 		{
 			m_StrikerBatsmanFSM.BatsmanFSMListener = this;
+			GameUIManager.ActivateCharacter(true);
+			m_StrikerBatsmanFSM.Initalize();
 		}
 
 		if (ObjectManager != null)
@@ -238,6 +242,20 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	{
 		base.OnGameplayDeinit();
 		StopSessionTimers();
+	}
+
+	/// <summary>
+	/// Once the tip screen has gone, the tutorial match (the in-game tutorial, played as the tutorial
+	/// challenge) shows the tutorial page, whose steps lead the player from there.
+	/// </summary>
+	internal override void TransitionScreenDestroyed()
+	{
+		base.TransitionScreenDestroyed();
+		if (CGameData.TutorialStatus == CGameData.eTutorialStatus.InGameTutorial &&
+		    SuperstarGameFSM.m_currentChallengeMode == CGameFSM.CurrentChallengeMode.Tutorial)
+		{
+			GameUIManager.ShowTutorialPage();
+		}
 	}
 
 	/// <summary>
@@ -502,10 +520,17 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	/// <summary>
 	/// Called by the score page once the ball's score has been shown: the ball is parked, the
 	/// bowler, camera and sling go back to rest, and either the next ball is readied or the session
-	/// ends.
+	/// ends. In the tutorial the page moves on a screen when the ball of the player's first swing is
+	/// over (tap to play), and again after the next ball (the stop button).
 	/// </summary>
 	public void setBallFSMToIdle()
 	{
+		CTutorialPage l_TutorialPage = GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.TutorialScreen) as CTutorialPage;
+		if (l_TutorialPage != null && (CGameData.LastTutorialScreen == CGameData.eTutorialScreens.SecondSlingDragAndRelease ||
+		    CGameData.LastTutorialScreen == CGameData.eTutorialScreens.ThirdWaitForUserActionState))
+		{
+			l_TutorialPage.TutorialSecongSlingDragAndReleaseComplete();
+		}
 		m_BallFSM.StopInvisibleBallCoRoutines();
 		m_BallFSM.TransitionTo(CBallState.StateEvents.Idle);
 		m_BowlerFSM.ChangeState(CBowlerState.StateEvents.BowlerIdle);
@@ -1392,11 +1417,10 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 
 	/// <summary>
 	/// In the tutorial's first bowling screen the ball stops in the perfect zone until the player
-	/// pulls and lets go of the sling.
+	/// pulls and lets go of the sling; the page moves on to its next screen (the sling demo).
 	/// </summary>
 	public void TutorialBallHitInGoodRegion()
 	{
-		CGameData.LastTutorialScreen = CGameData.eTutorialScreens.SecondSlingDragAndRelease;
 		Time.timeScale = 0f;
 		GameUIManager.TutorialActivateSlingDragAndRelease();
 	}

@@ -776,7 +776,8 @@ public partial class CGameFSM
 	/// <summary>
 	/// Makes the saved profile (ProfileData.DAT) the player's. On the first run there is none, and
 	/// the guest profile of the offline data is saved first. XP saved before its own file existed is
-	/// taken from the profile. Runs once at start, after the managers have started.
+	/// taken from the profile. Init runs it once at start, after the managers have started and
+	/// before the first state.
 	/// </summary>
 	public void LoadSavedProfile()
 	{

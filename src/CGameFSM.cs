@@ -5,11 +5,11 @@ using LORROTEC;
 
 /// <summary>
 /// The game's state machine, on the root object of the first scene. On its first update it creates
-/// one child object per game state, named after the state's event, registers each under its event
-/// and enters m_initialState (NGUISplash). Then it runs the current state every frame (update, late
-/// update, GUI) and hands the device back key to it. It also holds the player's objects and the
-/// settings the states share. The server side is in CGameFSM.Network.cs, the store side in
-/// CGameFSM.Store.cs.
+/// one child object per game state, named after the state's event, registers each under its event,
+/// loads the saved profile and enters m_initialState (NGUISplash). Then it runs the current state
+/// every frame (update, late update, GUI) and hands the device back key to it. It also holds the
+/// player's objects and the settings the states share. The server side is in CGameFSM.Network.cs,
+/// the store side in CGameFSM.Store.cs.
 /// </summary>
 public partial class CGameFSM : CFSM, INetworkHandler
 {
@@ -369,7 +369,8 @@ public partial class CGameFSM : CFSM, INetworkHandler
 	#region FSM CONTROL
 	/// <summary>
 	/// Registers the states below this object and creates the missing ones, each on a child named
-	/// after its event; every match state gets the camera FSM. Then enters m_initialState.
+	/// after its event; every match state gets the camera FSM. Then makes the saved profile the
+	/// player's (LoadSavedProfile) and enters m_initialState.
 	/// </summary>
 	public override void Init()
 	{
@@ -394,6 +395,7 @@ public partial class CGameFSM : CFSM, INetworkHandler
 			}
 		}
 
+		LoadSavedProfile();
 		TransitionTo(m_initialState);
 	}
 

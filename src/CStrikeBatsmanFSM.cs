@@ -46,8 +46,8 @@ public class CStrikeBatsmanFSM : CBatsmanFSM
 	}
 
 	/// <summary>
-	/// Called each time the main menu is shown: the striker is the menu's batsman clone, and the
-	/// machine starts again in the main-menu state.
+	/// Called each time the main menu is shown and at gameplay init: the striker is the UI manager's
+	/// batsman clone, and the machine starts again in the main-menu state.
 	/// </summary>
 	public void Initalize()
 	{

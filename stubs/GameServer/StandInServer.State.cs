@@ -1,8 +1,12 @@
 // Stands in for the game's web server: the state it keeps in memory (players and profiles, items owned and equipped,
-// scores, rivals, challenges, pokes, uploaded records) and the members the host and tests use to read or seed it.
+// scores, rivals, challenges, pokes, uploaded records), kept in a file when the host names one (as the real server keeps
+// its database across restarts), and the members the host and tests use to read or seed it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace GameServer
 {
@@ -81,6 +85,81 @@ namespace GameServer
             get { lock (m_lock) { return m_challenges.ToArray(); } }
         }
 
+        /// <summary>
+        /// The file the state is kept in: read at Start when it exists, written after each change. Null (the default)
+        /// keeps the state in memory only. The catalogue and start profile are not in it (the host seeds them).
+        /// </summary>
+        public string StateFile { get; set; }
+
+        private static readonly JsonSerializerOptions s_stateOptions = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+
+        /// <summary>The text last read from or written to StateFile.</summary>
+        private string m_savedState;
+
+        /// <summary>What StateFile holds.</summary>
+        private sealed class SavedState
+        {
+            public int NextUid, NextChallengeId;
+            public List<ServerUser> Users;
+            public List<ServerChallenge> Challenges;
+            public List<ServerScore> Scores;
+            public List<KeyValuePair<int, int>> Pokes;
+            public List<string> MatchData, BillingRecords;
+        }
+
+        /// <summary>Replaces the state with the one StateFile holds, when there is one.</summary>
+        private void LoadState()
+        {
+            if (StateFile == null || !File.Exists(StateFile))
+            {
+                return;
+            }
+            string l_text = File.ReadAllText(StateFile);
+            SavedState l_state = JsonSerializer.Deserialize<SavedState>(l_text, s_stateOptions);
+            lock (m_lock)
+            {
+                m_users.Clear();
+                foreach (ServerUser l_user in l_state.Users)
+                {
+                    m_users[l_user.Uid] = l_user;
+                }
+                m_challenges.Clear();
+                m_challenges.AddRange(l_state.Challenges);
+                m_scores.Clear();
+                m_scores.AddRange(l_state.Scores);
+                m_pokes.Clear();
+                m_pokes.AddRange(l_state.Pokes);
+                m_matchData.Clear();
+                m_matchData.AddRange(l_state.MatchData);
+                m_billingRecords.Clear();
+                m_billingRecords.AddRange(l_state.BillingRecords);
+                m_nextUid = l_state.NextUid;
+                m_nextChallengeId = l_state.NextChallengeId;
+                m_savedState = l_text;
+            }
+        }
+
+        /// <summary>Writes the state to StateFile when it changed since it was last read or written. Call it under m_lock.</summary>
+        private void SaveState()
+        {
+            if (StateFile == null)
+            {
+                return;
+            }
+            SavedState l_state = new SavedState
+            {
+                NextUid = m_nextUid, NextChallengeId = m_nextChallengeId, Users = new List<ServerUser>(m_users.Values),
+                Challenges = m_challenges, Scores = m_scores, Pokes = m_pokes, MatchData = m_matchData, BillingRecords = m_billingRecords,
+            };
+            string l_text = JsonSerializer.Serialize(l_state, s_stateOptions);
+            if (l_text != m_savedState)
+            {
+                File.WriteAllText(StateFile + ".tmp", l_text);
+                File.Move(StateFile + ".tmp", StateFile, true);
+                m_savedState = l_text;
+            }
+        }
+
         /// <summary>The player with this uid, or null.</summary>
         public ServerUser User(int a_uid)
         {
@@ -97,6 +176,7 @@ namespace GameServer
             {
                 ServerUser l_user = NewUser(a_name, a_xp);
                 l_user.FbUid = a_fbUid;
+                SaveState();
                 return l_user.Uid;
             }
         }
@@ -107,6 +187,7 @@ namespace GameServer
             lock (m_lock)
             {
                 m_scores.Add(new ServerScore(a_uid, a_score, a_mode, a_day.Date));
+                SaveState();
             }
         }
 
@@ -117,6 +198,7 @@ namespace GameServer
             {
                 ServerChallenge l_challenge = new ServerChallenge { Id = m_nextChallengeId++, Uid = a_fromUid, OppUid = a_toUid, Target = a_target, Start = UnixNow() };
                 m_challenges.Add(l_challenge);
+                SaveState();
                 return l_challenge.Id;
             }
         }
@@ -173,6 +255,7 @@ namespace GameServer
         public HashSet<int> ClosedBy = new HashSet<int>();
 
         /// <summary>The uid with the higher score once both have played; 0 for a draw or while open.</summary>
+        [JsonIgnore]
         public int WinnerUid
         {
             get
@@ -197,9 +280,15 @@ namespace GameServer
             Day = a_day;
         }
 
-        public int Uid { get; }
-        public int Score { get; }
-        public int Mode { get; }
-        public DateTime Day { get; }
+        /// <summary>For reading the state file.</summary>
+        [JsonConstructor]
+        private ServerScore()
+        {
+        }
+
+        [JsonInclude] public int Uid { get; private set; }
+        [JsonInclude] public int Score { get; private set; }
+        [JsonInclude] public int Mode { get; private set; }
+        [JsonInclude] public DateTime Day { get; private set; }
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for the game's web server (index.php, ping.php, inapp.php and the cross-promotion host): an in-process
-// HTTP listener on 127.0.0.1 that answers from state kept in memory. This file: the transport and the routing.
+// HTTP listener on 127.0.0.1 that answers from state kept in memory (and in a file when the host names one). This
+// file: the transport and the routing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,13 +42,17 @@ namespace GameServer
             get { lock (m_lock) { return m_calls.ToArray(); } }
         }
 
-        /// <summary>Starts listening on a free port of 127.0.0.1 and returns the base URL.</summary>
+        /// <summary>
+        /// Reads the state from StateFile (when there is one), starts listening on a free port of 127.0.0.1 and returns
+        /// the base URL.
+        /// </summary>
         public string Start()
         {
             if (BaseUrl != null)
             {
                 return BaseUrl;
             }
+            LoadState();
             TcpListener l_probe = new TcpListener(IPAddress.Loopback, 0);
             l_probe.Start();
             int l_port = ((IPEndPoint)l_probe.LocalEndpoint).Port;
@@ -116,6 +121,7 @@ namespace GameServer
                     else if (l_file == "index.php")
                     {
                         l_body = Dispatch(l_fields);
+                        SaveState();
                     }
                     else if (l_file == "inapp.php")
                     {

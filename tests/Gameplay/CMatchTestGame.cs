@@ -1,7 +1,7 @@
 // A match as the program starts it: the start's first scene (with the match objects of
-// CGameplayScene), the striker set up as the main menu does, the mode chosen as the menu buttons do
-// (OpenGame), and the level entered as the tip screen does (fadeinCompleteCallback). The player's
-// finger is the stand-in Input's pointer on the sling panel.
+// CGameplayScene), the mode chosen as the menu buttons do (OpenGame), and the level entered as the
+// tip screen does (fadeinCompleteCallback); the match's init gives the striker its batsman. The
+// player's finger is the stand-in Input's pointer on the sling panel.
 using System;
 using UnityEngine;
 
@@ -32,10 +32,6 @@ internal static class CMatchTestGame
 		PlayerPrefs.SetInt("TutorialStatus", 2);
 		l_game.Step();
 		CGame.s_random = new System.Random(7);
-
-		CStrikeBatsmanFSM l_striker = l_game.GameFSM.UserBatting.m_StrikerBatsmanFSM;
-		l_striker.CurrentBatsman = ((GameObject)UnityEngine.Object.Instantiate(l_game.GameFSM.m_BatsmanPerfab)).GetComponent<CBatsman>();
-		l_striker.Init();
 
 		l_game.GameFSM.m_SwitchToGameState = a_eMode;
 		l_game.GameFSM.CurrentGameMode = CGameFSM.ECurrentGameMode.SinglePlayer;

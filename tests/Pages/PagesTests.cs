@@ -96,6 +96,8 @@ public class PagesTests
 			Assert.NotNull(l_hud);
 			Assert.Same(l_game.FSM.CurrentState, l_hud.m_INGUIInGameHudStateCallBack);
 			Assert.Same(l_hud, l_game.UI.m_InGameHudPage);
+			// The striker bats with a clone of the equipped character (the menu's went with the menu).
+			Assert.True(l_game.FSM.UserBatting.m_StrikerBatsmanFSM.CurrentBatsman != null);
 
 			// The session's end: the result screen, and its OK back to the main menu.
 			l_game.FSM.GetCurrentGameMode().SetValuesForGameEnd();
@@ -110,6 +112,9 @@ public class PagesTests
 			l_game.ToMainMenu();
 
 			Assert.Equal(new[] { "CommonBackground", "MainMenu" }, ActivePages(l_game));
+			// The match's gameplay prefab went with it: a second match has one.
+			StartArcade(l_game);
+			Assert.Single(Engine.SceneObjects, a_object => a_object.GetComponent<CGameplayInstantiator>() != null);
 			l_game.AssertNoErrors();
 		}
 	}
@@ -279,6 +284,80 @@ public class PagesTests
 	}
 
 	[Fact]
+	public void J37_TheTutorialPageLeadsTheTutorialMatchsFirstBallsUpToTheStopButton()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j37-steps", false))
+		{
+			TutorialToItsStopButton(l_game);
+
+			// A last tap closes the page, and the match goes on.
+			l_game.Press(CNguiPage.ENguiPageType.TutorialScreen, "OnScreenTap");
+			l_game.Game.Step();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.TutorialScreen));
+			Assert.Equal(CGameState.StateEvents.Endless, l_game.State);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	/// <summary>
+	/// A new player's Play goes straight into the tutorial match; its page's screens are played
+	/// through their own methods and callbacks up to the last one, with the stop button.
+	/// </summary>
+	private static void TutorialToItsStopButton(CPagesTestGame a_game)
+	{
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+		a_game.RunTo(CGameState.StateEvents.Endless, 5f, 0f);
+		Assert.Equal(CGameFSM.CurrentChallengeMode.Tutorial, a_game.FSM.m_currentChallengeMode);
+		CGame l_match = a_game.FSM.GetCurrentGameMode();
+
+		// Once the tip screen has gone, the tutorial page over the match (with the match's sling),
+		// whose first ball is bowled by itself.
+		a_game.RunUntil(() => a_game.Shown(CNguiPage.ENguiPageType.TutorialScreen), "the tutorial page", 10f);
+		CTutorialPage l_page = a_game.Page<CTutorialPage>(CNguiPage.ENguiPageType.TutorialScreen);
+		CInGameHudPage l_hud = a_game.Page<CInGameHudPage>(CNguiPage.ENguiPageType.InGameHud);
+		Assert.False(a_game.Shown(CNguiPage.ENguiPageType.TipScreen));
+		Assert.NotNull(a_game.UI.m_SlingUI);
+		Assert.Equal(CGameData.eTutorialScreens.FirstBowlingState, CGameData.LastTutorialScreen);
+		Assert.False(l_hud.m_PauseBtn.gameObject.activeSelf);
+
+		// The ball stops in the perfect zone, and the page's hand shows the sling's pull (hand_02)
+		// and release (hand_01) again and again (iTween's callbacks).
+		a_game.RunUntil(() => CGameData.LastTutorialScreen == CGameData.eTutorialScreens.SecondSlingDragAndRelease, "the ball stopped", 10f);
+		Assert.Equal(0f, Time.timeScale);
+		a_game.RunUntil(() => l_page.m_Hand.spriteName == "hand_01", "the demo's release", 1f);
+		a_game.RunUntil(() => l_page.m_Hand.spriteName == "hand_02", "the demo's next pull", 2f);
+
+		// A tap, then the player's own pull and release swing at the waiting ball (its timing read).
+		TapAndPull(a_game);
+		Input.SetMouseButton(0, false);
+		a_game.Game.Step();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.NotEqual(string.Empty, l_match.m_strHitRegion);
+
+		// That ball over, a tap plays the next one; that one over, the stop button.
+		a_game.RunUntil(() => CGameData.LastTutorialScreen == CGameData.eTutorialScreens.ThirdWaitForUserActionState, "the tap to play", 10f);
+		a_game.Game.Wait(1.1f);
+		TapAndPull(a_game);
+		a_game.RunUntil(() => CGameData.LastTutorialScreen == CGameData.eTutorialScreens.FourthGamePlayMode, "the stop screen", 15f);
+		Input.SetMouseButton(0, false);
+		a_game.RunUntil(() => !a_game.Shown(CNguiPage.ENguiPageType.Score), "the score page gone", 2f);
+		Assert.True(l_hud.m_PauseBtn.gameObject.activeSelf);
+		Assert.Equal("Hit the stop button \n to end Tutorial", l_page.m_LblFeedback.text);
+	}
+
+	/// <summary>
+	/// A tap on the tutorial page, with the finger held down and pulled down the screen.
+	/// </summary>
+	private static void TapAndPull(CPagesTestGame a_game)
+	{
+		Input.SetMousePosition(new Vector3(400f, 300f, 0f));
+		Input.SetMouseButton(0, true);
+		a_game.Press(CNguiPage.ENguiPageType.TutorialScreen, "OnScreenTap");
+		Input.SetMousePosition(new Vector3(400f, 100f, 0f));
+		a_game.Game.Step();
+	}
+
+	[Fact]
 	public void J37_TheTutorialMatchsStopButtonGivesTheRewardAndLeadsToTheStoreTutorial()
 	{
 		using (CPagesTestGame l_game = AtMainMenu("j37", false))
@@ -287,15 +366,12 @@ public class PagesTests
 			int l_iCoins = l_user.Coins;
 			int l_iCash = l_user.Cash;
 
-			// A new player's Play goes straight into the tutorial match.
-			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
-			l_game.RunTo(CGameState.StateEvents.Endless, 5f, 0f);
-			Assert.Equal(CGameFSM.CurrentChallengeMode.Tutorial, l_game.FSM.m_currentChallengeMode);
-			l_game.RunUntil(() => l_game.Shown(CNguiPage.ENguiPageType.InGameHud) && !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "the tutorial match's HUD", 10f);
+			TutorialToItsStopButton(l_game);
 
-			// Its pause button is the tutorial's stop.
+			// The HUD's pause button is the tutorial's stop; it closes the tutorial page too.
 			l_game.Press(CNguiPage.ENguiPageType.InGameHud, "PauseButtonPressed");
 			l_game.Game.Step();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.TutorialScreen));
 			CTutorialEndScreen l_end = l_game.Page<CTutorialEndScreen>(CNguiPage.ENguiPageType.TutorialEndScreen);
 			Assert.False(l_end.m_ContinueBtn.gameObject.activeSelf);
 			l_game.Game.Wait(2.1f);
