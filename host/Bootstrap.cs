@@ -17,6 +17,11 @@ public sealed class Bootstrap : IDisposable
 	/// </summary>
 	public const float c_fFrameTime = 1f / 30f;
 
+	/// <summary>
+	/// The server stand-in's state file in the save folder.
+	/// </summary>
+	public const string c_strServerStateFile = "server-state.json";
+
 	private CGameState m_lastState;
 
 	/// <summary>
@@ -38,7 +43,10 @@ public sealed class Bootstrap : IDisposable
 	/// Resets the engine, pins the invariant culture, uses a_strSaveFolder for saves (created when
 	/// missing), starts the server stand-in and points every server URL at it (unless a_bServer is
 	/// false: the game then finds no network), and builds the first scene from a_strDataFolder (the
-	/// Data folder beside the game when null). No frame has run yet.
+	/// Data folder beside the game when null). The server stand-in is seeded with the catalogue and
+	/// guest profile the game ships (Store/OfflineStore.json, Store/GuestProfile.json) and keeps its
+	/// state in the save folder (c_strServerStateFile), so a later start on that folder finds its players.
+	/// No frame has run yet.
 	/// </summary>
 	public static Bootstrap Start(string a_strSaveFolder, bool a_bServer = true, string a_strDataFolder = null)
 	{
@@ -53,14 +61,18 @@ public sealed class Bootstrap : IDisposable
 
 		Bootstrap l_game = new Bootstrap();
 		l_game.SaveFolder = Engine.SaveFolder;
+		a_strDataFolder = a_strDataFolder ?? CFirstScene.DefaultDataFolder;
 		Engine.ServerRedirect = null;
 		if (a_bServer)
 		{
 			l_game.Server = new GameServer.StandInServer();
+			l_game.Server.LoadStoreCatalogue(File.ReadAllText(Path.Combine(a_strDataFolder, "Store", "OfflineStore.json")));
+			l_game.Server.LoadStartProfile(File.ReadAllText(Path.Combine(a_strDataFolder, "Store", "GuestProfile.json")));
+			l_game.Server.StateFile = Path.Combine(l_game.SaveFolder, c_strServerStateFile);
 			Engine.ServerRedirect = l_game.Server.Start();
 		}
 
-		l_game.GameFSM = CFirstScene.Build(a_strDataFolder ?? CFirstScene.DefaultDataFolder);
+		l_game.GameFSM = CFirstScene.Build(a_strDataFolder);
 		return l_game;
 	}
 
@@ -128,7 +140,9 @@ public sealed class Bootstrap : IDisposable
 	{
 		foreach (GameObject l_object in Engine.SceneObjects)
 		{
-			if (l_object.name == a_strObject && l_object.activeInHierarchy)
+			// Several objects may share a name (a state and its page): the message goes to the first
+			// one that has a receiver for it, as a button's target would be that one.
+			if (l_object.name == a_strObject && l_object.activeInHierarchy && HasReceiver(l_object, a_strMethod))
 			{
 				if (a_strArgument == null)
 				{
@@ -140,6 +154,27 @@ public sealed class Bootstrap : IDisposable
 				}
 				ReportState();
 				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// True when a script on the object has a method of that name, public or not.
+	/// </summary>
+	private static bool HasReceiver(GameObject a_object, string a_strMethod)
+	{
+		foreach (MonoBehaviour l_script in a_object.GetComponentsInChildren<MonoBehaviour>(true))
+		{
+			for (Type l_type = l_script.GetType(); l_script.gameObject == a_object && l_type != null; l_type = l_type.BaseType)
+			{
+				foreach (System.Reflection.MethodInfo l_method in l_type.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					if (l_method.Name == a_strMethod)
+					{
+						return true;
+					}
+				}
 			}
 		}
 		return false;

@@ -97,6 +97,9 @@ public static class CFirstScene
 		AddChild(l_root, "CAnimationVault").AddComponent<CAnimationVault>();
 		l_fsm.m_offlineData = AddChild(l_root, "COfflineData").AddComponent<COfflineData>();
 		CGameplayScene.Build(l_root, l_fsm, a_strDataFolder);
+		// The opponent's batsman is a clone of the same batsman prefab; CStore gives it the opponent's
+		// model and outfit.
+		l_fsm.m_BatsmanPerfabForOpponent = l_fsm.m_BatsmanPerfab;
 
 		CGameUIManager l_uiManager = l_root.GetComponentsInChildren<CGameUIManager>(true)[0];
 		Transform l_panel = BuildNGUIRoot(l_root);

@@ -3,6 +3,10 @@
 // 60 seconds of game time), then runs the typed commands from standard input (wait, send, quit); at
 // the end of the input it quits. The log is printed as the game writes it, and each state the game FSM
 // is in after a frame or command as "== state: <event>" (every transition is in the log as well).
+// Settings: GAME_SAVE_FOLDER (or --save) names the save folder, default ./save; the game-server
+// stand-in keeps its state there too (server-state.json), so a later start on the folder goes on with
+// the same player. GAME_SIGNIN_ACCOUNT="<id>:<name>" gives the social sign-in stand-in that account
+// (without it every sign-in reports cancelled), e.g. GAME_SIGNIN_ACCOUNT="fb-1:Sam Smith".
 using System;
 using System.IO;
 using UnityEngine;
@@ -34,6 +38,19 @@ public static class Program
 			l_strSaveFolder = Path.Combine(Environment.CurrentDirectory, "save");
 		}
 
+		string l_strAccount = Environment.GetEnvironmentVariable("GAME_SIGNIN_ACCOUNT");
+		if (!string.IsNullOrEmpty(l_strAccount))
+		{
+			int l_iColon = l_strAccount.IndexOf(':');
+			if (l_iColon <= 0 || l_iColon == l_strAccount.Length - 1)
+			{
+				Console.Error.WriteLine("GAME_SIGNIN_ACCOUNT must be <id>:<name>");
+				return 2;
+			}
+			string l_strId = l_strAccount.Substring(0, l_iColon);
+			FB.StandInAccount = new SignInAccount { Id = l_strId, Name = l_strAccount.Substring(l_iColon + 1), Token = "stand-in-token-" + l_strId };
+		}
+
 		Engine.EchoLog = true;
 		using (Bootstrap l_game = Bootstrap.Start(l_strSaveFolder))
 		{
@@ -45,7 +62,7 @@ public static class Program
 			l_game.RunUntil(() => l_game.CurrentState == CGameState.StateEvents.NGUIMainMenu || l_game.CurrentState == CGameState.StateEvents.NGUIDailyBonus, c_fStartTimeLimit);
 			if (l_game.CurrentState == CGameState.StateEvents.NGUIDailyBonus)
 			{
-				Console.WriteLine("== the daily bonus waits for the player, e.g.: send DailyBonus OnSkipButtonClicked");
+				Console.WriteLine("== the daily bonus wheel waits for the player; to go on to the main menu, type: send DailyBonus OnSkipButtonClicked");
 			}
 			else if (l_game.CurrentState != CGameState.StateEvents.NGUIMainMenu)
 			{

@@ -195,6 +195,8 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 		// Deviation scales with the accuracy factor; 1 is the plain deviation (see
 		// AccuracyBoosterTriggered for the booster).
 		m_BallFSM.ResetAccuracyBooster();
+		// The settings page's ball physics (Light/Moderate/Heavy) is the shortest flight time.
+		m_BallFSM.m_projectileState.m_fMinTimeForBallToStayInFlight = CGameData.s_fMinTimeForBallToStayInFlight;
 		m_BallFSM.m_bSplitterBall = false;
 		m_BallFSM.DeActivateMagnet();
 		m_BallFSM.TransitionTo(CBallState.StateEvents.Idle);

@@ -12,8 +12,8 @@ using LORROTEC;
 /// server, the daily bonus and level-up checks, and the energy and settings cheats.
 /// The replay (OfflineSyncData) runs the queues one after another, each queue entry by entry,
 /// every reply starting the next entry: purchases, equips, consumes, scores, daily bonus, profile
-/// additions, profile subtractions, operator billing, match records. Then the store list is
-/// fetched again, which (online or not) ends in the equipped items being loaded and
+/// additions, profile subtractions, operator billing, match records. Then the profile and the
+/// store list are fetched again, which (online or not) ends in the equipped items being loaded and
 /// CheckForDownloading, which checks the daily bonus and leads to the bonus wheel or the main menu.
 /// </summary>
 public partial class CGameFSM
@@ -558,9 +558,10 @@ public partial class CGameFSM
 	}
 
 	/// <summary>
-	/// Fetches the store list once per visit of the main menu (its items then load and
-	/// CheckForDownloading follows); when it was fetched already, the equipped items are loaded
-	/// again right away.
+	/// Once per visit of the main menu the server's profile, which now has every replayed change,
+	/// is fetched, and then the store list (GetGuestUserCallBack; its items then load and
+	/// CheckForDownloading follows; offline, both give way to the saved store). When they were
+	/// fetched already, the equipped items are loaded again right away.
 	/// </summary>
 	private void OfflineSyncCompleted()
 	{
@@ -568,7 +569,7 @@ public partial class CGameFSM
 		if (!m_fetchStoreOnlyOnce)
 		{
 			m_fetchStoreOnlyOnce = true;
-			NetworkManager.GetStoreWithOwned();
+			NetworkManager.GetGuestUser();
 		}
 		else
 		{

@@ -102,6 +102,36 @@ public class StartTests
 	}
 
 	[Fact]
+	public void J1_ASecondStartOnTheSameSaveFolderGoesOnWithTheSamePlayerAndProfile()
+	{
+		string l_strFolder = CTestSaveFolder.New("j1-again");
+		int l_iUserID;
+		using (Bootstrap l_game = Bootstrap.Start(l_strFolder))
+		{
+			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 60f), "last state: " + l_game.CurrentState);
+			l_iUserID = l_game.GameFSM.UserID;
+			// The guest profile the game ships is the player's, on this device and on the server.
+			Assert.Equal(1000, l_game.GameFSM.GetUserData().Coins);
+			Assert.Equal(1000, l_game.Server.User(l_iUserID).Coins);
+			// Coins earned offline: saved on this device and queued for the server.
+			l_game.Server.Online = false;
+			l_game.GameFSM.UpdateProfileData(50, 0, 0, 0, false);
+		}
+
+		using (Bootstrap l_game = Bootstrap.Start(l_strFolder))
+		{
+			l_game.Step();
+			Assert.Equal(1050, l_game.GameFSM.GetUserData().Coins);
+			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 60f), "last state: " + l_game.CurrentState);
+			// The server stand-in knew the player again; the queue was replayed before its profile was fetched.
+			Assert.Equal(l_iUserID, l_game.GameFSM.UserID);
+			Assert.Equal(1050, l_game.Server.User(l_iUserID).Coins);
+			Assert.Equal(1050, l_game.GameFSM.GetUserData().Coins);
+			Assert.Contains(l_game.Server.Calls, c => c.Method == "GetGuestUser");
+		}
+	}
+
+	[Fact]
 	public void J2_TheSplashHoldsForThreeSeconds()
 	{
 		using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j2-splash")))

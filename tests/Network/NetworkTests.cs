@@ -235,7 +235,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void J33_SigningInLinksTheAccountFindsTheFriendsWhoPlayAndPaysTheFirstLinkOnce()
+	public void J33_SigningInLinksTheAccountFindsTheFriendsWhoPlayAndMarksItLinked()
 	{
 		using (Bootstrap l_game = CNetworkTestGame.AtMainMenu("j33link"))
 		{
@@ -259,7 +259,8 @@ public class NetworkTests
 			COpponentData l_friend = Assert.Single(l_fsm.GetFacebookFriendsList());
 			Assert.Equal(l_iFriend, l_friend.iID);
 			Assert.Equal("Ann Social", l_friend.strFBName);
-			Assert.Equal(l_iCash + 20, l_fsm.GetUserData().Cash);
+			// Linking grants nothing.
+			Assert.Equal(l_iCash, l_fsm.GetUserData().Cash);
 			Assert.True(PlayerPrefs.HasKey("20DiamondBallsDileKa"));
 
 			l_fsm.m_fbManager.FBLogout();
@@ -271,7 +272,7 @@ public class NetworkTests
 			l_fsm.SetCurrentFacebookCategoryToLoad(CFBManager.EFacebookCategory.Profile);
 			l_fsm.m_fbManager.FBLogin();
 			Assert.True(l_game.RunUntil(() => CNetworkTestGame.Player(l_game).FbUid == "fb-me" && CNetworkTestGame.Idle(), 10f));
-			Assert.Equal(l_iCash + 20, l_fsm.GetUserData().Cash);
+			Assert.Equal(l_iCash, l_fsm.GetUserData().Cash);
 		}
 	}
 

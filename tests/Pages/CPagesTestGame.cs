@@ -35,11 +35,6 @@ internal sealed class CPagesTestGame : IDisposable
 		PlayerPrefs.SetInt("TutorialStatus", a_bTutorialDone ? 2 : 0);
 		CGameData.LastTutorialScreen = CGameData.eTutorialScreens.IdleState;
 		CGameData.JustPurchasedInTutorial = false;
-		// The opponent's batsman prefab: the first scene does not give one yet (reported).
-		if (Game.GameFSM.m_BatsmanPerfabForOpponent == null)
-		{
-			Game.GameFSM.m_BatsmanPerfabForOpponent = Game.GameFSM.m_BatsmanPerfab;
-		}
 	}
 
 	public CGameUIManager UI

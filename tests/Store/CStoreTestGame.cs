@@ -1,30 +1,18 @@
-// The game as the start builds it, for the store and economy tests: the server stand-in is given the
-// store's own catalogue and guest profile (the files the game ships), and the first frame has run.
+// The game as the start builds it (the server stand-in seeded with the store's own catalogue and guest
+// profile, the files the game ships), for the store and economy tests, after its first frame.
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 
 internal static class CStoreTestGame
 {
-	public static string StoreDataFolder
-	{
-		get { return Path.Combine(CFirstScene.DefaultDataFolder, "Store"); }
-	}
-
 	/// <summary>
 	/// A new game (in a_strSaveFolder, or a new empty one) after its first frame.
 	/// </summary>
 	public static Bootstrap Start(string a_strName, bool a_bServer = true, string a_strSaveFolder = null)
 	{
 		Bootstrap l_game = Bootstrap.Start(a_strSaveFolder ?? CTestSaveFolder.New(a_strName), a_bServer);
-		if (l_game.Server != null)
-		{
-			l_game.Server.LoadStoreCatalogue(File.ReadAllText(Path.Combine(StoreDataFolder, "OfflineStore.json")));
-			l_game.Server.LoadStartProfile(File.ReadAllText(Path.Combine(StoreDataFolder, "GuestProfile.json")));
-		}
 		l_game.Step();
-		l_game.GameFSM.LoadSavedProfile();
 		return l_game;
 	}
 
