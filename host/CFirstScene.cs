@@ -120,7 +120,10 @@ public static class CFirstScene
 		return l_fsm;
 	}
 
-	private static GameObject AddChild(GameObject a_parent, string a_strName)
+	/// <summary>
+	/// A new object below a_parent (also used by CGameplayScene).
+	/// </summary>
+	internal static GameObject AddChild(GameObject a_parent, string a_strName)
 	{
 		GameObject l_child = new GameObject(a_strName);
 		l_child.transform.parent = a_parent.transform;

@@ -34,12 +34,12 @@ public static class CGameplayScene
 		using (JsonDocument l_document = JsonDocument.Parse(File.ReadAllText(Path.Combine(a_strDataFolder, "Gameplay.json"))))
 		{
 			JsonElement l_data = l_document.RootElement;
-			GameObject l_gameplay = AddChild(a_root, "Gameplay");
+			GameObject l_gameplay = CFirstScene.AddChild(a_root, "Gameplay");
 
 			CBallFSM l_ballFSM = BuildBallFSM(l_gameplay, l_data);
 			CBowlerFSM l_bowlerFSM = BuildBowlerFSM(l_gameplay);
 			CAIFSM l_aiFSM = BuildAIFSM(l_gameplay, l_data);
-			CInternalGameFSM l_internalFSM = AddChild(l_gameplay, "CInternalGameFSM").AddComponent<CInternalGameFSM>();
+			CInternalGameFSM l_internalFSM = CFirstScene.AddChild(l_gameplay, "CInternalGameFSM").AddComponent<CInternalGameFSM>();
 
 			AddMode<CEndlessMode>(a_root, CGameState.StateEvents.Endless, l_ballFSM, l_bowlerFSM, l_aiFSM, l_internalFSM);
 			AddMode<CLimitedBallMode>(a_root, CGameState.StateEvents.LimitedBall, l_ballFSM, l_bowlerFSM, l_aiFSM, l_internalFSM);
@@ -55,13 +55,6 @@ public static class CGameplayScene
 			BuildPatterns(a_root, l_data, Path.Combine(a_strDataFolder, "Patterns.xml"));
 			BuildPrefabs(l_data, l_lstPowerUpTargets);
 		}
-	}
-
-	private static GameObject AddChild(GameObject a_parent, string a_strName)
-	{
-		GameObject l_child = new GameObject(a_strName);
-		l_child.transform.parent = a_parent.transform;
-		return l_child;
 	}
 
 	/// <summary>
@@ -83,7 +76,7 @@ public static class CGameplayScene
 	private static void AddMode<MODE>(GameObject a_root, CGameState.StateEvents a_event, CBallFSM a_ballFSM, CBowlerFSM a_bowlerFSM,
 		CAIFSM a_aiFSM, CInternalGameFSM a_internalFSM) where MODE : CGame
 	{
-		MODE l_mode = AddChild(a_root, a_event.ToString()).AddComponent<MODE>();
+		MODE l_mode = CFirstScene.AddChild(a_root, a_event.ToString()).AddComponent<MODE>();
 		l_mode.m_stateEvent = a_event;
 		l_mode.m_BallFSM = a_ballFSM;
 		l_mode.m_BowlerFSM = a_bowlerFSM;
@@ -95,26 +88,26 @@ public static class CGameplayScene
 
 	private static CBallFSM BuildBallFSM(GameObject a_gameplay, JsonElement a_data)
 	{
-		GameObject l_object = AddChild(a_gameplay, "CBallFSM");
+		GameObject l_object = CFirstScene.AddChild(a_gameplay, "CBallFSM");
 		CBallFSM l_ballFSM = l_object.AddComponent<CBallFSM>();
 		CFirstScene.InitSerializedFields(l_ballFSM, 0);
 		SetAll(l_ballFSM, a_data.GetProperty("BallFSM"));
 
 		l_ballFSM.m_actions = new List<CBallState>();
-		l_ballFSM.m_actions.Add(AddChild(l_object, "Idle").AddComponent<CBallIdleState>());
-		l_ballFSM.m_actions.Add(AddChild(l_object, "InHand").AddComponent<CBallInHandState>());
-		l_ballFSM.m_projectileState = AddChild(l_object, "Projectile").AddComponent<CBallProjectileState>();
+		l_ballFSM.m_actions.Add(CFirstScene.AddChild(l_object, "Idle").AddComponent<CBallIdleState>());
+		l_ballFSM.m_actions.Add(CFirstScene.AddChild(l_object, "InHand").AddComponent<CBallInHandState>());
+		l_ballFSM.m_projectileState = CFirstScene.AddChild(l_object, "Projectile").AddComponent<CBallProjectileState>();
 		l_ballFSM.m_actions.Add(l_ballFSM.m_projectileState);
-		l_ballFSM.m_actions.Add(AddChild(l_object, "OnGround").AddComponent<CBallOnGroundState>());
-		l_ballFSM.m_BallPauseState = AddChild(l_object, "BallPause").AddComponent<CBallPauseState>();
+		l_ballFSM.m_actions.Add(CFirstScene.AddChild(l_object, "OnGround").AddComponent<CBallOnGroundState>());
+		l_ballFSM.m_BallPauseState = CFirstScene.AddChild(l_object, "BallPause").AddComponent<CBallPauseState>();
 		l_ballFSM.m_actions.Add(l_ballFSM.m_BallPauseState);
-		l_ballFSM.m_actions.Add(AddChild(l_object, "BatHit").AddComponent<CBallHitByBatsmanState>());
+		l_ballFSM.m_actions.Add(CFirstScene.AddChild(l_object, "BatHit").AddComponent<CBallHitByBatsmanState>());
 
 		l_ballFSM.m_BoxTransforms = new List<Transform>();
 		int l_iBox = 1;
 		foreach (JsonElement l_box in a_data.GetProperty("Boxes").EnumerateArray())
 		{
-			GameObject l_boxObject = AddChild(l_object, "Box" + l_iBox++);
+			GameObject l_boxObject = CFirstScene.AddChild(l_object, "Box" + l_iBox++);
 			l_boxObject.transform.position = Vec(l_box);
 			l_ballFSM.m_BoxTransforms.Add(l_boxObject.transform);
 		}
@@ -129,7 +122,7 @@ public static class CGameplayScene
 			l_ballFSM.m_BallLevelSets.Add(l_levelSet);
 		}
 
-		GameObject l_markers = AddChild(l_object, "DeliveryMarkers");
+		GameObject l_markers = CFirstScene.AddChild(l_object, "DeliveryMarkers");
 		l_ballFSM.m_ListOfDeliverys = new List<CDeliveryData>();
 		foreach (JsonElement l_delivery in a_data.GetProperty("Deliveries").EnumerateArray())
 		{
@@ -151,9 +144,9 @@ public static class CGameplayScene
 		l_data.m_BeforeBounce = ReadProjectile(a_delivery.GetProperty("before"));
 		l_data.m_AfterBounce = ReadProjectile(a_delivery.GetProperty("after"));
 
-		l_data.BeforeBounceMainObject = AddChild(a_markers, "Bounce" + l_data.m_iDeliveryID);
+		l_data.BeforeBounceMainObject = CFirstScene.AddChild(a_markers, "Bounce" + l_data.m_iDeliveryID);
 		l_data.BeforeBounceMainObject.transform.position = Vec(a_delivery.GetProperty("bounce"));
-		l_data.AfterBounceMainObject = AddChild(a_markers, "End" + l_data.m_iDeliveryID);
+		l_data.AfterBounceMainObject = CFirstScene.AddChild(a_markers, "End" + l_data.m_iDeliveryID);
 		l_data.AfterBounceMainObject.transform.position = Vec(a_delivery.GetProperty("end"));
 
 		JsonElement l_value;
@@ -238,11 +231,11 @@ public static class CGameplayScene
 
 	private static CBowlerFSM BuildBowlerFSM(GameObject a_gameplay)
 	{
-		GameObject l_object = AddChild(a_gameplay, "CBowlerFSM");
+		GameObject l_object = CFirstScene.AddChild(a_gameplay, "CBowlerFSM");
 		CBowlerFSM l_bowlerFSM = l_object.AddComponent<CBowlerFSM>();
 		l_bowlerFSM.m_lstBowlerStates = new List<CBowlerState>();
-		l_bowlerFSM.m_lstBowlerStates.Add(AddChild(l_object, "BowlerIdle").AddComponent<CBowlerIdle>());
-		l_bowlerFSM.m_lstBowlerStates.Add(AddChild(l_object, "Bowling").AddComponent<CBowlingState>());
+		l_bowlerFSM.m_lstBowlerStates.Add(CFirstScene.AddChild(l_object, "BowlerIdle").AddComponent<CBowlerIdle>());
+		l_bowlerFSM.m_lstBowlerStates.Add(CFirstScene.AddChild(l_object, "Bowling").AddComponent<CBowlingState>());
 		return l_bowlerFSM;
 	}
 
@@ -347,14 +340,14 @@ public static class CGameplayScene
 	/// </summary>
 	private static CAIFSM BuildAIFSM(GameObject a_gameplay, JsonElement a_data)
 	{
-		GameObject l_object = AddChild(a_gameplay, "CAIFSM");
+		GameObject l_object = CFirstScene.AddChild(a_gameplay, "CAIFSM");
 		CAIFSM l_aiFSM = l_object.AddComponent<CAIFSM>();
 		l_aiFSM.m_actions = new List<CAIStates>();
 		foreach (JsonElement l_stateData in a_data.GetProperty("AIStates").EnumerateArray())
 		{
 			CAIStates.StateEvents l_event = (CAIStates.StateEvents)Enum.Parse(typeof(CAIStates.StateEvents), l_stateData.GetProperty("state").GetString());
 			Type l_type = typeof(CAIStates).Assembly.GetType("CAI" + l_event, true);
-			CAIStates l_state = (CAIStates)AddChild(l_object, l_event.ToString()).AddComponent(l_type);
+			CAIStates l_state = (CAIStates)CFirstScene.AddChild(l_object, l_event.ToString()).AddComponent(l_type);
 			l_state.m_stateEvent = l_event;
 			l_state.m_LstOfConditions = new List<CAICondition>();
 			foreach (JsonElement l_conditionData in l_stateData.GetProperty("conditions").EnumerateArray())
@@ -387,7 +380,7 @@ public static class CGameplayScene
 	/// </summary>
 	private static List<CPowerUpPrefabSet> BuildPowerUps(GameObject a_root, JsonElement a_data)
 	{
-		CPowerUpManager l_manager = AddChild(a_root, "CPowerUpManager").AddComponent<CPowerUpManager>();
+		CPowerUpManager l_manager = CFirstScene.AddChild(a_root, "CPowerUpManager").AddComponent<CPowerUpManager>();
 		CFirstScene.InitSerializedFields(l_manager, 0);
 		SetAll(l_manager, a_data.GetProperty("PowerUpManager"));
 		List<CPowerUpPrefabSet> l_lstTargets = new List<CPowerUpPrefabSet>();
@@ -413,7 +406,7 @@ public static class CGameplayScene
 	{
 		CTrapsTargetManager l_manager = a_root.GetComponentsInChildren<CTrapsTargetManager>(true)[0];
 		SetAll(l_manager, a_data.GetProperty("TrapsTargetManager"));
-		l_manager.m_Parent = AddChild(a_root, "TrapsNTargets");
+		l_manager.m_Parent = CFirstScene.AddChild(a_root, "TrapsNTargets");
 		l_manager.m_ListOfPattern = new List<CPattern>();
 		using (XmlReader l_reader = XmlReader.Create(a_strFile))
 		{

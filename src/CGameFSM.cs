@@ -567,20 +567,7 @@ public partial class CGameFSM : CFSM, INetworkHandler
 			return;
 		}
 
-		int l_iChallenges = 0;
-		List<CChallengeLogData> l_lstChallenges = GetChallengeLogList();
-		if (l_lstChallenges != null)
-		{
-			foreach (CChallengeLogData l_challenge in l_lstChallenges)
-			{
-				if (l_challenge.State == 2) // State.Challenged
-				{
-					l_iChallenges++;
-				}
-			}
-		}
-
-		l_page.FillData(l_iChallenges.ToString(), l_userData.Xp.ToString(), XPObject.GetCurrentLevel().ToString(), l_userData.Energy.ToString(),
+		l_page.FillData(CountPendingChallenges().ToString(), l_userData.Xp.ToString(), XPObject.GetCurrentLevel().ToString(), l_userData.Energy.ToString(),
 			l_userData.Coins.ToString(), l_userData.Cash.ToString(), l_userData.StrName);
 	}
 	#endregion
