@@ -313,12 +313,7 @@ namespace UnityEngine
 					MonoBehaviour l_behaviour = l_component as MonoBehaviour;
 					if (l_behaviour == null || !Object.IsAlive(l_behaviour))
 						continue;
-					if (l_behaviour.m_enableSent)
-					{
-						l_behaviour.m_enableSent = false;
-						Messages.Call(l_behaviour, "OnDisable");
-					}
-					Coroutines.StopAll(l_behaviour);
+					Deactivate(l_behaviour);
 				}
 			}
 			foreach (GameObject l_object in l_nowActive)
@@ -344,6 +339,17 @@ namespace UnityEngine
 			}
 			foreach (Transform l_child in a_object.transform.m_children.ToArray())
 				CollectChanges(l_child.gameObject, l_active, a_nowActive, a_nowInactive);
+		}
+
+		/// <summary>OnDisable when OnEnable was sent, and its coroutines stopped, as an object going inactive.</summary>
+		private static void Deactivate(MonoBehaviour a_behaviour)
+		{
+			if (a_behaviour.m_enableSent)
+			{
+				a_behaviour.m_enableSent = false;
+				Messages.Call(a_behaviour, "OnDisable");
+			}
+			Coroutines.StopAll(a_behaviour);
 		}
 
 		/// <summary>Awake once, OnEnable when enabled, and a Start queued for before the next Update.</summary>
@@ -466,12 +472,7 @@ namespace UnityEngine
 					MonoBehaviour l_behaviour = l_component as MonoBehaviour;
 					if (l_behaviour == null)
 						continue;
-					if (l_behaviour.m_enableSent)
-					{
-						l_behaviour.m_enableSent = false;
-						Messages.Call(l_behaviour, "OnDisable");
-					}
-					Coroutines.StopAll(l_behaviour);
+					Deactivate(l_behaviour);
 				}
 			}
 			foreach (GameObject l_object in l_subtree)
