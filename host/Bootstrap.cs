@@ -25,9 +25,21 @@ public sealed class Bootstrap : IDisposable
 	private CGameState m_lastState;
 
 	/// <summary>
+	/// The object the pointer went down on (press), until it goes up (release).
+	/// </summary>
+	private GameObject m_pressedObject;
+
+	private CNguiPage m_scorePage;
+
+	/// <summary>
 	/// Called with each state the game FSM is in after a frame or command.
 	/// </summary>
 	public event Action<CGameState.StateEvents> StateChanged;
+
+	/// <summary>
+	/// Called when the score popup shows, with the texts of its labels ("name=text ...").
+	/// </summary>
+	public event Action<string> ScoreShown;
 
 	public GameServer.StandInServer Server { get; private set; }
 
@@ -42,7 +54,8 @@ public sealed class Bootstrap : IDisposable
 	/// <summary>
 	/// Resets the engine, pins the invariant culture, uses a_strSaveFolder for saves (created when
 	/// missing), starts the server stand-in and points every server URL at it (unless a_bServer is
-	/// false: the game then finds no network), and builds the first scene from a_strDataFolder (the
+	/// false: the URLs then go to a port of this machine where nothing listens, so the game finds no
+	/// network and no request leaves the machine), and builds the first scene from a_strDataFolder (the
 	/// Data folder beside the game when null). The server stand-in is seeded with the catalogue and
 	/// guest profile the game ships (Store/OfflineStore.json, Store/GuestProfile.json) and keeps its
 	/// state in the save folder (c_strServerStateFile), so a later start on that folder finds its players.
@@ -71,6 +84,13 @@ public sealed class Bootstrap : IDisposable
 			l_game.Server.StateFile = Path.Combine(l_game.SaveFolder, c_strServerStateFile);
 			Engine.ServerRedirect = l_game.Server.Start();
 		}
+		else
+		{
+			System.Net.Sockets.TcpListener l_probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			l_probe.Start();
+			Engine.ServerRedirect = "http://127.0.0.1:" + ((System.Net.IPEndPoint)l_probe.LocalEndpoint).Port;
+			l_probe.Stop();
+		}
 
 		l_game.GameFSM = CFirstScene.Build(a_strDataFolder);
 		return l_game;
@@ -94,15 +114,11 @@ public sealed class Bootstrap : IDisposable
 	}
 
 	/// <summary>
-	/// Frames for a_fSeconds of real time.
+	/// Frames for a_fSeconds of real time, giving the server stand-in's replies time to arrive.
 	/// </summary>
 	public void Wait(float a_fSeconds)
 	{
-		int l_iFrames = (int)Math.Ceiling(a_fSeconds / c_fFrameTime - 1e-4);
-		for (int i = 0; i < l_iFrames; i++)
-		{
-			Step();
-		}
+		RunUntil(() => false, a_fSeconds - 1e-4f);
 	}
 
 	/// <summary>
@@ -133,30 +149,90 @@ public sealed class Bootstrap : IDisposable
 	}
 
 	/// <summary>
-	/// What an NGUI button or UICamera delivers: the message to the first active object of that name
-	/// (with its argument when one is given). False when there is no such object.
+	/// What an NGUI button or UICamera delivers: the message to the first active object of that name,
+	/// or the n-th for "name#n" (with its argument when one is given). False when there is no such object.
 	/// </summary>
 	public bool Send(string a_strObject, string a_strMethod, string a_strArgument)
 	{
+		// Several objects may share a name (a state and its page, the rows of a list): the message goes
+		// to one that has a receiver for it, as a button's target would be that one.
+		GameObject l_object = Find(a_strObject, a_strMethod);
+		if (l_object == null)
+		{
+			return false;
+		}
+		if (a_strArgument == null)
+		{
+			l_object.SendMessage(a_strMethod, SendMessageOptions.RequireReceiver);
+		}
+		else
+		{
+			l_object.SendMessage(a_strMethod, a_strArgument, SendMessageOptions.RequireReceiver);
+		}
+		ReportState();
+		return true;
+	}
+
+	/// <summary>
+	/// The n-th active object named a_strObject ("name#n", the first for "name") that has a receiver
+	/// for a_strMethod (any object when it is null), or null.
+	/// </summary>
+	private static GameObject Find(string a_strObject, string a_strMethod)
+	{
+		int l_iHash = a_strObject.LastIndexOf('#');
+		int l_iNumber = 1;
+		if (l_iHash > 0 && (!int.TryParse(a_strObject.Substring(l_iHash + 1), out l_iNumber) || l_iNumber < 1))
+		{
+			return null;
+		}
+		string l_strName = l_iHash > 0 ? a_strObject.Substring(0, l_iHash) : a_strObject;
 		foreach (GameObject l_object in Engine.SceneObjects)
 		{
-			// Several objects may share a name (a state and its page): the message goes to the first
-			// one that has a receiver for it, as a button's target would be that one.
-			if (l_object.name == a_strObject && l_object.activeInHierarchy && HasReceiver(l_object, a_strMethod))
+			if (l_object.name == l_strName && l_object.activeInHierarchy && (a_strMethod == null || HasReceiver(l_object, a_strMethod)) && --l_iNumber == 0)
 			{
-				if (a_strArgument == null)
-				{
-					l_object.SendMessage(a_strMethod, SendMessageOptions.RequireReceiver);
-				}
-				else
-				{
-					l_object.SendMessage(a_strMethod, a_strArgument, SendMessageOptions.RequireReceiver);
-				}
-				ReportState();
-				return true;
+				return l_object;
 			}
 		}
-		return false;
+		return null;
+	}
+
+	/// <summary>
+	/// The finger as the Unity player and NGUI's UICamera deliver it: down at a screen position
+	/// (pixels, origin bottom left) on the object ("name#n" as for Send), which gets OnPress(true)
+	/// while Input sees button 0 go down there. False when there is no such object.
+	/// </summary>
+	public bool Press(string a_strObject, Vector3 a_vecPosition)
+	{
+		m_pressedObject = Find(a_strObject, null);
+		if (m_pressedObject == null)
+		{
+			return false;
+		}
+		Input.SetMousePosition(a_vecPosition);
+		Input.SetMouseButton(0, true);
+		m_pressedObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		ReportState();
+		return true;
+	}
+
+	/// <summary>
+	/// The finger goes up: Input sees the release and the pressed object gets OnPress(false). False
+	/// when the finger is not down.
+	/// </summary>
+	public bool Release()
+	{
+		if (!Input.GetMouseButton(0))
+		{
+			return false;
+		}
+		Input.SetMouseButton(0, false);
+		if (m_pressedObject != null)
+		{
+			m_pressedObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			m_pressedObject = null;
+		}
+		ReportState();
+		return true;
 	}
 
 	/// <summary>
@@ -181,8 +257,10 @@ public sealed class Bootstrap : IDisposable
 	}
 
 	/// <summary>
-	/// Runs one typed command: "wait &lt;seconds&gt;", "send &lt;object&gt; &lt;method&gt; [argument]" or
-	/// "quit". Returns false for quit. A wrong command is reported on the error output.
+	/// Runs one typed command: "wait &lt;seconds&gt;", "send &lt;object&gt;[#n] &lt;method&gt; [argument]",
+	/// "press &lt;object&gt;[#n] &lt;x&gt; &lt;y&gt;", "drag &lt;x&gt; &lt;y&gt;", "release", "key &lt;KeyCode&gt;"
+	/// (pressed for one frame, then released) or "quit". Returns false for quit. A wrong command is
+	/// reported on the error output.
 	/// </summary>
 	public bool Execute(string a_strLine)
 	{
@@ -193,6 +271,10 @@ public sealed class Bootstrap : IDisposable
 		}
 
 		float l_fSeconds;
+		float l_fX = 0f;
+		float l_fY = 0f;
+		bool l_bPosition = l_arrWords.Length >= 3 && float.TryParse(l_arrWords[l_arrWords.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out l_fX) && float.TryParse(l_arrWords[l_arrWords.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out l_fY);
+		KeyCode l_key;
 		switch (l_arrWords[0])
 		{
 			case "quit":
@@ -214,13 +296,57 @@ public sealed class Bootstrap : IDisposable
 					return true;
 				}
 				break;
+			case "press":
+				if (l_arrWords.Length == 4 && l_bPosition)
+				{
+					if (!Press(l_arrWords[1], new Vector3(l_fX, l_fY, 0f)))
+					{
+						Console.Error.WriteLine("no active object named " + l_arrWords[1]);
+					}
+					return true;
+				}
+				break;
+			case "drag":
+				if (l_arrWords.Length == 3 && l_bPosition && Input.GetMouseButton(0))
+				{
+					Input.SetMousePosition(new Vector3(l_fX, l_fY, 0f));
+					return true;
+				}
+				break;
+			case "release":
+				if (l_arrWords.Length == 1 && Release())
+				{
+					return true;
+				}
+				break;
+			case "key":
+				if (l_arrWords.Length == 2 && Enum.TryParse(l_arrWords[1], false, out l_key) && Enum.IsDefined(typeof(KeyCode), l_key))
+				{
+					Input.SetKey(l_key, true);
+					Step();
+					Input.SetKey(l_key, false);
+					return true;
+				}
+				break;
 		}
-		Console.Error.WriteLine("commands: wait <seconds> | send <object> <method> [argument] | quit");
+		Console.Error.WriteLine("commands: wait <seconds> | send <object>[#n] <method> [argument] | press <object>[#n] <x> <y> | drag <x> <y> (while pressed) | release | key <KeyCode name> | quit");
 		return true;
 	}
 
 	private void ReportState()
 	{
+		// The score popup as the player reads it, once when it shows: its labels that hold a text.
+		CGameUIManager l_ui = LORROTEC.CGameManager.GetInstance<CGameUIManager>();
+		CNguiPage l_page = l_ui != null ? l_ui.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.Score) : null;
+		if (l_page != m_scorePage && (m_scorePage = l_page) != null && ScoreShown != null)
+		{
+			string l_strText = "";
+			foreach (UILabel l_label in l_page.GetComponentsInChildren<UILabel>())
+			{
+				l_strText += string.IsNullOrEmpty(l_label.text) ? "" : " " + l_label.name + "=" + l_label.text;
+			}
+			ScoreShown(l_strText.Trim());
+		}
 		CGameState l_state = GameFSM != null ? GameFSM.CurrentState : null;
 		if (l_state != m_lastState)
 		{

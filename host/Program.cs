@@ -1,11 +1,13 @@
-// The start: `dotnet run --project host [-- --save <folder>]`. Builds the game as the Unity player
-// starts it, runs it to the main menu, or to the daily bonus wheel that waits for the player (at most
-// 60 seconds of game time), then runs the typed commands from standard input (wait, send, quit); at
-// the end of the input it quits. The log is printed as the game writes it, and each state the game FSM
+// The start: `dotnet run --project host [-- --save <folder>] [--offline]`. Builds the game as the Unity
+// player starts it, runs it to the main menu, or to the daily bonus wheel that waits for the player (at
+// most 60 seconds of game time), then runs the typed commands from standard input (wait, send, press,
+// drag, release, key, quit: see Bootstrap.Execute); at the end of the input it quits. The log is printed as the game writes it, and each state the game FSM
 // is in after a frame or command as "== state: <event>" (every transition is in the log as well).
 // Settings: GAME_SAVE_FOLDER (or --save) names the save folder, default ./save; the game-server
 // stand-in keeps its state there too (server-state.json), so a later start on the folder goes on with
-// the same player. GAME_SIGNIN_ACCOUNT="<id>:<name>" gives the social sign-in stand-in that account
+// the same player. --offline starts no server stand-in: the game's hosts are pointed at a port of this
+// machine where nothing listens, so the game is offline and no request leaves the machine.
+// GAME_SIGNIN_ACCOUNT="<id>:<name>" gives the social sign-in stand-in that account
 // (without it every sign-in reports cancelled), e.g. GAME_SIGNIN_ACCOUNT="fb-1:Sam Smith".
 using System;
 using System.IO;
@@ -21,15 +23,20 @@ public static class Program
 	public static int Main(string[] a_arrArgs)
 	{
 		string l_strSaveFolder = Environment.GetEnvironmentVariable("GAME_SAVE_FOLDER");
+		bool l_bServer = true;
 		for (int i = 0; i < a_arrArgs.Length; i++)
 		{
 			if (a_arrArgs[i] == "--save" && i + 1 < a_arrArgs.Length)
 			{
 				l_strSaveFolder = a_arrArgs[++i];
 			}
+			else if (a_arrArgs[i] == "--offline")
+			{
+				l_bServer = false;
+			}
 			else
 			{
-				Console.Error.WriteLine("usage: Host [--save <folder>]   (or GAME_SAVE_FOLDER; default ./save)");
+				Console.Error.WriteLine("usage: Host [--save <folder>] [--offline]   (or GAME_SAVE_FOLDER; default ./save)");
 				return 2;
 			}
 		}
@@ -52,10 +59,11 @@ public static class Program
 		}
 
 		Engine.EchoLog = true;
-		using (Bootstrap l_game = Bootstrap.Start(l_strSaveFolder))
+		using (Bootstrap l_game = Bootstrap.Start(l_strSaveFolder, l_bServer))
 		{
 			l_game.StateChanged += a_state => Console.WriteLine("== state: " + a_state);
-			Console.WriteLine("== save folder: " + l_game.SaveFolder + ", game server: " + Engine.ServerRedirect);
+			l_game.ScoreShown += a_strScore => Console.WriteLine("== score: " + a_strScore);
+			Console.WriteLine("== save folder: " + l_game.SaveFolder + (l_game.Server != null ? ", game server: " : ", offline, the game's hosts at: ") + Engine.ServerRedirect);
 
 			// On the first start of a day the daily bonus wheel comes before the main menu and waits for
 			// the player (its page's buttons: OnSkipButtonClicked, or a spin).

@@ -83,21 +83,31 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J2_TheMainMenusArcadeButtonTypedAtTheStartOpensTheGame()
+	public void J8_APressDragAndReleaseTypedAtTheStartBatsTheBall()
 	{
-		using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j2-arcade")))
+		using (Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New("j8-typed")))
 		{
+			List<string> l_lstScores = new List<string>();
+			l_game.ScoreShown += l_lstScores.Add;
 			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 60f), "last state: " + l_game.CurrentState);
 			l_game.Execute("send DailyBonus OnSkipButtonClicked");
 			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, 5f), "last state: " + l_game.CurrentState);
+			l_game.Execute("send MainMenu OnArcadeButtonClicked");
+			// The tip screen, then the match (whose first ball may bowl by itself); the next waits for the finger.
+			l_game.Execute("wait 8");
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.Game != null && CMatchTestGame.BallState == CBallState.StateEvents.Idle, 10f));
+			int l_iScores = l_lstScores.Count;
+			CGame.s_random = new System.Random(7);
 
-			Assert.True(l_game.Execute("send NGUIMainMenu OnArcadeButtonClicked"));
+			// The finger goes down on the sling panel, pulls down the screen and lets go as the ball comes.
+			l_game.Execute("press SlingPanel 400 300");
+			l_game.Execute("drag 400 120");
+			Assert.True(CMatchTestGame.RunUntilBallAt(l_game, CMatchTestGame.c_fPerfectZ));
+			l_game.Execute("release");
+			Assert.True(l_game.RunUntil(() => l_lstScores.Count == l_iScores + 1, 8f));
 
-			// CGameUIManager.OpenGame ran: the arcade match is the one started, behind the tip screen.
-			Assert.Equal(CGameState.StateEvents.LimitedBall, l_game.GameFSM.m_GameModeLastStarted);
-			Assert.Equal(CNGUITipScreenPageHandler.ETipScreenType.InGame, l_game.GameFSM.m_TipScreenType);
-			Assert.Equal(CGameFSM.ECurrentGameMode.SinglePlayer, l_game.GameFSM.CurrentGameMode);
-			Assert.False(l_game.Execute("quit"));
+			Assert.DoesNotContain("Missed", l_lstScores[l_iScores]);
+			Assert.Equal(CGameState.StateEvents.LimitedBall, l_game.CurrentState);
 		}
 	}
 
