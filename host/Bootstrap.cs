@@ -43,8 +43,8 @@ public sealed class Bootstrap : IDisposable
 	/// Resets the engine, pins the invariant culture, uses a_strSaveFolder for saves (created when
 	/// missing), starts the server stand-in and points every server URL at it (unless a_bServer is
 	/// false: the game then finds no network), and builds the first scene from a_strDataFolder (the
-	/// Data folder beside the game when null). The server stand-in is seeded with the catalogue and
-	/// guest profile the game ships (Store/OfflineStore.json, Store/GuestProfile.json) and keeps its
+	/// Data folder beside the game when null). The server stand-in is seeded with the catalogue, guest
+	/// profile and levels the game ships (Store/OfflineStore.json, GuestProfile.json, XPTable.json) and keeps its
 	/// state in the save folder (c_strServerStateFile), so a later start on that folder finds its players.
 	/// No frame has run yet.
 	/// </summary>
@@ -68,6 +68,7 @@ public sealed class Bootstrap : IDisposable
 			l_game.Server = new GameServer.StandInServer();
 			l_game.Server.LoadStoreCatalogue(File.ReadAllText(Path.Combine(a_strDataFolder, "Store", "OfflineStore.json")));
 			l_game.Server.LoadStartProfile(File.ReadAllText(Path.Combine(a_strDataFolder, "Store", "GuestProfile.json")));
+			l_game.Server.LoadLevelTable(File.ReadAllText(Path.Combine(a_strDataFolder, "Store", "XPTable.json")));
 			l_game.Server.StateFile = Path.Combine(l_game.SaveFolder, c_strServerStateFile);
 			Engine.ServerRedirect = l_game.Server.Start();
 		}

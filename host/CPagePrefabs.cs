@@ -167,8 +167,9 @@ public static class CPagePrefabs
 	/// widget or object field, n of them for an array or list the options size; the option's value
 	/// for a plain field; other fields as Unity's serializer leaves them. Links to the scene
 	/// (managers, states, pages, network handlers) stay null, as a prefab cannot hold them. Options:
-	/// "field" (self, asset, [n], a value), "field+" (one more component on the field's object) and
-	/// "field.…" (the options of the field's widget).
+	/// "field" (self, asset, [n], a value), "field+" (one more component on the field's object; a
+	/// script of the game's own furnished in turn with the "field+.…" options) and "field.…" (the
+	/// options of the field's widget).
 	/// </summary>
 	private static void Furnish(object a_target, GameObject a_owner, string a_strPath, Dictionary<string, string> a_dictOptions, int a_iDepth)
 	{
@@ -209,7 +210,11 @@ public static class CPagePrefabs
 					Type l_extraType = typeof(CNguiPage).Assembly.GetType(l_strExtra) ?? typeof(UIWidget).Assembly.GetType(l_strExtra, true);
 					if (l_object.GetComponent(l_extraType) == null)
 					{
-						l_object.AddComponent(l_extraType);
+						Component l_extra = l_object.AddComponent(l_extraType);
+						if (l_extraType.Assembly == typeof(CNguiPage).Assembly)
+						{
+							Furnish(l_extra, l_object, a_strPath + "/" + l_field.Name, InnerOptions(a_dictOptions, l_field.Name + "+."), a_iDepth + 1);
+						}
 					}
 				}
 			}

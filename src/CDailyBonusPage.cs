@@ -343,8 +343,8 @@ public class CDailyBonusPage : CNguiPage
         
         SetCongratulatePanel(true);
 
-        //Update File as per the scratched daily bonus.
-        CGameFSM.GameFSM.NetworkManager.UpdateProfileDataFile(icoins, icash, 0, 0);
+        //Update File as per the scratched daily bonus, and queue it for the server as any reward.
+        CGameFSM.GameFSM.UpdateProfileData(icoins, icash, 0, 0, false);
 
         //save daily bonus to file for offline sync
         CUserData data = CGameFSM.GameFSM.GetUserData();

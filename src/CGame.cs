@@ -836,8 +836,9 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	}
 
 	/// <summary>
-	/// The result pages report what the session earned: the match record is completed, written,
-	/// merged into the history and the queued records are sent to the server.
+	/// The result pages report what the session earned: the match record is completed, written and
+	/// merged into the history, which the replay after the result page (OfflineSyncData) sends to
+	/// the server after the queued reward, before the profile is fetched again.
 	/// </summary>
 	public void EndMatchDataAnalytics(int a_iCoins, int a_iXP)
 	{
@@ -851,7 +852,6 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 		AnalyticsManager.MakeCurrentMatchData();
 		AnalyticsManager.EndMatch();
 		AnalyticsManager.AfterMatchEnd();
-		SuperstarGameFSM.MatchDataSync();
 	}
 
 	#endregion

@@ -114,6 +114,7 @@ namespace GameServer
             l_user.Coins += Int(a_in, "coins");
             l_user.Cash += Int(a_in, "cash");
             l_user.Xp += Int(a_in, "xp");
+            l_user.Level = LevelForXp(l_user);
             l_user.Energy += Int(a_in, "energy");
             return Profile(l_user);
         }

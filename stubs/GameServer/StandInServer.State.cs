@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -57,6 +58,28 @@ namespace GameServer
         }
 
         private ServerUser m_startProfile = new ServerUser { Level = 1 };
+
+        /// <summary>
+        /// Sets the levels from the game's XP table ({"levels": [{"id", "totalXP", ...}, ...]} in level order): a
+        /// player's level is the last one whose total XP the player's XP has reached. Without it levels stay as they are.
+        /// </summary>
+        public void LoadLevelTable(string a_xpTableJson)
+        {
+            System.Text.Json.Nodes.JsonArray l_levels = System.Text.Json.Nodes.JsonNode.Parse(a_xpTableJson)["levels"] as System.Text.Json.Nodes.JsonArray;
+            lock (m_lock)
+            {
+                m_levelTotalXp = l_levels.Select(l => Int((System.Text.Json.Nodes.JsonObject)l, "totalXP")).ToList();
+            }
+        }
+
+        /// <summary>The total XP each level starts at, level 1 first.</summary>
+        private List<int> m_levelTotalXp = new List<int>();
+
+        /// <summary>The level that the player's XP has reached (the level kept when there is no table).</summary>
+        private int LevelForXp(ServerUser a_user)
+        {
+            return m_levelTotalXp.Count == 0 ? a_user.Level : m_levelTotalXp.Count(t => t <= a_user.Xp);
+        }
 
         private readonly List<ServerScore> m_scores = new List<ServerScore>();
         private readonly List<KeyValuePair<int, int>> m_pokes = new List<KeyValuePair<int, int>>();

@@ -164,26 +164,34 @@ public class StoreTests
 			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 20f));
 			Assert.Equal(3, CGameData.s_DailyBonusDay);
 
-			// The wheel stops on table entry 2 of day 3: 300 coins.
-			CDailyBonusPage l_page = CStoreTestGame.NewPage<CDailyBonusPage>(CNguiPage.ENguiPageType.DailyBonus);
-			CStoreTestGame.GameUIManager.m_listOfActiveNguiPages.Add(l_page);
-			CStoreTestGame.GameUIManager.DisplayOfflineDailyBonusCongratsScreen(2);
-
-			Assert.Equal(1300, FSM.GetUserData().Coins);
+			// The player spins the wheel of the page as the start furnishes it; it stops on one of
+			// day 3's rewards, coins or diamond balls.
+			l_game.Step();
+			Assert.True(l_game.Send("m_SpinPanel", "OnDrag", null));
+			Assert.True(l_game.RunUntil(() => CStoreTestGame.Saved("DailyBonusOffline.DAT"), 10f));
+			CUserData l_profile = FSM.GetUserData();
+			int l_iCoins = l_profile.Coins;
+			int l_iCash = l_profile.Cash;
 			CDailyBonus l_saved = CStoreTestGame.Load<CDailyBonus>("DailyBonusData.DAT");
 			Assert.Equal(3, l_saved.BonusDay);
-			Assert.Equal(300, l_saved.Day3Count);
-			Assert.True(CStoreTestGame.Saved("DailyBonusOffline.DAT"));
+			Assert.True(l_saved.Day3Count > 0);
+			Assert.Equal(l_saved.Day3Count, l_iCoins - 1000 + l_iCash - 20);
 
+			// The claim reaches the server before the profile is fetched again, which keeps it.
 			l_game.GameFSM.SetGuestUser();
-			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("DailyBonusOffline.DAT"), 20f));
+			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("DailyBonusOffline.DAT") && FSM.GetUserData() != l_profile, 20f));
+			GameServer.ServerUser l_user = l_game.Server.User(FSM.UserID);
+			Assert.Equal(l_iCoins, l_user.Coins);
+			Assert.Equal(l_iCash, l_user.Cash);
+			Assert.Equal(l_iCoins, FSM.GetUserData().Coins);
+			Assert.Equal(l_iCash, FSM.GetUserData().Cash);
 		}
 	}
 
 	[Fact]
 	public void J23_XPRaisesTheLevelAndEachLevelGainedAwaitsItsReward()
 	{
-		using (Bootstrap l_game = CStoreTestGame.Start("j23", false))
+		using (Bootstrap l_game = CStoreTestGame.Start("j23"))
 		{
 			// Levels start at 0, 100, 300, 600 XP.
 			l_game.GameFSM.UpdateProfileData(0, 0, 350, 0, false);
@@ -198,6 +206,13 @@ public class StoreTests
 			Assert.Equal(4, FSM.XPObject.GetCurrentLevel());
 			Assert.Equal(3, CStoreTestGame.GameUIManager.LevelUp);
 			Assert.Equal(600, CStoreTestGame.Load<CExperiencePoints>("XPData.DAT").m_iXP);
+
+			// The server keeps the level the replayed XP reaches, and the fetched profile has it.
+			CUserData l_profile = FSM.GetUserData();
+			l_game.GameFSM.SetGuestUser();
+			Assert.True(l_game.RunUntil(() => FSM.GetUserData() != l_profile, 20f));
+			Assert.Equal(4, l_game.Server.User(FSM.UserID).Level);
+			Assert.Equal(4, FSM.GetUserData().Level);
 		}
 	}
 
