@@ -219,26 +219,43 @@ public class StoreTests
 	[Fact]
 	public void J24_TheProfileIsSavedAndTheOfflineQueuesAreReplayedToTheServer()
 	{
-		string l_strFolder = CTestSaveFolder.New("j24");
-		using (Bootstrap l_game = CStoreTestGame.Start("j24", true, l_strFolder))
+		string l_strFolder;
+		int l_iCoins;
+		using (CPagesTestGame l_game = new CPagesTestGame("j24"))
 		{
+			l_strFolder = l_game.Game.SaveFolder;
+			l_game.ToMainMenu();
 			StoreState.onBuyButtonClick(CStoreTestGame.Item(9004));
-			l_game.GameFSM.UpdateProfileData(50, 0, 0, 0, false);
 			Assert.True(CStoreTestGame.Saved("OfflineStorePurchaseData.DAT"));
+
+			// An arcade match with one ball hit: the result page grants and queues its coins and XP.
+			Screen.width = 1280;
+			Screen.height = CMatchTestGame.c_iScreenHeight;
+			CGame.s_random = new System.Random(7);
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnArcadeButtonClicked");
+			l_game.RunUntil(() => l_game.State == CGameState.StateEvents.LimitedBall && CMatchTestGame.Game.m_BallFSM.CurrentBall != null
+				&& !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "the match", 20f);
+			CMatchTestGame.PlayBall(l_game.Game, true);
+			l_game.FSM.GetCurrentGameMode().SetValuesForGameEnd();
+			l_game.RunTo(CGameState.StateEvents.NGUISinglePlayerResult, 5f, 2f);
 			Assert.True(CStoreTestGame.Saved("AddProfileOfflineData.DAT"));
+			l_iCoins = FSM.GetUserData().Coins;
+			Assert.True(l_iCoins > 1000 - 100);
 
-			// Registering the guest starts the replay.
-			l_game.GameFSM.SetGuestUser();
-			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("OfflineStorePurchaseData.DAT") && !CStoreTestGame.Saved("AddProfileOfflineData.DAT"), 30f));
-
-			GameServer.ServerUser l_user = l_game.Server.User(FSM.UserID);
+			// OK replays the queues to the server; the profile fetched after them keeps all of it.
+			l_game.Press(CNguiPage.ENguiPageType.SinglePlayerResult, "OnOkButtonClicked");
+			l_game.ToMainMenu();
+			Assert.False(CStoreTestGame.Saved("OfflineStorePurchaseData.DAT") || CStoreTestGame.Saved("AddProfileOfflineData.DAT"));
+			GameServer.ServerUser l_user = l_game.Game.Server.User(FSM.UserID);
 			Assert.Equal(1, l_user.Owned[9004]);
-			Assert.Equal(1000 - 100 + 50, l_user.Coins);
+			Assert.Equal(l_iCoins, l_user.Coins);
+			Assert.Equal(l_iCoins, FSM.GetUserData().Coins);
 		}
 
 		using (Bootstrap l_game = CStoreTestGame.Start("j24", false, l_strFolder))
 		{
-			Assert.Equal(950, FSM.GetUserData().Coins);
+			Assert.Equal(l_iCoins, FSM.GetUserData().Coins);
 			Assert.Equal(1, CStoreTestGame.Item(9004).m_iOwned);
 		}
 	}
