@@ -164,26 +164,34 @@ public class StoreTests
 			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 20f));
 			Assert.Equal(3, CGameData.s_DailyBonusDay);
 
-			// The wheel stops on table entry 2 of day 3: 300 coins.
-			CDailyBonusPage l_page = CStoreTestGame.NewPage<CDailyBonusPage>(CNguiPage.ENguiPageType.DailyBonus);
-			CStoreTestGame.GameUIManager.m_listOfActiveNguiPages.Add(l_page);
-			CStoreTestGame.GameUIManager.DisplayOfflineDailyBonusCongratsScreen(2);
-
-			Assert.Equal(1300, FSM.GetUserData().Coins);
+			// The player spins the wheel of the page as the start furnishes it; it stops on one of
+			// day 3's rewards, coins or diamond balls.
+			l_game.Step();
+			Assert.True(l_game.Send("m_SpinPanel", "OnDrag", null));
+			Assert.True(l_game.RunUntil(() => CStoreTestGame.Saved("DailyBonusOffline.DAT"), 10f));
+			CUserData l_profile = FSM.GetUserData();
+			int l_iCoins = l_profile.Coins;
+			int l_iCash = l_profile.Cash;
 			CDailyBonus l_saved = CStoreTestGame.Load<CDailyBonus>("DailyBonusData.DAT");
 			Assert.Equal(3, l_saved.BonusDay);
-			Assert.Equal(300, l_saved.Day3Count);
-			Assert.True(CStoreTestGame.Saved("DailyBonusOffline.DAT"));
+			Assert.True(l_saved.Day3Count > 0);
+			Assert.Equal(l_saved.Day3Count, l_iCoins - 1000 + l_iCash - 20);
 
+			// The claim reaches the server before the profile is fetched again, which keeps it.
 			l_game.GameFSM.SetGuestUser();
-			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("DailyBonusOffline.DAT"), 20f));
+			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("DailyBonusOffline.DAT") && FSM.GetUserData() != l_profile, 20f));
+			GameServer.ServerUser l_user = l_game.Server.User(FSM.UserID);
+			Assert.Equal(l_iCoins, l_user.Coins);
+			Assert.Equal(l_iCash, l_user.Cash);
+			Assert.Equal(l_iCoins, FSM.GetUserData().Coins);
+			Assert.Equal(l_iCash, FSM.GetUserData().Cash);
 		}
 	}
 
 	[Fact]
 	public void J23_XPRaisesTheLevelAndEachLevelGainedAwaitsItsReward()
 	{
-		using (Bootstrap l_game = CStoreTestGame.Start("j23", false))
+		using (Bootstrap l_game = CStoreTestGame.Start("j23"))
 		{
 			// Levels start at 0, 100, 300, 600 XP.
 			l_game.GameFSM.UpdateProfileData(0, 0, 350, 0, false);
@@ -198,32 +206,56 @@ public class StoreTests
 			Assert.Equal(4, FSM.XPObject.GetCurrentLevel());
 			Assert.Equal(3, CStoreTestGame.GameUIManager.LevelUp);
 			Assert.Equal(600, CStoreTestGame.Load<CExperiencePoints>("XPData.DAT").m_iXP);
+
+			// The server keeps the level the replayed XP reaches, and the fetched profile has it.
+			CUserData l_profile = FSM.GetUserData();
+			l_game.GameFSM.SetGuestUser();
+			Assert.True(l_game.RunUntil(() => FSM.GetUserData() != l_profile, 20f));
+			Assert.Equal(4, l_game.Server.User(FSM.UserID).Level);
+			Assert.Equal(4, FSM.GetUserData().Level);
 		}
 	}
 
 	[Fact]
 	public void J24_TheProfileIsSavedAndTheOfflineQueuesAreReplayedToTheServer()
 	{
-		string l_strFolder = CTestSaveFolder.New("j24");
-		using (Bootstrap l_game = CStoreTestGame.Start("j24", true, l_strFolder))
+		string l_strFolder;
+		int l_iCoins;
+		using (CPagesTestGame l_game = new CPagesTestGame("j24"))
 		{
+			l_strFolder = l_game.Game.SaveFolder;
+			l_game.ToMainMenu();
 			StoreState.onBuyButtonClick(CStoreTestGame.Item(9004));
-			l_game.GameFSM.UpdateProfileData(50, 0, 0, 0, false);
 			Assert.True(CStoreTestGame.Saved("OfflineStorePurchaseData.DAT"));
+
+			// An arcade match with one ball hit: the result page grants and queues its coins and XP.
+			Screen.width = 1280;
+			Screen.height = CMatchTestGame.c_iScreenHeight;
+			CGame.s_random = new System.Random(7);
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnArcadeButtonClicked");
+			l_game.RunUntil(() => l_game.State == CGameState.StateEvents.LimitedBall && CMatchTestGame.Game.m_BallFSM.CurrentBall != null
+				&& !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "the match", 20f);
+			CMatchTestGame.PlayBall(l_game.Game, true);
+			l_game.FSM.GetCurrentGameMode().SetValuesForGameEnd();
+			l_game.RunTo(CGameState.StateEvents.NGUISinglePlayerResult, 5f, 2f);
 			Assert.True(CStoreTestGame.Saved("AddProfileOfflineData.DAT"));
+			l_iCoins = FSM.GetUserData().Coins;
+			Assert.True(l_iCoins > 1000 - 100);
 
-			// Registering the guest starts the replay.
-			l_game.GameFSM.SetGuestUser();
-			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("OfflineStorePurchaseData.DAT") && !CStoreTestGame.Saved("AddProfileOfflineData.DAT"), 30f));
-
-			GameServer.ServerUser l_user = l_game.Server.User(FSM.UserID);
+			// OK replays the queues to the server; the profile fetched after them keeps all of it.
+			l_game.Press(CNguiPage.ENguiPageType.SinglePlayerResult, "OnOkButtonClicked");
+			l_game.ToMainMenu();
+			Assert.False(CStoreTestGame.Saved("OfflineStorePurchaseData.DAT") || CStoreTestGame.Saved("AddProfileOfflineData.DAT"));
+			GameServer.ServerUser l_user = l_game.Game.Server.User(FSM.UserID);
 			Assert.Equal(1, l_user.Owned[9004]);
-			Assert.Equal(1000 - 100 + 50, l_user.Coins);
+			Assert.Equal(l_iCoins, l_user.Coins);
+			Assert.Equal(l_iCoins, FSM.GetUserData().Coins);
 		}
 
 		using (Bootstrap l_game = CStoreTestGame.Start("j24", false, l_strFolder))
 		{
-			Assert.Equal(950, FSM.GetUserData().Coins);
+			Assert.Equal(l_iCoins, FSM.GetUserData().Coins);
 			Assert.Equal(1, CStoreTestGame.Item(9004).m_iOwned);
 		}
 	}
