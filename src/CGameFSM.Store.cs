@@ -66,7 +66,9 @@ public partial class CGameFSM
 	/// A purchase has been paid (the new balances come as text). The balances are copied into the
 	/// profile in memory (the saved one already has them, and the next save would otherwise give the
 	/// money back); the item, and a gacha's extra reward, become owned (a power-up's count goes up; a
-	/// gacha card stays buyable), the store is saved and the current state is told.
+	/// gacha card stays buyable), the store is saved and the current state is told the new balances.
+	/// The buy page stays open: the bought popup, the tutorial's next step and the power-up count
+	/// are shown over it.
 	/// </summary>
 	public void SetPurchaseCallback(string a_strcoins, string a_strcash, int a_iID, int a_extraid)
 	{
@@ -100,11 +102,6 @@ public partial class CGameFSM
 
 		CLog.Add("Purchased " + a_iID + (a_extraid > 0 ? " with " + a_extraid : string.Empty) + "; coins " + l_userData.Coins + ", cash " + l_userData.Cash);
 
-		CMatchState l_state = m_currentState as CMatchState;
-		if (l_state != null)
-		{
-			l_state.OnPurchasecallSuccessfull(a_iID);
-		}
 		FillUpdatedCoinsCashData();
 	}
 

@@ -36,10 +36,15 @@ public class CSubMenuItem : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap on the entry opens the item's buy page and previews it.
+    /// A tap on the entry opens the item's buy page and previews it. During the store tutorial
+    /// only the tutorial's item (9004) answers, as on the buy page.
     /// </summary>
     public void OnButtonReleased()
     {
+        if (CGameData.TutorialStatus == CGameData.eTutorialStatus.StoreTutorial && m_obj != null && m_obj.m_iID != 9004)
+        {
+            return;
+        }
         if (m_INGUINewStoreStateCallBack != null && m_obj != null)
         {
             m_INGUINewStoreStateCallBack.OnSubMenuItemClick(m_obj, m_INGUINewStoreStateCallBack);
