@@ -53,10 +53,11 @@ public static class CPagePrefabs
 
 			if (char.IsWhiteSpace(l_strLine[0]))
 			{
-				// A page template of the handler above.
+				// A page template of the handler above: a prefab of its own that the handler refers to
+				// (not a child of it, which would be in the scene with the handler and run there too).
 				if (l_lstPages != null)
 				{
-					GameObject l_object = Child(l_handler, l_strHandlerPath, l_arrWords[0]);
+					GameObject l_object = (GameObject)Resources.Load(l_strHandlerPath + "/" + l_arrWords[0]);
 					l_lstPages.Add(AddPage(l_object, l_strHandlerPath + "/" + l_arrWords[0], l_arrWords, 0));
 				}
 				continue;

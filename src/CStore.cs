@@ -1354,6 +1354,7 @@ public class CStore : IBinarySerializable
                         _tempStoreItem.m_iSoftCurrencyMultiplier = TempData.m_lstOfNetworkStoreObject[i].m_iSoftCurrencyMultiplier;
                         _tempStoreItem.m_iSpeedOfball = TempData.m_lstOfNetworkStoreObject[i].m_iSpeedOfball;
                         _tempStoreItem.m_WackyballType = TempData.m_lstOfNetworkStoreObject[i].m_WackyballType;
+                        _tempStoreItem.m_iFeatured = TempData.m_lstOfNetworkStoreObject[i].m_iFeatured;
                         if (TempData.m_lstOfNetworkStoreObject[i].m_iPackageID != null)
                         {
                             _tempStoreItem.m_iPackageID = TempData.m_lstOfNetworkStoreObject[i].m_iPackageID;

@@ -168,7 +168,11 @@ namespace GameServer
             }
             l_user.Cash -= l_cash;
             l_user.Coins -= l_coins;
-            Give(l_user, l_id);
+            // A scratch card (17xxx) is not kept, as the game keeps none: only its reward is.
+            if (l_id / 1000 != 17)
+            {
+                Give(l_user, l_id);
+            }
             if (a_in["itemId1"] != null && Int(a_in, "itemId1") > 0)
             {
                 Give(l_user, Int(a_in, "itemId1"));
