@@ -358,7 +358,7 @@ public class PagesTests
 	}
 
 	[Fact]
-	public void J37_TheTutorialMatchsStopButtonGivesTheRewardAndLeadsToTheStoreTutorial()
+	public void J37_TheTutorialMatchsStopButtonGivesTheRewardAndTheStoreTutorialsPurchaseEndsTheTutorials()
 	{
 		using (CPagesTestGame l_game = AtMainMenu("j37", false))
 		{
@@ -387,6 +387,23 @@ public class PagesTests
 			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnPlayButtonClicked");
 			Assert.Equal(CGameState.StateEvents.NGUIMainMenu, l_game.State);
 			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.TipScreen));
+
+			// In the store only the Splitter answers; its purchase, the popup closed, leaves the
+			// buy page's tutorial back button, which leads to the main menu with the tutorials done.
+			CNewStorePage l_store = StoreTests.OpenStore(l_game);
+			StoreTests.TapItem(l_game, l_store, 9001);
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.BuyStoreItem));
+			StoreTests.TapItem(l_game, l_store, 9004);
+			Assert.Equal("You have successfully purchased Splitter", StoreTests.Buy(l_game));
+			Assert.True(l_game.Page<CBuyStoreItem>(CNguiPage.ENguiPageType.BuyStoreItem).m_TutorialBackBtn.activeSelf);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnTutorialBackButtonClicked");
+			l_game.ToMainMenu();
+
+			Assert.Equal(CGameData.eTutorialStatus.Completed, CGameData.TutorialStatus);
+			Assert.False(CGameData.JustPurchasedInTutorial);
+			Assert.Equal(2, PlayerPrefs.GetInt("TutorialStatus"));
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnSettingsButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUISettings, 2f, 0f);
 			l_game.AssertNoErrors();
 		}
 	}

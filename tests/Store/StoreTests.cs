@@ -42,6 +42,7 @@ public class StoreTests
 		using (CStoreTestGame.Start("j16", false, l_strFolder))
 		{
 			Assert.Null(CStoreTestGame.Item(18001));
+			Assert.Contains(CStoreTestGame.Item(2002), CStoreTestGame.StoreManager.m_Store.m_lstOfStoreFeaturedItem);
 			Assert.Equal("Long Bat", CStoreTestGame.Item(2002).m_strName);
 			Assert.Equal(2001, CStoreTestGame.StoreManager.m_Store.EquipBatGearID);
 		}
@@ -63,31 +64,92 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void J18_BuyingPaysFromTheProfileQueuesThePurchaseAndRefusesWhatCannotBePaid()
+	public void J18_BuyingFromTheStorePagePaysQueuesShowsItsPopupAndRefusesWhatCannotBePaid()
 	{
-		using (Bootstrap l_game = CStoreTestGame.Start("j18", false))
+		using (CPagesTestGame l_game = new CPagesTestGame("j18"))
 		{
-			l_game.GameFSM.m_BatsmanPerfab = new GameObject("BatsmanPrefab");
+			l_game.ToMainMenu();
+			CNewStorePage l_store = OpenStore(l_game);
 			CCustmizeObject l_splitter = CStoreTestGame.Item(9004);
 
-			StoreState.onBuyButtonClick(l_splitter);
-			StoreState.onBuyButtonClick(l_splitter);
+			// Two Splitters for 100 coins each, each shown by its popup over the buy page.
+			TapItem(l_game, l_store, 9004);
+			Assert.Equal("You have successfully purchased Splitter", Buy(l_game));
+			Assert.Equal("You have successfully purchased Splitter", Buy(l_game));
 
 			Assert.Equal(800, FSM.GetUserData().Coins);
 			Assert.Equal(800, CStoreTestGame.Load<CUserData>("ProfileData.DAT").Coins);
+			Assert.Equal("800", l_game.Page<CBuyStoreItem>(CNguiPage.ENguiPageType.BuyStoreItem).m_CoinLabel.text);
 			Assert.Equal(2, l_splitter.m_iOwned);
 			Assert.Contains(l_splitter, CStoreTestGame.StoreManager.m_Store.m_lstOfStoreOwnedItem);
 			COfflineStoreDataList l_queue = CStoreTestGame.Load<COfflineStoreDataList>("OfflineStorePurchaseData.DAT");
 			Assert.Equal(new[] { 9004, 9004 }, l_queue.OfflineStoreDataList.Select(a_data => a_data.ItemID));
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnBackButtonClicked");
 
-			// 100 diamond balls with 20: refused, nothing paid or queued.
-			StoreState.onBuyButtonClick(CStoreTestGame.Item(7002));
+			// A scratch card for 200: its popup names the reward, which is owned; the card stays buyable.
+			TapItem(l_game, l_store, 17001, CCustmizeObject.EStoreObjectType.Gacha);
+			string l_strReward = Buy(l_game);
+			CCustmizeObject l_reward = CStoreTestGame.Item(CStoreTestGame.GameUIManager.m_extraid);
+			Assert.Equal("You have successfully obtained " + l_reward.m_strName, l_strReward);
+			Assert.True(l_reward.m_iOwned >= 1);
+			Assert.Equal(0, CStoreTestGame.Item(17001).m_iOwned);
+			Assert.Equal(600, FSM.GetUserData().Coins);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnBackButtonClicked");
 
-			Assert.Equal(20, FSM.GetUserData().Cash);
-			Assert.Equal(0, CStoreTestGame.Item(7002).m_iOwned);
+			// The night stadium needs level 2: refused, the lock flashes.
+			TapItem(l_game, l_store, 8002, CCustmizeObject.EStoreObjectType.Stadium);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "onBuyButtonClick");
+			Assert.Equal(1f, l_game.Page<CBuyStoreItem>(CNguiPage.ENguiPageType.BuyStoreItem).m_lockedbg.alpha);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnBackButtonClicked");
+
+			// The Porker for 50 diamond balls with 20: not enough.
+			TapItem(l_game, l_store, 18001, CCustmizeObject.EStoreObjectType.PermentModifier);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "onBuyButtonClick");
+			l_game.RunUntil(() => l_game.Shown(CNguiPage.ENguiPageType.NotEnoughMoneyScreen), "the not enough money page", 2f);
+
 			Assert.Equal(CCustmizeObject.EStoreCurrencyType.Hard, CStoreTestGame.GameUIManager.m_NotEnoughMoneyPageCheckCurrency);
-			Assert.Equal(2, CStoreTestGame.Load<COfflineStoreDataList>("OfflineStorePurchaseData.DAT").OfflineStoreDataCount);
+			Assert.Equal(20, FSM.GetUserData().Cash);
+			Assert.Equal(0, CStoreTestGame.Item(8002).m_iOwned + CStoreTestGame.Item(18001).m_iOwned);
+			Assert.Equal(3, CStoreTestGame.Load<COfflineStoreDataList>("OfflineStorePurchaseData.DAT").OfflineStoreDataCount);
+			l_game.AssertNoErrors();
 		}
+	}
+
+	/// <summary>
+	/// The main menu's store button: the store page, on the power-ups.
+	/// </summary>
+	internal static CNewStorePage OpenStore(CPagesTestGame a_game)
+	{
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnStoreButtonClicked");
+		a_game.RunTo(CGameState.StateEvents.CharacterCustm, 20f, 0.5f);
+		return a_game.Page<CNewStorePage>(CNguiPage.ENguiPageType.NewStore);
+	}
+
+	/// <summary>
+	/// A tap on the category (when given), then on the item's entry in the list.
+	/// </summary>
+	internal static void TapItem(CPagesTestGame a_game, CNewStorePage a_store, int a_iID, CCustmizeObject.EStoreObjectType a_category = CCustmizeObject.EStoreObjectType.None)
+	{
+		if (a_category != CCustmizeObject.EStoreObjectType.None)
+		{
+			a_store.m_lstOfChild.First(a_item => a_item.m_StoreObjectType == a_category).gameObject.SendMessage("OnButtonClick");
+		}
+		a_store.m_lstOfSubMenu.First(a_item => a_item.m_obj.m_iID == a_iID).gameObject.SendMessage("OnButtonReleased");
+		a_game.Game.Step();
+	}
+
+	/// <summary>
+	/// The buy page's Buy; the popup's text, then its Continue.
+	/// </summary>
+	internal static string Buy(CPagesTestGame a_game)
+	{
+		a_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "onBuyButtonClick");
+		a_game.RunUntil(() => a_game.Shown(CNguiPage.ENguiPageType.BuyConfirmationScreen), "the bought popup", 2f);
+		CBuyConfirmationPage l_popup = a_game.Page<CBuyConfirmationPage>(CNguiPage.ENguiPageType.BuyConfirmationScreen);
+		string l_strText = l_popup.DescLbl.text + l_popup.purchaseitem.text;
+		a_game.Press(CNguiPage.ENguiPageType.BuyConfirmationScreen, "OnContinueButtonClicked");
+		a_game.Game.Step();
+		return l_strText;
 	}
 
 	[Fact]
@@ -120,6 +182,10 @@ public class StoreTests
 			CStoreTestGame.GameUIManager.ShowInAppPurchasePage();
 			Assert.True(l_game.RunUntil(() => l_inApp.ProductID.Count == 6, 20f));
 			Assert.Equal(100, l_inApp.ProductID[0].GameCash);
+			// The page lists one row per offer.
+			Assert.True(l_game.RunUntil(() => CStoreTestGame.GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.InAppPurchase) != null, 2f));
+			l_game.Step();
+			Assert.Equal(6, Engine.SceneObjects.Count(a_object => a_object.GetComponent<CInAppItem>() != null));
 
 			// As the page's row does: the billing stand-in answers "not paid".
 			l_inApp.purchaseProduct(l_inApp.ProductID[0].ProductId, "payload");
@@ -205,9 +271,12 @@ public class StoreTests
 	public void J24_TheProfileIsSavedAndTheOfflineQueuesAreReplayedToTheServer()
 	{
 		string l_strFolder = CTestSaveFolder.New("j24");
+		int l_iReward;
 		using (Bootstrap l_game = CStoreTestGame.Start("j24", true, l_strFolder))
 		{
-			StoreState.onBuyButtonClick(CStoreTestGame.Item(9004));
+			// A scratch card: its reward is bought with it.
+			StoreState.onBuyButtonClick(CStoreTestGame.Item(17001));
+			l_iReward = CStoreTestGame.GameUIManager.m_extraid;
 			l_game.GameFSM.UpdateProfileData(50, 0, 0, 0, false);
 			Assert.True(CStoreTestGame.Saved("OfflineStorePurchaseData.DAT"));
 			Assert.True(CStoreTestGame.Saved("AddProfileOfflineData.DAT"));
@@ -217,14 +286,18 @@ public class StoreTests
 			Assert.True(l_game.RunUntil(() => !CStoreTestGame.Saved("OfflineStorePurchaseData.DAT") && !CStoreTestGame.Saved("AddProfileOfflineData.DAT"), 30f));
 
 			GameServer.ServerUser l_user = l_game.Server.User(FSM.UserID);
-			Assert.Equal(1, l_user.Owned[9004]);
-			Assert.Equal(1000 - 100 + 50, l_user.Coins);
+			Assert.Equal(1, l_user.Owned[l_iReward]);
+			Assert.Equal(1000 - 200 + 50, l_user.Coins);
+			// Then the server's store list is taken (a new player's bonus is due next).
+			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIDailyBonus, 20f));
 		}
 
 		using (Bootstrap l_game = CStoreTestGame.Start("j24", false, l_strFolder))
 		{
-			Assert.Equal(950, FSM.GetUserData().Coins);
-			Assert.Equal(1, CStoreTestGame.Item(9004).m_iOwned);
+			Assert.Equal(850, FSM.GetUserData().Coins);
+			Assert.Equal(1, CStoreTestGame.Item(l_iReward).m_iOwned);
+			// The card itself stays buyable.
+			Assert.Equal(0, CStoreTestGame.Item(17001).m_iOwned);
 		}
 	}
 
