@@ -115,6 +115,7 @@ public static class CFirstScene
 		ApplySettings(l_root, Path.Combine(a_strDataFolder, "FirstScene.json"));
 		l_fsm.SetStoreSceneData(Path.Combine(a_strDataFolder, "Store"));
 		CPagePrefabs.Build(a_strDataFolder);
+		AssetBundle.MainAssetFactory = CStoreBundles.MainAsset;
 
 		l_root.SetActive(true);
 		return l_fsm;

@@ -304,6 +304,12 @@ public static class CGameplayScene
 		CBatsman l_batsman = l_prefab.AddComponent<CBatsman>();
 		l_batsman.m_AnimationHandler = new CAnimationHandler();
 		l_batsman.m_AnimationHandler.m_Animation = l_animation;
+		// The model it keeps while its character's bundle is not loaded (the default male), and the
+		// trail and collider that InitializeBatsman puts on the model's bat bone.
+		l_batsman.m_BatsmanPrefab = CStoreBundles.Model("defaultmale");
+		l_batsman.m_BatsmanAdditions = Prefab("Gameplay/BatsmanAdditions");
+		l_batsman.m_BatsmanAdditions.AddComponent<MeleeWeaponTrail>();
+		l_batsman.m_BatsmanAdditions.AddComponent<BoxCollider>();
 		return l_prefab;
 	}
 

@@ -58,6 +58,12 @@ public class CDownloadManager : CSuperstarGameManager
     /// </summary>
     public Dictionary<string, CDownloadedAssetBundleRef> dictAssetBundleRefs = new Dictionary<string, CDownloadedAssetBundleRef>();
 
+    /// <summary>
+    /// Bundles (name + version) that could not be loaded; they are not queued again until
+    /// UnloadAllItems, so a report that asks for them again ends the download.
+    /// </summary>
+    private List<string> m_lstOfFailedBundle = new List<string>();
+
     private EDownloadingStates m_eDownloadState;
     private bool m_bDownloadFromServer;
     private bool m_bIsDownloading;
@@ -110,13 +116,19 @@ public class CDownloadManager : CSuperstarGameManager
 
     /// <summary>
     /// Queues an item's bundle. An item without a bundle name, or whose bundle is already loaded or
-    /// queued, is not queued again; for a loaded one the current state hears AlreadyDownloadComplete.
+    /// queued, or could not be loaded, is not queued again; for a loaded one the current state hears
+    /// AlreadyDownloadComplete.
     /// </summary>
     public void AddToDownload(int a_iID, string a_strBundleName, CStoreDownloadObject.AssetType a_type, int a_iVersion, CDownloadedAssetBundleRef.EBundleType a_bundleType)
     {
         if (string.IsNullOrEmpty(a_strBundleName))
         {
             CLog.Add("Item " + a_iID + " has no bundle to download");
+            return;
+        }
+
+        if (m_lstOfFailedBundle.Contains(a_strBundleName + a_iVersion))
+        {
             return;
         }
 
@@ -143,7 +155,8 @@ public class CDownloadManager : CSuperstarGameManager
 
     /// <summary>
     /// Works through the queue. When it is already running, the new items are taken by the running
-    /// pass, which reports for the DownloadState set last.
+    /// pass, which reports for the DownloadState set last; items queued while it reports are fetched
+    /// by a next pass once the report is done.
     /// </summary>
     public void StartDownloadStoreItem()
     {
@@ -197,17 +210,23 @@ public class CDownloadManager : CSuperstarGameManager
             else
             {
                 l_object.m_Status = CStoreDownloadObject.eDownloadStatus.Failed;
+                m_lstOfFailedBundle.Add(l_object.m_strBundleName + l_object.m_iVersion);
             }
             m_lstOfDownloadObject.Remove(l_object);
         }
-
-        m_bIsDownloading = false;
 
         CLog.Add("Download complete for " + DownloadState);
         CMatchState l_state = CurrentMatchState();
         if (l_state != null)
         {
             l_state.DownloadComplete(DownloadState);
+        }
+
+        // What the report queued is fetched now; a failed bundle it asked for again was not queued.
+        m_bIsDownloading = false;
+        if (m_lstOfDownloadObject.Count > 0)
+        {
+            StartDownloadStoreItem();
         }
     }
 
@@ -275,10 +294,11 @@ public class CDownloadManager : CSuperstarGameManager
     }
 
     /// <summary>
-    /// Unloads and forgets every loaded bundle.
+    /// Unloads and forgets every loaded bundle; bundles that could not be loaded may be fetched again.
     /// </summary>
     public void UnloadAllItems()
     {
+        m_lstOfFailedBundle.Clear();
         foreach (CDownloadedAssetBundleRef l_ref in dictAssetBundleRefs.Values)
         {
             if (l_ref.m_AssetBundle != null)

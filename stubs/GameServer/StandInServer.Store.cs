@@ -20,6 +20,14 @@ namespace GameServer
         private HashSet<int> m_startEquipped = new HashSet<int> { 1001, 2001, 3001, 4001, 5001, 6001, 7001 };
 
         /// <summary>
+        /// True when a catalogue row names a_file as its mesh asset (the name of its asset bundle).
+        /// </summary>
+        private bool IsCatalogueBundle(string a_file)
+        {
+            return a_file.Length > 0 && m_catalogue.Any(a_row => Str(a_row, "mesh_asset") == a_file);
+        }
+
+        /// <summary>
         /// Replaces the catalogue with the rows of a store file in the game's own format ({"items":[...]}, every
         /// value a string). Rows marked owned / equipped there are what a new player starts with.
         /// </summary>

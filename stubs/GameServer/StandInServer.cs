@@ -17,7 +17,8 @@ namespace GameServer
     /// every URL the game builds (game server, promo host, picture host) then lands here with its path kept.
     /// index.php answers the class/method calls the game's network handlers make (form fields class, method, uid,
     /// platform, postdata; GetConfigData sends them as a GET query); ping.php answers "true"; inapp.php never
-    /// verifies a purchase; any other path (the promo host) answers an empty body, which the game reads as no ad.
+    /// verifies a purchase; the promo host answers an empty body, which the game reads as no ad; a path ending in a
+    /// mesh asset the catalogue names answers a blank placeholder bundle; any other path is not found.
     /// </summary>
     public sealed partial class StandInServer
     {
@@ -132,6 +133,11 @@ namespace GameServer
                     else if (l_path.Contains("getPromotion"))
                     {
                         l_body = string.Empty;
+                    }
+                    else if (IsCatalogueBundle(l_file))
+                    {
+                        // The asset server's bundle of a mesh asset the catalogue names: a blank placeholder.
+                        l_body = "placeholder bundle " + l_file;
                     }
                     else
                     {
