@@ -18,9 +18,9 @@ internal sealed class CPagesTestGame : IDisposable
 
 	/// <summary>
 	/// A new game; a_bTutorialDone: a player past the tutorial (else a new one, whose first match is
-	/// the in-game tutorial). No frame has run yet.
+	/// the in-game tutorial), in a_strSaveFolder or a new one. No frame has run yet.
 	/// </summary>
-	public CPagesTestGame(string a_strName, bool a_bTutorialDone = true)
+	public CPagesTestGame(string a_strName, bool a_bTutorialDone = true, string a_strSaveFolder = null)
 	{
 		Errors = new List<string>();
 		m_log = a_strText =>
@@ -31,7 +31,7 @@ internal sealed class CPagesTestGame : IDisposable
 			}
 		};
 		Engine.LogWritten += m_log;
-		Game = Bootstrap.Start(CTestSaveFolder.New(a_strName));
+		Game = Bootstrap.Start(a_strSaveFolder ?? CTestSaveFolder.New(a_strName));
 		PlayerPrefs.SetInt("TutorialStatus", a_bTutorialDone ? 2 : 0);
 		CGameData.LastTutorialScreen = CGameData.eTutorialScreens.IdleState;
 		CGameData.JustPurchasedInTutorial = false;

@@ -48,17 +48,32 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void J17_EquippedTotalsAndThePreviewDifference()
+	public void J17_TappingAnItemOnTheStorePagePreviewsItOnTheBatsmanWithTheStatDifference()
 	{
-		using (CStoreTestGame.Start("j17", false))
+		using (CPagesTestGame l_game = new CPagesTestGame("j17"))
 		{
+			OpenStore(l_game);
 			CStoreManager l_manager = CStoreTestGame.StoreManager;
 			l_manager.GetValueOfAllEquippedItems();
 			// Bat 5 + cap 2 + shirt 2 + trousers 2 + shoes 2 + skin 0 on the default batsman.
 			Assert.Equal(13, l_manager.EquippedItemPowerValue);
 
-			l_manager.m_Store.SelectedBatGearID = 2002;
+			// The Long Bat's bundle is fetched from the asset server and worn by the store's batsman.
+			TapItem(l_game, CStoreTestGame.Item(2002));
+
+			CBatsman l_batsman = l_manager.m_Store.BatsmanClone.GetComponent<CBatsman>();
+			Assert.Equal("long_bat", l_batsman.Batgear.m_SkinnedMeshRenderer.sharedMesh.name);
 			Assert.Equal(12 - 5, l_manager.m_Store.GetPowerDifference());
+
+			// With no asset server a bundle can't load: its download ends once and the preview stays.
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnBackButtonClicked");
+			l_game.Game.Wait(1f);
+			CDownloadManager l_downloads = LORROTEC.CGameManager.GetInstance<CDownloadManager>();
+			l_downloads.m_strBundleURL = string.Empty;
+			TapItem(l_game, CStoreTestGame.Item(1002));
+			Assert.Equal("cap", l_batsman.Headgear.m_SkinnedMeshRenderer.sharedMesh.name);
+			Assert.Empty(l_downloads.m_lstOfDownloadObject);
+			l_game.AssertNoErrors();
 		}
 	}
 
@@ -91,20 +106,36 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void J19_EquippingAnOwnedItemTakesTheOtherOffItsSlotAndIsSaved()
+	public void J19_EquippingAnOwnedItemOnItsPageTakesTheOtherOffItsSlotAndTheMenusBatsmanWearsIt()
 	{
-		using (Bootstrap l_game = CStoreTestGame.Start("j19", false))
+		string l_strFolder;
+		using (CPagesTestGame l_game = new CPagesTestGame("j19"))
 		{
+			OpenStore(l_game);
+			// The player owns the helmet, as a purchase leaves it with the server and the game.
+			l_game.Game.Server.User(l_game.FSM.UserID).Owned[1002] = 1;
 			CCustmizeObject l_helmet = CStoreTestGame.Item(1002);
-			StoreState.onBuyButtonClick(l_helmet);
-			StoreState.onBuyButtonClick(l_helmet);
+			l_helmet.m_iOwned = 1;
+			TapItem(l_game, l_helmet);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnEquipButtonClick");
+			l_game.Game.Wait(1f);
 
 			Assert.Equal(1, l_helmet.m_iEquip);
 			Assert.Equal(0, CStoreTestGame.Item(1001).m_iEquip);
 			Assert.Equal(1002, CStoreTestGame.Load<CStore>("StoreData.DAT").EquipHeadGearID);
-			List<int> l_lstEquipped = CStoreTestGame.Load<COfflineStoreDataList>("OfflineStoreEquipData.DAT").OfflineStoreDataList.Select(a_data => a_data.ItemID).ToList();
-			Assert.Contains(1002, l_lstEquipped);
-			Assert.DoesNotContain(1001, l_lstEquipped);
+			// Back on the main menu, with what the store kept for the server sent.
+			l_game.Press(CNguiPage.ENguiPageType.NewStore, "OnBackButtonClicked");
+			l_game.ToMainMenu();
+			l_game.AssertNoErrors();
+			l_strFolder = l_game.Game.SaveFolder;
+		}
+
+		// The next start's main menu builds its batsman from the equipped outfit.
+		using (CPagesTestGame l_game = new CPagesTestGame("j19", true, l_strFolder))
+		{
+			l_game.ToMainMenu();
+			Assert.Equal("helmet", l_game.UI.m_BatsmanClone.GetComponent<CBatsman>().Headgear.m_SkinnedMeshRenderer.sharedMesh.name);
+			l_game.AssertNoErrors();
 		}
 	}
 
@@ -267,6 +298,31 @@ public class StoreTests
 			Assert.False(FSM.UserBatting.GetBattingPowerUp(CBatting.eBattingPowerUp.PowerAdd));
 			Assert.False(FSM.UserBatting.GetBattingPowerUp(CBatting.eBattingPowerUp.AccuracyAdd));
 		}
+	}
+
+	/// <summary>
+	/// From the start through the main menu's store button to the store page.
+	/// </summary>
+	private static void OpenStore(CPagesTestGame a_game)
+	{
+		a_game.ToMainMenu();
+		a_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnStoreButtonClicked");
+		a_game.RunTo(CGameState.StateEvents.CharacterCustm, 20f, 1f);
+	}
+
+	/// <summary>
+	/// What the store page's buttons send: the item's category on the carousel, then the item in its list.
+	/// </summary>
+	private static void TapItem(CPagesTestGame a_game, CCustmizeObject a_item)
+	{
+		Shown<CStoreMenuItem>().First(a_entry => a_entry.m_StoreObjectType == a_item.m_StoreObjectType).OnButtonClick();
+		Shown<CSubMenuItem>().First(a_entry => a_entry.m_obj == a_item).OnButtonReleased();
+		a_game.Game.Wait(1f);
+	}
+
+	private static IEnumerable<T> Shown<T>() where T : Component
+	{
+		return Engine.SceneObjects.Where(a_object => a_object.activeInHierarchy).Select(a_object => a_object.GetComponent<T>()).Where(a_component => a_component != null);
 	}
 }
 
