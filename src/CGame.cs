@@ -759,8 +759,9 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	#region Records
 
 	/// <summary>
-	/// The per-ball record (opened by the ball FSM when it set the delivery) is closed into the
-	/// match record and completed there with what the ball did.
+	/// The per-ball record gets the delivery here (the ball FSM's own call when it sets the
+	/// delivery never runs: its AnalyticsManager is null), is closed into the match record and
+	/// completed there with what the ball did.
 	/// </summary>
 	private void RecordBallData(CScoreCalculation.eScoreType a_eType)
 	{
@@ -807,7 +808,7 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	}
 
 	/// <summary>
-	/// The session's totals on the match record.
+	/// The session's totals and the equipped outfit on the match record.
 	/// </summary>
 	private void FillMatchData(CMatchData.EMatchState a_eState)
 	{
@@ -821,6 +822,14 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 		l_Data.LifeUsed = m_iLivesUsed;
 		l_Data.TimeSpent = Time.realtimeSinceStartup - m_fSessionStartTime;
 		l_Data.GameMode = m_stateEvent == CGameState.StateEvents.LimitedBall ? CMatchData.EGameModeType.Arcade : CMatchData.EGameModeType.Infinite;
+		CStore l_Store = CGameManager.GetInstance<CStoreManager>().Store;
+		l_Data.HeadGear = l_Store.EquipHeadGearID;
+		l_Data.Torso = l_Store.EquipTorsoID;
+		l_Data.Pant = l_Store.EquipLegID;
+		l_Data.Shoes = l_Store.EquipShoeID;
+		l_Data.Bat = l_Store.EquipBatGearID;
+		l_Data.Skin = l_Store.EquipSkinID;
+		l_Data.PackageCharacterID = l_Store.EquipPackagesID;
 		switch (SuperstarGameFSM.m_currentChallengeMode)
 		{
 			case CGameFSM.CurrentChallengeMode.Create:

@@ -102,6 +102,7 @@ public class CPowerUpManager : CSuperstarGameManager
 		aLst.Add(ePowerUpType.AccuracyBooster);
 		aLst.Add(ePowerUpType.BallPredictor);
 		aLst.Add(ePowerUpType.CoinMultiplier);
+		int l_iDefaultCount = aLst.Count;
 		 
 		GetBuyPowerupsFromStore();
 		if(m_lstOfPowerupsForBall == null)
@@ -110,11 +111,11 @@ public class CPowerUpManager : CSuperstarGameManager
 		}
 		
 		m_lstOfPowerupsForBall.Clear();
-		foreach(ePowerUpType l_type in aLst)
+		for(int i = 0; i < aLst.Count; i++)
 		{
 			foreach(CPowerUps l_PowerUps in m_lstOfPowerUps)
 			{
-				if(l_PowerUps.m_PowerUpType == l_type)
+				if(l_PowerUps.m_PowerUpType == aLst[i])
 				{
 					// Each match works on copies parented to this manager, leaving the prefabs in
 					// m_lstOfPowerUps untouched.
@@ -122,6 +123,8 @@ public class CPowerUpManager : CSuperstarGameManager
 					l_PowerUpInstance.transform.parent= transform;
 					m_lstOfPowerupsForBall.Add(l_PowerUpInstance);
 					l_PowerUpInstance.m_PowerUpListener = SuperstarGameFSM.GetCurrentGameMode();
+					// The instances of the owned store items (after the defaults) are used up on trigger.
+					l_PowerUpInstance.m_bIsStorePowerup = i >= l_iDefaultCount;
 				}
 			}
 		}

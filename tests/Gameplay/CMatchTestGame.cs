@@ -21,9 +21,10 @@ internal static class CMatchTestGame
 
 	/// <summary>
 	/// A game (no server) in the mode, after the gameplay scene is built and the match initialised.
-	/// The shared random source is seeded so the AI's picks repeat.
+	/// The shared random source is seeded so the AI's picks repeat; a_beforeMatch runs before the
+	/// match opens.
 	/// </summary>
-	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode)
+	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode, Action a_beforeMatch = null)
 	{
 		Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New(a_strName), false);
 		Screen.width = 1280;
@@ -32,6 +33,7 @@ internal static class CMatchTestGame
 		PlayerPrefs.SetInt("TutorialStatus", 2);
 		l_game.Step();
 		CGame.s_random = new System.Random(7);
+		a_beforeMatch?.Invoke();
 
 		l_game.GameFSM.m_SwitchToGameState = a_eMode;
 		l_game.GameFSM.CurrentGameMode = CGameFSM.ECurrentGameMode.SinglePlayer;

@@ -133,9 +133,15 @@ public class MatchTests
 	[Fact]
 	public void J12_APowerUpTargetHitTriggersThePowerUpOnOffer()
 	{
-		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall))
+		// The player owns one timing booster (store item 9005), weighted here to be the one offered.
+		CPowerUpManager l_manager = null;
+		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall, () =>
 		{
-			CPowerUpManager l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
+			CStoreTestGame.Item(9005).m_iOwned = 1;
+			l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
+			l_manager.m_lstOfPowerUps.First(a_powerUp => a_powerUp.m_PowerUpType == CPowerUpManager.ePowerUpType.TimingBooster).m_Probability = 1000;
+		}))
+		{
 			CPowerUpManager.ePowerUpType l_eOffered = l_manager.m_PowerupForCurrentBall.m_PowerUpType;
 			CTargets l_powerUp = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null).First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType);
 			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
@@ -147,6 +153,8 @@ public class MatchTests
 
 			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == l_eOffered);
 			Assert.Null(l_manager.m_PowerupForCurrentBall);
+			// The store item is used up by its trigger.
+			Assert.Equal(0, CStoreTestGame.Item(9005).m_iOwned);
 		}
 	}
 
@@ -203,6 +211,9 @@ public class MatchTests
 			CMatchTestGame.PlayBall(l_game, true, 0.6f);
 			CMatchTestGame.PlayBall(l_game, false);
 
+			// Each ball is recorded once, with its delivery.
+			List<CBallData> l_lstBalls = LORROTEC.CGameManager.GetInstance<CAnalyticsManager>().MatchData.m_listOfPerBallData;
+			Assert.All(l_lstBalls, a_ball => Assert.Equal("Normal", a_ball.Type));
 			CMatchTestGame.Game.EndMatchDataAnalytics(40, 12);
 
 			CMISData l_history = Serializer.Instance.LoadData<CMISData>("MatchData.DAT");
@@ -213,6 +224,8 @@ public class MatchTests
 			Assert.Equal(2, l_match.BallFaced);
 			Assert.Equal(CMatchData.EGameModeType.Arcade, l_match.GameMode);
 			Assert.Equal(1, l_match.Perfect);
+			// The outfit equipped from the start.
+			Assert.Equal(new[] { 1001, 3001, 5001, 6001, 2001, 4001, 7001 }, new[] { l_match.HeadGear, l_match.Torso, l_match.Pant, l_match.Shoes, l_match.Bat, l_match.Skin, l_match.PackageCharacterID });
 			Assert.False(Serializer.Instance.FileExists("CurrentMatchData.DAT"));
 		}
 	}

@@ -28,7 +28,7 @@ public class StoreTests
 			CStore l_store = CStoreTestGame.StoreManager.m_Store;
 			Assert.True(CStoreTestGame.Saved("StoreData.DAT"));
 			Assert.Equal(new[] { 2001, 2002 }, l_store.m_lstOfStoreBat.Select(a_item => a_item.m_iID));
-			Assert.Equal(4, l_store.m_lstOfStorePowerUps.Count);
+			Assert.Equal(5, l_store.m_lstOfStorePowerUps.Count);
 			Assert.Equal(15, CStoreTestGame.StoreManager.m_lstOfStoreItem.Count);
 			Assert.Same(l_store.m_lstOfStoreHeadGear, CStoreTestGame.StoreManager.GetItemListByType(CCustmizeObject.EStoreObjectType.Hat));
 			Assert.Equal(2001, l_store.EquipBatGearID);
