@@ -176,6 +176,12 @@ public class MatchTests
 			// very easy level's condition.
 			Assert.Equal(675, CMatchTestGame.Game.m_TotalScore);
 			Assert.Equal(CAIStates.StateEvents.Easy, l_ai.CurrentState.TransitionEvent);
+
+			// The easy AI's table bowls easy deliveries.
+			CMatchTestGame.Game.m_BallFSM.m_JustBowlThisDelivery = false;
+			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(1f));
+			Assert.True(CMatchTestGame.RunUntilBallAt(l_game, -20f));
+			Assert.Equal(CGameData.eDifficultySet.Easy, CMatchTestGame.Game.m_BallFSM.CurrentDeliveryData.m_eDifficultySet);
 		}
 	}
 
