@@ -3,7 +3,7 @@
 // (Endless, LimitedBall) joined to one ball FSM, bowler FSM, AI FSM and internal game FSM, the
 // power-up manager, the trap/target manager's patterns and the animation vault's clips. As prefabs
 // (the Resources placeholders the game loads): "SuperStarScene/MainInstantiator/SuperStarScene" with
-// its instantiator, the stadium it loads (references, camera bone, timing zones), the match's own UI it
+// its instantiator, the stadium it loads (references, camera bone, vehicle, timing zones), the match's own UI it
 // loads (the sling panel and the sling with its atlas), the ball, the second ball, the bowler, the
 // batsman, traps, targets and power-up targets. Inspector values come from Data/Gameplay.json, the
 // patterns from Data/Patterns.xml (read by CPattern.Read).
@@ -436,7 +436,7 @@ public static class CGameplayScene
 
 	/// <summary>
 	/// The gameplay prefab loads the stadium; the stadium holds the references (ball, bowler, trap
-	/// and target prefabs), the camera bone and the timing zones.
+	/// and target prefabs), the camera bone, a vehicle and the timing zones.
 	/// </summary>
 	private static void BuildPrefabs(JsonElement a_data, List<CPowerUpPrefabSet> a_lstPowerUpTargets)
 	{
@@ -456,8 +456,30 @@ public static class CGameplayScene
 		l_references.m_PrefabList = a_lstPowerUpTargets;
 
 		PrefabChild(l_stadium, c_strStadium + "/CameraBone", new Vector3(0f, 3f, 16f)).tag = "CameraBone";
+		BuildVehicle(l_stadium);
 		BuildHitRegions(l_stadium, a_data.GetProperty("HitRegions"));
 		BuildSlingUI(a_data.GetProperty("SlingUI"));
+	}
+
+	/// <summary>
+	/// A vehicle in the outfield: the parent its move and fall clips play on (at the origin, where
+	/// CVehicles puts it back after a fall) and the body, its bone, with its trigger box.
+	/// </summary>
+	private static void BuildVehicle(GameObject a_stadium)
+	{
+		GameObject l_parent = PrefabChild(a_stadium, c_strStadium + "/Vehicle", Vector3.zero);
+		Animation l_animation = l_parent.AddComponent<Animation>();
+		l_animation.AddClip(Clip("vehicle_move", 1f), "vehicle_move");
+		l_animation.AddClip(Clip("vehicle_fall", 1f), "vehicle_fall");
+		GameObject l_body = PrefabChild(l_parent, c_strStadium + "/Vehicle/Body", new Vector3(-50f, 2f, -110f));
+		BoxCollider l_collider = l_body.AddComponent<BoxCollider>();
+		l_collider.isTrigger = true;
+		l_collider.size = new Vector3(10f, 4f, 5f);
+		CVehicles l_vehicle = l_body.AddComponent<CVehicles>();
+		l_vehicle.m_AnimationComponent = l_animation;
+		l_vehicle.m_Parent = l_parent;
+		l_vehicle.m_Bone = l_body;
+		l_vehicle.m_AnimationPrefix = "vehicle_";
 	}
 
 	/// <summary>

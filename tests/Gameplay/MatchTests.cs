@@ -186,6 +186,34 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void J11_APatternsMovingTargetMovesAndTheStadiumsVehicleIsHit()
+	{
+		using (Bootstrap l_game = CMatchTestGame.Start("j11b", CGameState.StateEvents.LimitedBall, () =>
+		{
+			CTrapsTargetManager l_manager = LORROTEC.CGameManager.GetInstance<CTrapsTargetManager>();
+			l_manager.m_JustShowThisPattern = true;
+			l_manager.m_PatternIndex = 41;
+		}))
+		{
+			CTargets l_target = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).First(a_target => a_target != null && a_target.m_eBehaviourType == CHitObjectsBase.eHitObjectType.LinearMovement);
+			float l_fX = l_target.transform.position.x;
+			l_game.RunUntil(() => false, 0.5f);
+			Assert.True(l_target.transform.position.x < l_fX - 1f);
+
+			CVehicles l_vehicle = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CVehicles>()).First(a_vehicle => a_vehicle != null);
+			Vector3 l_vecVehicle = l_vehicle.transform.position;
+			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
+			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
+			l_game.Step();
+			CMatchTestGame.Ball.position = l_vecVehicle;
+			l_game.Step();
+
+			Assert.Equal(l_vecVehicle, CMatchTestGame.Game.m_CurrentTrapsTargetPosition);
+			Assert.True(l_vehicle.m_AnimationComponent.IsPlaying("vehicle_fall"));
+		}
+	}
+
+	[Fact]
 	public void J14_FiveWicketsEndAnEndlessSessionAndALifeGivesOneMore()
 	{
 		using (Bootstrap l_game = CMatchTestGame.Start("j14", CGameState.StateEvents.Endless))
