@@ -845,8 +845,8 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	}
 
 	/// <summary>
-	/// The result pages report what the session earned: the match record is completed, written,
-	/// merged into the history and the queued records are sent to the server.
+	/// The result pages report what the session earned: the match record is completed, written and
+	/// merged into the history, the queue the offline sync (OfflineSyncData) sends to the server.
 	/// </summary>
 	public void EndMatchDataAnalytics(int a_iCoins, int a_iXP)
 	{
@@ -860,7 +860,6 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 		AnalyticsManager.MakeCurrentMatchData();
 		AnalyticsManager.EndMatch();
 		AnalyticsManager.AfterMatchEnd();
-		SuperstarGameFSM.MatchDataSync();
 	}
 
 	#endregion
