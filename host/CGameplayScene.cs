@@ -375,8 +375,9 @@ public static class CGameplayScene
 	#region Traps, targets and power-ups
 
 	/// <summary>
-	/// The power-up manager with one power-up prefab per kind; returns the floating power-up target
-	/// prefab of each kind for the stadium's references.
+	/// The power-up manager with one power-up prefab per kind (type, class, probability and the
+	/// kind's other inspector values, if any); returns the floating power-up target prefab of each kind for the
+	/// stadium's references.
 	/// </summary>
 	private static List<CPowerUpPrefabSet> BuildPowerUps(GameObject a_root, JsonElement a_data)
 	{
@@ -392,6 +393,11 @@ public static class CGameplayScene
 			l_component.m_PowerUpType = l_type;
 			l_component.m_strName = l_type.ToString();
 			l_component.m_Probability = l_powerUp[2].GetSingle();
+			JsonElement l_values;
+			if (a_data.GetProperty("PowerUpValues").TryGetProperty(l_type.ToString(), out l_values))
+			{
+				SetAll(l_component, l_values);
+			}
 			l_manager.m_lstOfPowerUps.Add(l_component);
 
 			CPowerUpPrefabSet l_set = new CPowerUpPrefabSet();
@@ -430,13 +436,33 @@ public static class CGameplayScene
 		return l_prefab;
 	}
 
+	/// <summary>
+	/// A trap with its change-over clip (trap-to-target plays it); the clip's end event removes the
+	/// trap, leaving the target put in its place.
+	/// </summary>
+	private static GameObject Trap(string a_strPath, JsonElement a_data)
+	{
+		GameObject l_prefab = HitObject<CTraps>(a_strPath);
+		CTraps l_trap = l_prefab.GetComponent<CTraps>();
+		l_trap.m_strHitAnimation = l_trap.m_strIdleAnimation = string.Empty;
+		l_trap.m_strTransition = a_data.GetProperty("Transition").GetString();
+		l_trap.m_AnimationComponent = l_prefab.AddComponent<Animation>();
+		l_trap.m_AnimationComponent.AddClip(Clip(l_trap.m_strTransition, a_data.GetProperty("TransitionLength").GetSingle()), l_trap.m_strTransition);
+		CClipEvent l_end = l_prefab.AddComponent<CClipEvent>();
+		l_end.m_strClip = l_trap.m_strTransition;
+		l_end.m_fTime = a_data.GetProperty("TransitionLength").GetSingle();
+		l_end.m_strFunction = "OnTransitionAnimationComplete";
+		return l_prefab;
+	}
+
 	#endregion
 
 	#region Gameplay prefabs
 
 	/// <summary>
 	/// The gameplay prefab loads the stadium; the stadium holds the references (ball, bowler, trap
-	/// and target prefabs), the camera bone and the timing zones.
+	/// and target prefabs), the camera bone, the ball predictor's pitch marker (which registers
+	/// itself with the match) and the timing zones.
 	/// </summary>
 	private static void BuildPrefabs(JsonElement a_data, List<CPowerUpPrefabSet> a_lstPowerUpTargets)
 	{
@@ -449,13 +475,15 @@ public static class CGameplayScene
 		CReferences l_references = l_stadium.AddComponent<CReferences>();
 		l_references.m_BallPrefab = BuildBall();
 		l_references.m_BowlerPrefab = BuildBowler(a_data);
-		l_references.m_TrapInnerPrefab = HitObject<CTraps>("Gameplay/TrapInner");
+		l_references.m_TrapInnerPrefab = Trap("Gameplay/TrapInner", a_data.GetProperty("Trap"));
 		l_references.m_TargetInnerPrefab = HitObject<CTargets>("Gameplay/TargetInner");
-		l_references.m_TrapOuterPrefab = HitObject<CTraps>("Gameplay/TrapOuter");
+		l_references.m_TrapOuterPrefab = Trap("Gameplay/TrapOuter", a_data.GetProperty("Trap"));
 		l_references.m_TargetOuterPrefab = HitObject<CTargets>("Gameplay/TargetOuter");
 		l_references.m_PrefabList = a_lstPowerUpTargets;
 
 		PrefabChild(l_stadium, c_strStadium + "/CameraBone", new Vector3(0f, 3f, 16f)).tag = "CameraBone";
+		Vector3 l_vecPitcherHidden = Vec(a_data.GetProperty("BallPredictorPitcher").GetProperty("m_hideVector"));
+		PrefabChild(l_stadium, c_strStadium + "/BallPredictorPitcher", l_vecPitcherHidden).AddComponent<CBallPredictorPitcher>().m_hideVector = l_vecPitcherHidden;
 		BuildHitRegions(l_stadium, a_data.GetProperty("HitRegions"));
 		BuildSlingUI(a_data.GetProperty("SlingUI"));
 	}

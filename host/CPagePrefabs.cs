@@ -165,7 +165,8 @@ public static class CPagePrefabs
 	/// The serialized fields of a widget-holding component (or of a [Serializable] part of one whose
 	/// objects hang under a_owner): a blank widget on a child object named after the field for each
 	/// widget or object field, n of them for an array or list the options size; the option's value
-	/// for a plain field; other fields as Unity's serializer leaves them. Links to the scene
+	/// for a plain field; a [Serializable] part of the project's own filled in on a child object named
+	/// after the field; other fields as Unity's serializer leaves them. Links to the scene
 	/// (managers, states, pages, network handlers) stay null, as a prefab cannot hold them. Options:
 	/// "field" (self, asset, [n], a value), "field+" (one more component on the field's object) and
 	/// "field.…" (the options of the field's widget).
@@ -199,6 +200,10 @@ public static class CPagePrefabs
 				else if (l_strOption != null && l_strOption != "self" && l_strOption != "asset")
 				{
 					l_field.SetValue(a_target, Value(l_strOption, l_fieldType));
+				}
+				else if (l_fieldType.IsClass && l_fieldType.IsSerializable && l_fieldType.Assembly == typeof(CNguiPage).Assembly && l_field.GetValue(a_target) != null && a_iDepth < c_iMaxDepth)
+				{
+					Furnish(l_field.GetValue(a_target), Child(a_owner, a_strPath, l_field.Name), a_strPath + "/" + l_field.Name, l_dictInner, a_iDepth + 1);
 				}
 
 				string l_strExtra;

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The ball: a rigidbody with a sphere collider, its look (CBallModel), trail and shadow. Its FSM
 /// creates it, starts it and updates it. It turns ground contact into the FSM's OnGround state:
-/// while the ball flies, a ball falling to the ground height has landed and rests on it.
+/// while the ball flies, a ball falling to the ground height has landed and rests on it. In any
+/// other state the ground holds it up (a landed ball rolls on).
 /// </summary>
 public class CBall : CGameBehaviour
 {
@@ -59,16 +60,19 @@ public class CBall : CGameBehaviour
 		{
 			return;
 		}
-		if (m_BallFSM.CurrentState.TransitionEvent != CBallState.StateEvents.Projectile)
-		{
-			return;
-		}
 		if (transform.position.y <= m_fGroundHeight && m_rigidBody.velocity.y < 0.0f)
 		{
 			Vector3 l_vecPosition = transform.position;
 			l_vecPosition.y = m_fGroundHeight;
 			transform.position = l_vecPosition;
-			m_BallFSM.TransitionTo(CBallState.StateEvents.OnGround);
+			if (m_BallFSM.CurrentState.TransitionEvent == CBallState.StateEvents.Projectile)
+			{
+				m_BallFSM.TransitionTo(CBallState.StateEvents.OnGround);
+			}
+			else
+			{
+				m_rigidBody.velocity = new Vector3(m_rigidBody.velocity.x, 0.0f, m_rigidBody.velocity.z);
+			}
 		}
 	}
 

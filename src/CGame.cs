@@ -1452,9 +1452,14 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	/// <summary>
 	/// A target scores its points and coins with the ball; BonusWicket gives a wicket back,
 	/// BonusTime puts time back on the clock and a power-up target triggers the power-up on offer.
+	/// A ball already scored (rolling on) hits nothing.
 	/// </summary>
 	public void OnTargetHit(CTargets.eTargetType a_eType, Vector3 a_Pos, int a_Points, int a_Coins)
 	{
+		if (m_bBallScored)
+		{
+			return;
+		}
 		m_CurrentTrapsTargetPosition = a_Pos;
 		m_eHitObjectScoreType = CScoreCalculation.eScoreType.Target;
 		m_iHitObjectPoints = a_Points;
@@ -1488,10 +1493,14 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	}
 
 	/// <summary>
-	/// A score trap costs the penalty; a wicket trap takes a wicket.
+	/// A score trap costs the penalty; a wicket trap takes a wicket (not after the ball is scored).
 	/// </summary>
 	public void OnTrapHit(CTraps.eTrapType a_eType, Vector3 a_Pos, CTrapsTargetManager.eHitObjectsDepth a_eHitObjectDepth, int a_Points, int a_Coins)
 	{
+		if (m_bBallScored)
+		{
+			return;
+		}
 		m_CurrentTrapsTargetPosition = a_Pos;
 		m_strHitObjectText = a_eType.ToString();
 		if (a_eType == CTraps.eTrapType.WicketPenalty)

@@ -8,19 +8,20 @@ public class CKeyConversion
     public CShotInput.eKEY_CONVERSION_STATES m_KeyState = CShotInput.eKEY_CONVERSION_STATES.KEY_CONVERSION_CENTER;
 
     /// <summary>
-    /// Drags shorter than this (in pixels) leave the state at the centre.
+    /// Directions shorter than this (in pixels) are a pull straight up the screen.
     /// </summary>
     public float m_fDeadZone = 1.0f;
 
     /// <summary>
     /// a_direction is start minus current pointer with y growing down the screen: x &gt; 0 aims
-    /// right, y &lt; 0 aims up. For example (0, -100) is UP and (70, -70) is UP_RIGHT.
+    /// right, y &lt; 0 aims up. For example (0, -100) is UP and (70, -70) is UP_RIGHT. The sling
+    /// clamps y to 0 or below, so a pull straight up the screen comes as no direction: DOWN.
     /// </summary>
     public void ConvertDirection(Vector2 a_direction)
     {
         if (a_direction.magnitude < m_fDeadZone)
         {
-            m_KeyState = CShotInput.eKEY_CONVERSION_STATES.KEY_CONVERSION_CENTER;
+            m_KeyState = CShotInput.eKEY_CONVERSION_STATES.KEY_CONVERSION_DOWN;
             return;
         }
 

@@ -115,10 +115,13 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Destroys every object (OnDestroy is sent) and clears time, input, pending work and cached assets.</summary>
+		/// <summary>Destroys every object (OnDestroy is sent; the roots made last go first, so what they hold on to is
+		/// still there) and clears time, input, pending work and cached assets.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject l_object in s_scene.ToArray())
+			GameObject[] l_roots = s_scene.ToArray();
+			Array.Reverse(l_roots);
+			foreach (GameObject l_object in l_roots)
 			{
 				if (Object.IsAlive(l_object) && (object)l_object.transform.parent == null)
 					DestroyGameObject(l_object);
