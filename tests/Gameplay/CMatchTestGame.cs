@@ -3,6 +3,7 @@
 // tip screen does (fadeinCompleteCallback); the match's init gives the striker its batsman. The
 // player's finger is the stand-in Input's pointer on the sling panel.
 using System;
+using System.Linq;
 using UnityEngine;
 
 internal static class CMatchTestGame
@@ -23,7 +24,7 @@ internal static class CMatchTestGame
 	/// A game (no server) in the mode, after the gameplay scene is built and the match initialised.
 	/// The shared random source is seeded so the AI's picks repeat.
 	/// </summary>
-	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode)
+	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode, int a_iSeed = 7)
 	{
 		Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New(a_strName), false);
 		Screen.width = 1280;
@@ -31,7 +32,7 @@ internal static class CMatchTestGame
 		// A player past the tutorial (a new one's first match bowls by itself).
 		PlayerPrefs.SetInt("TutorialStatus", 2);
 		l_game.Step();
-		CGame.s_random = new System.Random(7);
+		CGame.s_random = new System.Random(a_iSeed);
 
 		l_game.GameFSM.m_SwitchToGameState = a_eMode;
 		l_game.GameFSM.CurrentGameMode = CGameFSM.ECurrentGameMode.SinglePlayer;
@@ -121,6 +122,50 @@ internal static class CMatchTestGame
 	}
 
 	/// <summary>
+	/// Ball distances of a perfect swing at each tenth of pull power from 0.2 to 1, struck at the near
+	/// and at the far end of the perfect zone (CBallProjectileState.GetDistanceToBeTravelled's table).
+	/// </summary>
+	private static readonly float[] s_arrPerfectNear = { 54f, 70f, 92f, 100f, 115f, 122f, 130f, 150f, 250f };
+	private static readonly float[] s_arrPerfectFar = { 100f, 110f, 120f, 125f, 130f, 150f, 175f, 230f, 350f };
+
+	/// <summary>
+	/// A shot played at a_vecTarget: the pull, then, as the bowled ball reaches the perfect zone, the
+	/// finger moved to aim at it from the delivery's box with the power that carries the ball there,
+	/// and let go.
+	/// </summary>
+	public static void ShootAt(Bootstrap a_game, Vector3 a_vecTarget)
+	{
+		Pull(a_game, StraightPull(0.5f));
+		RunUntilBallAt(a_game, c_fPerfectZ - 3f);
+		while (!(BallState == CBallState.StateEvents.Projectile && Ball.position.z >= c_fPerfectZ))
+		{
+			Engine.Step(0.01f);
+		}
+		Vector3 l_vecAim = a_vecTarget - Game.m_BallFSM.m_BoxTransforms[Game.m_BallFSM.CurrentDeliveryData.m_iBoxID - 1].position;
+		l_vecAim.y = 0f;
+		float l_fBoost = 1f + (Game.GetPowerPercentageIncrease() + Game.m_BallFSM.CurrentDeliveryData.m_PowerModifier + CGameFSM.GameFSM.UserBatting.GetAdditionalPower()) / 100f;
+		float l_fDepth = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CHitRegionManager>()).First(a_manager => a_manager != null).GetPercentileOfDepth(Ball.position);
+		float l_fPower = 0.2f;
+		while (l_fPower < 1f && l_fBoost * PerfectDistance(l_fPower, l_fDepth) < l_vecAim.magnitude)
+		{
+			l_fPower += 0.01f;
+		}
+		Vector2 l_vecDrag = StraightPull(l_fPower);
+		Input.SetMousePosition(s_vecSlingStart + new Vector3(l_vecAim.x, l_vecAim.z, 0f) * (-l_vecDrag.y / l_vecAim.magnitude));
+		Engine.Step(0f);
+		Input.SetMouseButton(0, false);
+		Engine.Step(0f);
+	}
+
+	private static float PerfectDistance(float a_fPower, float a_fDepth)
+	{
+		float l_fRow = (a_fPower - 0.2f) * 10f;
+		int l_iRow = Mathf.Min((int)l_fRow, 7);
+		return Mathf.Lerp(Mathf.Lerp(s_arrPerfectNear[l_iRow], s_arrPerfectNear[l_iRow + 1], l_fRow - l_iRow),
+			Mathf.Lerp(s_arrPerfectFar[l_iRow], s_arrPerfectFar[l_iRow + 1], l_fRow - l_iRow), a_fDepth);
+	}
+
+	/// <summary>
 	/// One ball from the pull to its end: released in the perfect zone when a_bSwing, else left
 	/// alone; the ball is scored and the score page, once it has shown the score, readies the next
 	/// ball itself (SetNormalStateAfterRunShown) and goes.
@@ -132,12 +177,21 @@ internal static class CMatchTestGame
 		{
 			ReleaseAt(a_game, c_fPerfectZ);
 		}
+		EndBall(a_game, a_bSwing);
+	}
+
+	/// <summary>
+	/// The rest of a ball the finger has let go of (a_bSwung) or still holds: scored, its score
+	/// shown and the next ball readied.
+	/// </summary>
+	public static void EndBall(Bootstrap a_game, bool a_bSwung)
+	{
 		a_game.RunUntil(() => BallState == CBallState.StateEvents.BallPause || IsScored(), 8f);
 		if (!a_game.RunUntil(() => ScorePage != null, 2f))
 		{
 			throw new InvalidOperationException("the ball was not scored");
 		}
-		if (!a_bSwing)
+		if (!a_bSwung)
 		{
 			Release(a_game);
 		}
@@ -147,9 +201,9 @@ internal static class CMatchTestGame
 		}
 	}
 
-	private static CNguiPage ScorePage
+	public static CScorePage ScorePage
 	{
-		get { return GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.Score); }
+		get { return (CScorePage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.Score); }
 	}
 
 	private static bool IsScored()

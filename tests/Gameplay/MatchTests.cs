@@ -74,6 +74,13 @@ public class MatchTests
 		using (Bootstrap l_game = CMatchTestGame.Start("j9", CGameState.StateEvents.LimitedBall))
 		{
 			CGame l_match = CMatchTestGame.Game;
+			// The first swing a pull straight up the screen, which the sling leaves no direction: the
+			// box's straight shot is played.
+			CMatchTestGame.Pull(l_game, new Vector2(0f, 250f));
+			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
+			Assert.EndsWith("_Straight", l_match.m_StrikerBatsmanFSM.CurrentBatsman.m_AnimationHandler.m_AnimationNameAfterSet);
+			CMatchTestGame.EndBall(l_game, true);
+
 			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
 			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
 
@@ -90,6 +97,9 @@ public class MatchTests
 			Vector3 l_vecLanded = CMatchTestGame.Ball.position;
 			Assert.True(Mathf.Abs(l_vecBox.z - l_vecLanded.z - l_fDistance) < 2f, "box " + l_vecBox + ", landed " + l_vecLanded + ", distance " + l_fDistance);
 			Assert.InRange(l_vecLanded.x - l_vecBox.x, -1f, 1f);
+			// It rolls on along the ground until its score is shown.
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.ScorePage != null, 2f));
+			Assert.InRange(CMatchTestGame.Ball.position.y, -0.1f, 0.1f);
 		}
 	}
 
@@ -116,12 +126,8 @@ public class MatchTests
 	{
 		using (Bootstrap l_game = CMatchTestGame.Start("j11", CGameState.StateEvents.LimitedBall))
 		{
-			CTargets l_target = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null).First(a_target => a_target.m_eType == CTargets.eTargetType.BonusScore);
-			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
-			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
-			l_game.Step();
-
-			CMatchTestGame.Ball.position = l_target.transform.position + Vector3.up;
+			CTargets l_target = Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.BonusScore);
+			CMatchTestGame.ShootAt(l_game, l_target.transform.position);
 			l_game.RunUntil(() => CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession > 0, 4f);
 
 			Assert.Equal(5, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
@@ -133,21 +139,34 @@ public class MatchTests
 	[Fact]
 	public void J12_APowerUpTargetHitTriggersThePowerUpOnOffer()
 	{
-		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall))
+		// Trap-to-target is on offer for the first ball.
+		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall, 3))
 		{
 			CPowerUpManager l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
-			CPowerUpManager.ePowerUpType l_eOffered = l_manager.m_PowerupForCurrentBall.m_PowerUpType;
-			CTargets l_powerUp = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null).First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType);
-			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
-			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
-			l_game.Step();
+			Assert.Equal(CPowerUpManager.ePowerUpType.Trap2Target, l_manager.m_PowerupForCurrentBall.m_PowerUpType);
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position);
+			l_game.RunUntil(() => l_manager.m_PowerupForCurrentBall == null, 4f);
 
-			CMatchTestGame.Ball.position = l_powerUp.transform.position + Vector3.up;
-			l_game.Step();
-
-			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == l_eOffered);
+			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == CPowerUpManager.ePowerUpType.Trap2Target);
 			Assert.Null(l_manager.m_PowerupForCurrentBall);
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.ScorePage != null, 3f));
+			Assert.Equal("Trap to Target Mode", CMatchTestGame.ScorePage.m_PowerUpFeedback.m_PowerUpElement.m_Label.text);
+			CMatchTestGame.EndBall(l_game, true);
+
+			// The next pattern's inner trap turns into a 400-point target: the ball through its spot hits
+			// the target, not the trap.
+			CTargets l_target = Targets().First(a_target => a_target.m_iScoreToAddOrPenalize == 400);
+			int l_iCoins = CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession;
+			CMatchTestGame.ShootAt(l_game, l_target.transform.position);
+			CMatchTestGame.EndBall(l_game, true);
+			Assert.Equal(l_iCoins + 20, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
+			Assert.Equal(0, CBatting.WicketsLost);
 		}
+	}
+
+	private static IEnumerable<CTargets> Targets()
+	{
+		return Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null);
 	}
 
 	[Fact]
