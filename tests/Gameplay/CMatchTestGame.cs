@@ -130,10 +130,10 @@ internal static class CMatchTestGame
 
 	/// <summary>
 	/// A shot played at a_vecTarget: the pull, then, as the bowled ball reaches the perfect zone, the
-	/// finger moved to aim at it from the delivery's box with the power that carries the ball there,
-	/// and let go.
+	/// finger moved to aim at it from the delivery's box with the power that carries the ball there
+	/// (or that share of the way), and let go.
 	/// </summary>
-	public static void ShootAt(Bootstrap a_game, Vector3 a_vecTarget)
+	public static void ShootAt(Bootstrap a_game, Vector3 a_vecTarget, float a_fShare = 1f)
 	{
 		Pull(a_game, StraightPull(0.5f));
 		RunUntilBallAt(a_game, c_fPerfectZ - 3f);
@@ -146,7 +146,7 @@ internal static class CMatchTestGame
 		float l_fBoost = 1f + (Game.GetPowerPercentageIncrease() + Game.m_BallFSM.CurrentDeliveryData.m_PowerModifier + CGameFSM.GameFSM.UserBatting.GetAdditionalPower()) / 100f;
 		float l_fDepth = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CHitRegionManager>()).First(a_manager => a_manager != null).GetPercentileOfDepth(Ball.position);
 		float l_fPower = 0.2f;
-		while (l_fPower < 1f && l_fBoost * PerfectDistance(l_fPower, l_fDepth) < l_vecAim.magnitude)
+		while (l_fPower < 1f && l_fBoost * PerfectDistance(l_fPower, l_fDepth) < l_vecAim.magnitude * a_fShare)
 		{
 			l_fPower += 0.01f;
 		}

@@ -126,6 +126,13 @@ public class MatchTests
 	{
 		using (Bootstrap l_game = CMatchTestGame.Start("j11", CGameState.StateEvents.LimitedBall))
 		{
+			// Landed short, the ball rolls on into the power-up target after its score was shown: no hit
+			// then.
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position, 0.82f);
+			CMatchTestGame.EndBall(l_game, true);
+			Assert.Equal(Vector3.zero, CMatchTestGame.Game.m_CurrentTrapsTargetPosition);
+			Assert.Equal(0, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
+
 			CTargets l_target = Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.BonusScore);
 			CMatchTestGame.ShootAt(l_game, l_target.transform.position);
 			l_game.RunUntil(() => CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession > 0, 4f);
@@ -161,6 +168,14 @@ public class MatchTests
 			CMatchTestGame.EndBall(l_game, true);
 			Assert.Equal(l_iCoins + 20, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
 			Assert.Equal(0, CBatting.WicketsLost);
+
+			// The ball predictor, on offer now, marks the next delivery's pitch.
+			Assert.Equal(CPowerUpManager.ePowerUpType.BallPredictor, l_manager.m_PowerupForCurrentBall.m_PowerUpType);
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position);
+			CMatchTestGame.EndBall(l_game, true);
+			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.5f));
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.BallState == CBallState.StateEvents.Projectile, 4f));
+			Assert.Equal(CMatchTestGame.Game.m_BallFSM.CurrentDeliveryData.BouncePosition, CMatchTestGame.Game.m_ballPitcherModel.transform.position);
 		}
 	}
 
