@@ -376,8 +376,8 @@ public static class CGameplayScene
 
 	/// <summary>
 	/// The power-up manager with one power-up prefab per kind (type, class, probability and the
-	/// kind's other inspector values, if any); returns the floating power-up target prefab of each kind for the
-	/// stadium's references.
+	/// kind's other inspector values, if any); returns the floating power-up target prefab of each
+	/// kind for the stadium's references.
 	/// </summary>
 	private static List<CPowerUpPrefabSet> BuildPowerUps(GameObject a_root, JsonElement a_data)
 	{
@@ -446,11 +446,12 @@ public static class CGameplayScene
 		CTraps l_trap = l_prefab.GetComponent<CTraps>();
 		l_trap.m_strHitAnimation = l_trap.m_strIdleAnimation = string.Empty;
 		l_trap.m_strTransition = a_data.GetProperty("Transition").GetString();
+		float l_fLength = a_data.GetProperty("TransitionLength").GetSingle();
 		l_trap.m_AnimationComponent = l_prefab.AddComponent<Animation>();
-		l_trap.m_AnimationComponent.AddClip(Clip(l_trap.m_strTransition, a_data.GetProperty("TransitionLength").GetSingle()), l_trap.m_strTransition);
+		l_trap.m_AnimationComponent.AddClip(Clip(l_trap.m_strTransition, l_fLength), l_trap.m_strTransition);
 		CClipEvent l_end = l_prefab.AddComponent<CClipEvent>();
 		l_end.m_strClip = l_trap.m_strTransition;
-		l_end.m_fTime = a_data.GetProperty("TransitionLength").GetSingle();
+		l_end.m_fTime = l_fLength;
 		l_end.m_strFunction = "OnTransitionAnimationComplete";
 		return l_prefab;
 	}

@@ -150,6 +150,7 @@ internal static class CMatchTestGame
 		{
 			l_fPower += 0.01f;
 		}
+		// Frames of no time: the ball is still where its depth was read when the release is read.
 		Vector2 l_vecDrag = StraightPull(l_fPower);
 		Input.SetMousePosition(s_vecSlingStart + new Vector3(l_vecAim.x, l_vecAim.z, 0f) * (-l_vecDrag.y / l_vecAim.magnitude));
 		Engine.Step(0f);

@@ -74,7 +74,7 @@ public class MatchTests
 		using (Bootstrap l_game = CMatchTestGame.Start("j9", CGameState.StateEvents.LimitedBall))
 		{
 			CGame l_match = CMatchTestGame.Game;
-			// The first swing a pull straight up the screen, which the sling leaves no direction: the
+			// The first swing: a pull straight up the screen, which the sling leaves no direction; the
 			// box's straight shot is played.
 			CMatchTestGame.Pull(l_game, new Vector2(0f, 250f));
 			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
