@@ -74,6 +74,13 @@ public class MatchTests
 		using (Bootstrap l_game = CMatchTestGame.Start("j9", CGameState.StateEvents.LimitedBall))
 		{
 			CGame l_match = CMatchTestGame.Game;
+			// The first swing: a pull straight up the screen, which the sling leaves no direction; the
+			// box's straight shot is played.
+			CMatchTestGame.Pull(l_game, new Vector2(0f, 250f));
+			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
+			Assert.EndsWith("_Straight", l_match.m_StrikerBatsmanFSM.CurrentBatsman.m_AnimationHandler.m_AnimationNameAfterSet);
+			CMatchTestGame.EndBall(l_game, true);
+
 			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
 			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
 
@@ -90,6 +97,9 @@ public class MatchTests
 			Vector3 l_vecLanded = CMatchTestGame.Ball.position;
 			Assert.True(Mathf.Abs(l_vecBox.z - l_vecLanded.z - l_fDistance) < 2f, "box " + l_vecBox + ", landed " + l_vecLanded + ", distance " + l_fDistance);
 			Assert.InRange(l_vecLanded.x - l_vecBox.x, -1f, 1f);
+			// It rolls on along the ground until its score is shown.
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.ScorePage != null, 2f));
+			Assert.InRange(CMatchTestGame.Ball.position.y, -0.1f, 0.1f);
 		}
 	}
 
@@ -116,12 +126,15 @@ public class MatchTests
 	{
 		using (Bootstrap l_game = CMatchTestGame.Start("j11", CGameState.StateEvents.LimitedBall))
 		{
-			CTargets l_target = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null).First(a_target => a_target.m_eType == CTargets.eTargetType.BonusScore);
-			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
-			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
-			l_game.Step();
+			// Landed short, the ball rolls on into the power-up target after its score was shown: no hit
+			// then.
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position, 0.82f);
+			CMatchTestGame.EndBall(l_game, true);
+			Assert.Equal(Vector3.zero, CMatchTestGame.Game.m_CurrentTrapsTargetPosition);
+			Assert.Equal(0, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
 
-			CMatchTestGame.Ball.position = l_target.transform.position + Vector3.up;
+			CTargets l_target = Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.BonusScore);
+			CMatchTestGame.ShootAt(l_game, l_target.transform.position);
 			l_game.RunUntil(() => CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession > 0, 4f);
 
 			Assert.Equal(5, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
@@ -133,29 +146,64 @@ public class MatchTests
 	[Fact]
 	public void J12_APowerUpTargetHitTriggersThePowerUpOnOffer()
 	{
+		// Trap-to-target is on offer for the first ball.
+		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall, 3))
+		{
+			CPowerUpManager l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
+			Assert.Equal(CPowerUpManager.ePowerUpType.Trap2Target, l_manager.m_PowerupForCurrentBall.m_PowerUpType);
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position);
+			l_game.RunUntil(() => l_manager.m_PowerupForCurrentBall == null, 4f);
+
+			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == CPowerUpManager.ePowerUpType.Trap2Target);
+			Assert.Null(l_manager.m_PowerupForCurrentBall);
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.ScorePage != null, 3f));
+			Assert.Equal("Trap to Target Mode", CMatchTestGame.ScorePage.m_PowerUpFeedback.m_PowerUpElement.m_Label.text);
+			CMatchTestGame.EndBall(l_game, true);
+
+			// The next pattern's inner trap turns into a 400-point target: the ball through its spot hits
+			// the target, not the trap.
+			CTargets l_target = Targets().First(a_target => a_target.m_iScoreToAddOrPenalize == 400);
+			int l_iCoins = CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession;
+			CMatchTestGame.ShootAt(l_game, l_target.transform.position);
+			CMatchTestGame.EndBall(l_game, true);
+			Assert.Equal(l_iCoins + 20, CMatchTestGame.Game.m_CoinsAdditionalEarnedInSession);
+			Assert.Equal(0, CBatting.WicketsLost);
+
+			// The ball predictor, on offer now, marks the next delivery's pitch.
+			Assert.Equal(CPowerUpManager.ePowerUpType.BallPredictor, l_manager.m_PowerupForCurrentBall.m_PowerUpType);
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position);
+			CMatchTestGame.EndBall(l_game, true);
+			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.5f));
+			Assert.True(l_game.RunUntil(() => CMatchTestGame.BallState == CBallState.StateEvents.Projectile, 4f));
+			Assert.Equal(CMatchTestGame.Game.m_BallFSM.CurrentDeliveryData.BouncePosition, CMatchTestGame.Game.m_ballPitcherModel.transform.position);
+		}
+	}
+
+	[Fact]
+	public void J12_AnOwnedStorePowerUpIsOfferedAndUsedUpByItsHit()
+	{
 		// The player owns one timing booster (store item 9005), weighted here to be the one offered.
 		CPowerUpManager l_manager = null;
-		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall, () =>
+		using (Bootstrap l_game = CMatchTestGame.Start("j12-store", CGameState.StateEvents.LimitedBall, 7, () =>
 		{
 			CStoreTestGame.Item(9005).m_iOwned = 1;
 			l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
 			l_manager.m_lstOfPowerUps.First(a_powerUp => a_powerUp.m_PowerUpType == CPowerUpManager.ePowerUpType.TimingBooster).m_Probability = 1000;
 		}))
 		{
-			CPowerUpManager.ePowerUpType l_eOffered = l_manager.m_PowerupForCurrentBall.m_PowerUpType;
-			CTargets l_powerUp = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null).First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType);
-			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
-			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
-			l_game.Step();
+			Assert.Equal(CPowerUpManager.ePowerUpType.TimingBooster, l_manager.m_PowerupForCurrentBall.m_PowerUpType);
+			CMatchTestGame.ShootAt(l_game, Targets().First(a_target => a_target.m_eType == CTargets.eTargetType.PowerUpType).transform.position);
+			l_game.RunUntil(() => l_manager.m_PowerupForCurrentBall == null, 4f);
 
-			CMatchTestGame.Ball.position = l_powerUp.transform.position + Vector3.up;
-			l_game.Step();
-
-			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == l_eOffered);
-			Assert.Null(l_manager.m_PowerupForCurrentBall);
+			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == CPowerUpManager.ePowerUpType.TimingBooster);
 			// The store item is used up by its trigger.
 			Assert.Equal(0, CStoreTestGame.Item(9005).m_iOwned);
 		}
+	}
+
+	private static IEnumerable<CTargets> Targets()
+	{
+		return Engine.SceneObjects.Select(a_object => a_object.GetComponent<CTargets>()).Where(a_target => a_target != null);
 	}
 
 	[Fact]
@@ -188,7 +236,7 @@ public class MatchTests
 	[Fact]
 	public void J11_APatternsMovingTargetMovesAndTheStadiumsVehicleIsHit()
 	{
-		using (Bootstrap l_game = CMatchTestGame.Start("j11b", CGameState.StateEvents.LimitedBall, () =>
+		using (Bootstrap l_game = CMatchTestGame.Start("j11b", CGameState.StateEvents.LimitedBall, 7, () =>
 		{
 			CTrapsTargetManager l_manager = LORROTEC.CGameManager.GetInstance<CTrapsTargetManager>();
 			l_manager.m_JustShowThisPattern = true;
@@ -202,11 +250,8 @@ public class MatchTests
 
 			CVehicles l_vehicle = Engine.SceneObjects.Select(a_object => a_object.GetComponent<CVehicles>()).First(a_vehicle => a_vehicle != null);
 			Vector3 l_vecVehicle = l_vehicle.transform.position;
-			CMatchTestGame.Pull(l_game, CMatchTestGame.StraightPull(0.6f));
-			CMatchTestGame.ReleaseAt(l_game, CMatchTestGame.c_fPerfectZ);
-			l_game.Step();
-			CMatchTestGame.Ball.position = l_vecVehicle;
-			l_game.Step();
+			CMatchTestGame.ShootAt(l_game, l_vecVehicle);
+			l_game.RunUntil(() => CMatchTestGame.Game.m_CurrentTrapsTargetPosition == l_vecVehicle, 6f);
 
 			Assert.Equal(l_vecVehicle, CMatchTestGame.Game.m_CurrentTrapsTargetPosition);
 			Assert.True(l_vehicle.m_AnimationComponent.IsPlaying("vehicle_fall"));
