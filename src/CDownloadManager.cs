@@ -157,6 +157,8 @@ public class CDownloadManager : CSuperstarGameManager
 
     private IEnumerator DownloadQueue()
     {
+        // The state a caller has just asked for is entered on the next frame; it is the one told.
+        yield return null;
         while (m_lstOfDownloadObject.Count > 0)
         {
             CStoreDownloadObject l_object = m_lstOfDownloadObject[0];

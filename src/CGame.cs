@@ -244,6 +244,12 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	{
 		base.OnGameplayDeinit();
 		StopSessionTimers();
+		// The match's objects (the timing zones) go with its prefab, so they leave the object
+		// manager's list with the match.
+		if (ObjectManager != null)
+		{
+			ObjectManager.m_ListOfObject.Clear();
+		}
 	}
 
 	/// <summary>

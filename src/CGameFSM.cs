@@ -139,6 +139,11 @@ public partial class CGameFSM : CFSM, INetworkHandler
 
 	private Dictionary<CGameState.StateEvents, CGameState> m_lstGameStates = null;
 
+	/// <summary>
+	/// The state the last transition asked for, entered at the start of the next update.
+	/// </summary>
+	private CGameState m_nextState = null;
+
 	public CGameState CurrentState
 	{
 		get { return m_currentState; }
@@ -336,6 +341,11 @@ public partial class CGameFSM : CFSM, INetworkHandler
 			Init();
 		}
 
+		if (m_nextState != null)
+		{
+			EnterNextState();
+		}
+
 		GameUpdate(Time.deltaTime);
 
 		if (Input.GetKeyDown(KeyCode.Escape) && m_currentState != null)
@@ -420,9 +430,10 @@ public partial class CGameFSM : CFSM, INetworkHandler
 	}
 
 	/// <summary>
-	/// An event with no registered state is ignored and the current state is kept. The current state
-	/// is set before the new state's OnEnter, so a transition made from OnEnter is the one that
-	/// stays.
+	/// An event with no registered state is ignored and the current state is kept. The state is
+	/// entered at the start of the next update, not from inside the page or object loop that asked
+	/// for it; of several asked for before then, the last one is entered. The current state is set
+	/// before the new state's OnEnter.
 	/// </summary>
 	public void TransitionTo(CGameState.StateEvents a_stateEvent)
 	{
@@ -434,13 +445,18 @@ public partial class CGameFSM : CFSM, INetworkHandler
 		}
 
 		CLog.Add("Game FSM '" + this.ToString() + "' will transit to state: " + a_stateEvent + " from state: " + (m_currentState != null ? m_currentState.m_stateEvent.ToString() : "None"));
+		m_nextState = l_state;
+	}
 
+	private void EnterNextState()
+	{
 		if (m_currentState != null)
 		{
 			m_currentState.OnExit();
 		}
 
-		m_currentState = l_state;
+		m_currentState = m_nextState;
+		m_nextState = null;
 		m_currentState.OnEnter();
 	}
 

@@ -214,13 +214,15 @@ public class GameFSMRuleTests
 	}
 
 	[Fact]
-	public void CurrentStateIsSetBeforeOnEnterSoATransitionFromOnEnterStays()
+	public void CurrentStateIsSetBeforeOnEnterAndATransitionFromOnEnterWaitsForTheNextFrame()
 	{
 		CProbeState l_splash, l_mode;
 		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
 		l_splash.m_nextFromEnter = CGameState.StateEvents.NGUIMode;
 
-		l_fsm.Init();
+		Engine.Step(0.1f);
+		Assert.Same(l_splash, l_fsm.CurrentState);
+		Engine.Step(0.1f);
 
 		Assert.True(l_splash.m_bCurrentAtEnter);
 		Assert.True(l_mode.m_bCurrentAtEnter);
@@ -233,10 +235,11 @@ public class GameFSMRuleTests
 	{
 		CProbeState l_splash, l_mode;
 		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
-		l_fsm.Init();
+		Engine.Step(0.1f);
 
 		l_fsm.TransitionTo(CGameState.StateEvents.NGUITutorial);
 		l_fsm.TransitionTo(CGameState.StateEvents.Login);
+		Engine.Step(0.1f);
 
 		Assert.Same(l_splash, l_fsm.CurrentState);
 		Assert.Equal(1, l_splash.m_iEntered);

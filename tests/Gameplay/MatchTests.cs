@@ -189,6 +189,7 @@ public class MatchTests
 
 			CMatchTestGame.GameUIManager.LifeGrantPageClosed();
 			// The game end state passes a single-player match on to its result.
+			l_game.Wait(0.1f);
 			Assert.Equal(CGameState.StateEvents.NGUISinglePlayerResult, l_game.CurrentState);
 			Assert.Equal(CGame.MatchStatus.Win, CMatchTestGame.Game.m_MatchStatus);
 		}

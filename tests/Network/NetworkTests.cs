@@ -167,6 +167,8 @@ public class NetworkTests
 			l_fsm.OnResultPageSendChallengeClicked();
 
 			Assert.True(l_game.RunUntil(() => l_fsm.GetChallengeLogList().Count == 1, 10f));
+			// The menu the reply returns to is entered on the next frame.
+			l_game.Step();
 			ServerChallenge l_sent = Assert.Single(l_game.Server.Challenges);
 			Assert.Equal(l_fsm.UserID, l_sent.Uid);
 			Assert.Equal(9003, l_sent.OppUid);
