@@ -552,8 +552,13 @@ public partial class CGameFSM : CFSM, INetworkHandler
 		CGameManager.GetInstance<CGameUIManager>().AddGameEndPage();
 	}
 
+	/// <summary>
+	/// As the UI manager's ReturnToMainMenu: pages still shown from before (the loading page, a
+	/// match's HUD) go first.
+	/// </summary>
 	public void RedirectToMainMenu()
 	{
+		DeleteAllPagesBeforeReturningToMainMenu();
 		TransitionTo(CGameState.StateEvents.NGUIMainMenu);
 	}
 

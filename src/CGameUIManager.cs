@@ -201,11 +201,9 @@ public class CGameUIManager : CUIManager
 
         if (m_listOfActiveNguiPages != null)
         {
-            // A copy: the tip screen's fade callbacks change the state, which shows and hides
-            // pages; a page hidden meanwhile gets no more updates.
-            foreach (CNguiPage page in m_listOfActiveNguiPages.ToArray())
+            foreach (CNguiPage page in m_listOfActiveNguiPages)
             {
-                if (page != null && m_listOfActiveNguiPages.Contains(page))
+                if (page != null)
                 {
                     page.GameUpdate(a_fDeltaTime);  
                 }
@@ -1911,8 +1909,6 @@ public class CGameUIManager : CUIManager
         else
         {
             LORROTEC.CLog.Add("DailyBonusToMainMenu  RedirectToMainMenu : ");
-            // Pages still shown from before the sync (the loading page, a match's HUD) go first.
-            SuperstarGameFSM.DeleteAllPagesBeforeReturningToMainMenu();
             SuperstarGameFSM.RedirectToMainMenu();
         }
             

@@ -139,9 +139,8 @@ public class CTipScreenPage : CNguiPage
                 { 
                     _alpha = 1.0f;
 					m_intrimTimer = 0.0f;
-                    // Set before the callback: the state it enters may already start the fade out.
-                    m_currentFadeState = EFadeState.FadeInComplete;   
 					GameFSM.fadeinCompleteCallback(LevelName,m_stateToTransit);
+                    m_currentFadeState = EFadeState.FadeInComplete;   
                 }
                 else
                 {
