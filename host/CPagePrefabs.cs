@@ -292,7 +292,17 @@ public static class CPagePrefabs
 		UIInput l_input = l_component as UIInput;
 		if (l_input != null)
 		{
-			l_input.label = Child(a_object, a_strPath, "Label").AddComponent<UILabel>();
+			// The label it types into: its own, or the page's label field the option "label" names.
+			string l_strLabel;
+			if (a_dictOptions.TryGetValue("label", out l_strLabel))
+			{
+				a_dictOptions.Remove("label");
+				l_input.label = Child(a_object.transform.parent.gameObject, a_strPath.Substring(0, a_strPath.LastIndexOf('/')), l_strLabel).AddComponent<UILabel>();
+			}
+			else
+			{
+				l_input.label = Child(a_object, a_strPath, "Label").AddComponent<UILabel>();
+			}
 		}
 		if (l_component.GetType().Assembly == typeof(CNguiPage).Assembly)
 		{

@@ -274,8 +274,14 @@ public class CArcadeState : CGame, IPowerUpSlowDownCallBack, INGUIInGameHudState
     }
     #endregion
     #region ScorePage Callbacks
+    /// <summary>
+    /// Settings opened from the pause menu close back to it; the match stays paused.
+    /// </summary>
     public void OnCloseSettingsPanel()
     {
+        SoundManager.CloseCancelButtonSound();
+        GameUIManager.HideSettingsPage();
+        GameUIManager.ShowPauseMenuPage();
     }
     public void OnFacebookButtonClicked()
     {

@@ -1165,6 +1165,8 @@ public class CGameUIManager : CUIManager
     {
         ShowSettingsPage();
         CSettingsPage SettingsPanel = (CSettingsPage)GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.Settings);
+        // The match closes it back to the pause menu.
+        SettingsPanel.m_INGUISettingsStateCallBack = ArcadeGameListener as INGUISettingsStateCallBack;
         if (SuperstarGameFSM.m_currentState.TransitionEvent == CGameState.StateEvents.Endless || SuperstarGameFSM.m_currentState.TransitionEvent == CGameState.StateEvents.LimitedBall)
         {
             SettingsPanel.ShowGraphicsSettings(false);

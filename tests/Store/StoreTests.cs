@@ -142,11 +142,18 @@ public class StoreTests
 
 			l_state.OnSmsItemClicked(l_product.m_id.ToString(), l_product.m_inr.ToString(), l_product.m_diamondballs.ToString());
 			l_state.OnSmsPaymentConfirmation();
-			CSMSBillingManager.RedeemCoupon("ABCD1234");
 
 			Assert.Equal(CGameData.eNotEnoughMoneyType.SmsError, CStoreTestGame.GameUIManager.m_NotEnoughMoneyPageCheck);
 			Assert.Equal(20, FSM.GetUserData().Cash);
 			Assert.False(CStoreTestGame.Saved("OfflineOperatorBillingData.DAT"));
+
+			// A coupon typed into the redeem page's field and sent with its OK is invalid.
+			CStoreTestGame.GameUIManager.ShowSmsRedeem();
+			l_game.Step();
+			CSmsRedeem l_redeem = (CSmsRedeem)CStoreTestGame.GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.SmsRedeem);
+			l_redeem.m_input.SendMessage("OnInput", "ABCD1234");
+			l_redeem.OnOkButtonClicked();
+			Assert.Equal("ENTER VALID CODE", l_redeem.m_code.text);
 		}
 	}
 
