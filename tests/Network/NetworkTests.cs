@@ -207,12 +207,16 @@ public class NetworkTests
 			l_fsm.GetChallegeLog();
 			Assert.True(l_game.RunUntil(() => l_fsm.GetChallengeLogList()[0].state == (int)CChallengesLog.EChallengeState.Win, 10f));
 
-			// Claimed: the continue closes it, on the server and in the log.
-			l_fsm.CurrentChallengeRecordIndex = 0;
-			l_fsm.m_currentChallengeMode = CGameFSM.CurrentChallengeMode.Claim;
-			l_fsm.SetChallenge();
+			// Claimed: its win/lose screen closes it, on the server and in the log, and stays until
+			// its quit leads on (through the sync) to the menu.
+			LORROTEC.CGameManager.GetInstance<CGameUIManager>().OnClaimClicked(0, l_fsm.GetChallengeLogList()[0], CGame.MatchStatus.Win);
 			Assert.True(l_game.RunUntil(() => l_fsm.GetChallengeLogList().Count == 0, 10f));
 			Assert.Contains(l_fsm.UserID, l_game.Server.Challenges.Single(c => c.Id == l_iChallenge).ClosedBy);
+			Assert.Equal(CGameState.StateEvents.NGUIWinLoose, l_game.CurrentState);
+			Assert.True(l_game.Send("WinLoose", "OnWinLooseQuitButtonClicked", null));
+			Assert.True(l_game.RunUntilState(CGameState.StateEvents.NGUIMainMenu, 10f));
+			// The claim leaves its target in the game's statics; the match tests start from none.
+			CGameData.s_iTargetScore = 0;
 		}
 	}
 

@@ -182,6 +182,15 @@ public class PagesTests
 
 			l_game.Press(CNguiPage.ENguiPageType.InGameHud, "PauseButtonPressed");
 			l_game.Game.Step();
+			// Its settings button opens the settings, whose close leads back to it.
+			l_game.Press(CNguiPage.ENguiPageType.PauseMenu, "OnPauseButtonClicked");
+			l_game.Game.Step();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.PauseMenu));
+			l_game.Press(CNguiPage.ENguiPageType.Settings, "OnCloseSettingsPanel");
+			l_game.Game.Step();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.Settings));
+			Assert.Equal(CGameState.StateEvents.LimitedBall, l_game.State);
+			Assert.Equal(0f, Time.timeScale);
 			l_game.Press(CNguiPage.ENguiPageType.PauseMenu, "OnQuitGameButtonClicked");
 			l_game.RunTo(CGameState.StateEvents.NGUIMainMenu, 5f);
 
@@ -411,6 +420,47 @@ public class PagesTests
 			Assert.Equal(l_game.FSM.UserID, l_challenge.Uid);
 			Assert.Equal(l_iOpponent, l_challenge.OppUid);
 			Assert.Equal(42, l_challenge.Target);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
+	public void J38_AnAnsweredChallengesWinLoseScreenStaysForItsButtons()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j38-winlose"))
+		{
+			l_game.Game.Server.AddChallenge(9002, l_game.FSM.UserID, 30);
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnChallengeInboxButtonClicked");
+			l_game.RunUntil(() => l_game.FSM.GetChallengeLogList() != null && l_game.FSM.GetChallengeLogList().Count == 1, "the challenge log", 10f);
+			l_game.Game.Step();
+			l_game.Page<CChallengeInboxPage>(CNguiPage.ENguiPageType.ChallengeLog).GetComponentsInChildren<CChallengeRecord>(true)[0].gameObject.SendMessage("OnChallengeRecordButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUITarget, 5f);
+			l_game.Press(CNguiPage.ENguiPageType.Target, "OnContinueButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.LimitedBall, 5f, 0f);
+			l_game.RunUntil(() => l_game.Shown(CNguiPage.ENguiPageType.InGameHud) && !l_game.Shown(CNguiPage.ENguiPageType.TipScreen), "HUD without tip screen", 10f);
+
+			// The last of the session's 30 balls, left alone: its score page ends the match.
+			typeof(CLimitedBallMode).GetField("m_CurrentBallBowled", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(l_game.FSM.GetCurrentGameMode(), 29);
+			CMatchTestGame.Pull(l_game.Game, CMatchTestGame.StraightPull(0.6f));
+			l_game.RunTo(CGameState.StateEvents.NGUIWinLoose, 20f);
+			Input.SetMouseButton(0, false);
+
+			// The result is sent as the screen shows, and the screen stays for its buttons.
+			l_game.RunUntil(() => l_game.Game.Server.Challenges[0].OppTarget != null, "the result on the server", 5f);
+			Assert.Equal(9002, l_game.Game.Server.Challenges[0].WinnerUid);
+			l_game.Game.Wait(2f);
+			Assert.Equal(CGameState.StateEvents.NGUIWinLoose, l_game.State);
+
+			int l_iCash = l_game.FSM.GetUserData().Cash;
+			l_game.Press(CNguiPage.ENguiPageType.WinLoose, "OnCoinMultiplayerClicked");
+			Assert.Equal(l_iCash - l_game.FSM.m_CashForBuyingMultiplier, l_game.FSM.GetUserData().Cash);
+			l_game.Press(CNguiPage.ENguiPageType.WinLoose, "OnAddRivalClicked");
+			l_game.Game.Step();
+			Assert.True(l_game.Shown(CNguiPage.ENguiPageType.AddRivals));
+			l_game.BackKey();
+			Assert.False(l_game.Shown(CNguiPage.ENguiPageType.AddRivals));
+			l_game.Press(CNguiPage.ENguiPageType.WinLoose, "OnReChallengeButtonClicked");
+			l_game.RunTo(CGameState.StateEvents.NGUIObjective, 5f);
 			l_game.AssertNoErrors();
 		}
 	}
