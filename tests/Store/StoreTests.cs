@@ -62,7 +62,6 @@ public class StoreTests
 
 			// The Long Bat's bundle is fetched from the asset server and worn by the store's batsman.
 			TapItem(l_game, l_store, 2002, CStoreTestGame.Item(2002).m_StoreObjectType);
-			l_game.Game.Wait(1f);
 
 			CBatsman l_batsman = l_manager.m_Store.BatsmanClone.GetComponent<CBatsman>();
 			Assert.Equal("long_bat", l_batsman.Batgear.m_SkinnedMeshRenderer.sharedMesh.name);
@@ -74,7 +73,6 @@ public class StoreTests
 			CDownloadManager l_downloads = LORROTEC.CGameManager.GetInstance<CDownloadManager>();
 			l_downloads.m_strBundleURL = string.Empty;
 			TapItem(l_game, l_store, 1002, CStoreTestGame.Item(1002).m_StoreObjectType);
-			l_game.Game.Wait(1f);
 			Assert.Equal("cap", l_batsman.Headgear.m_SkinnedMeshRenderer.sharedMesh.name);
 			Assert.Empty(l_downloads.m_lstOfDownloadObject);
 			l_game.AssertNoErrors();
@@ -151,9 +149,11 @@ public class StoreTests
 		if (a_category != CCustmizeObject.EStoreObjectType.None)
 		{
 			a_store.m_lstOfChild.First(a_item => a_item.m_StoreObjectType == a_category).gameObject.SendMessage("OnButtonClick");
+			a_game.Game.Step();
 		}
 		a_store.m_lstOfSubMenu.First(a_item => a_item.m_obj.m_iID == a_iID).gameObject.SendMessage("OnButtonReleased");
-		a_game.Game.Step();
+		// The preview's bundles load before the buy page answers its Back.
+		a_game.RunUntil(() => LORROTEC.CGameManager.GetInstance<CDownloadManager>().m_lstOfDownloadObject.Count == 0, "the preview", 5f);
 	}
 
 	/// <summary>
@@ -183,7 +183,6 @@ public class StoreTests
 			CCustmizeObject l_helmet = CStoreTestGame.Item(1002);
 			l_helmet.m_iOwned = 1;
 			TapItem(l_game, l_store, 1002, CStoreTestGame.Item(1002).m_StoreObjectType);
-			l_game.Game.Wait(1f);
 			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnEquipButtonClick");
 			l_game.Game.Wait(1f);
 
