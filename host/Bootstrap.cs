@@ -124,7 +124,7 @@ public sealed class Bootstrap : IDisposable
 
 	/// <summary>
 	/// Frames until a_condition holds (true) or a_fMaxSeconds have passed (false). The server
-	/// stand-in answers on its own threads, so each frame also gives it a moment.
+	/// stand-in answers on its own threads, so each frame waits for the requests in flight.
 	/// </summary>
 	public bool RunUntil(Func<bool> a_condition, float a_fMaxSeconds)
 	{
@@ -136,10 +136,9 @@ public sealed class Bootstrap : IDisposable
 				return true;
 			}
 			Step();
-			if (Server != null)
-			{
-				System.Threading.Thread.Sleep(1);
-			}
+			// The game's requests go to this machine, which answers at once: they are let arrive
+			// before the next frame (a second at most), however busy the machine is.
+			System.Threading.SpinWait.SpinUntil(() => WWW.Pending == 0, 1000);
 		}
 		return a_condition();
 	}

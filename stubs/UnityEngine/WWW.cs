@@ -17,6 +17,11 @@ namespace UnityEngine
 	{
 		private static readonly HttpClient s_client = CreateClient();
 
+		private static int s_pending;
+
+		/// <summary>Stand-in: requests still running (the start lets a frame wait for this machine's answers).</summary>
+		public static int Pending { get { return Volatile.Read(ref s_pending); } }
+
 		private readonly string m_url;
 		private readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		private readonly bool m_wantsBundle;
@@ -47,6 +52,7 @@ namespace UnityEngine
 			m_url = a_url;
 			m_wantsBundle = a_wantsBundle;
 			string l_target = Engine.ApplyServerRedirect(a_url);
+			Interlocked.Increment(ref s_pending);
 			Task.Run(() => Fetch(l_target, a_postData));
 		}
 
@@ -174,6 +180,7 @@ namespace UnityEngine
 			finally
 			{
 				m_isDone = true;
+				Interlocked.Decrement(ref s_pending);
 			}
 		}
 	}

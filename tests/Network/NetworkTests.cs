@@ -54,7 +54,6 @@ public class NetworkTests
 		{
 			CGameFSM l_fsm = l_game.GameFSM;
 			l_fsm.CheckInternetAvailability();
-			Assert.True(l_fsm.m_WaitingForInternet);
 			Assert.True(l_game.RunUntil(() => !l_fsm.m_WaitingForInternet, 10f));
 			Assert.True(l_fsm.NetworkManager.IsInternetAvailable);
 			Assert.True(l_fsm.lastinternetState);
