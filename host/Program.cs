@@ -1,8 +1,9 @@
 // The start: `dotnet run --project host [-- --save <folder>] [--offline]`. Builds the game as the Unity
 // player starts it, runs it to the main menu, or to the daily bonus wheel that waits for the player (at
 // most 60 seconds of game time), then runs the typed commands from standard input (wait, send, press,
-// drag, release, key, quit: see Bootstrap.Execute); at the end of the input it quits. The log is printed as the game writes it, and each state the game FSM
-// is in after a frame or command as "== state: <event>" (every transition is in the log as well).
+// drag, release, key, quit: see Bootstrap.Execute); at the end of the input it quits. The log is
+// printed as the game writes it, each state the game FSM is in after a frame or command as
+// "== state: <event>" (every transition is in the log as well) and each score popup as "== score: ...".
 // Settings: GAME_SAVE_FOLDER (or --save) names the save folder, default ./save; the game-server
 // stand-in keeps its state there too (server-state.json), so a later start on the folder goes on with
 // the same player. --offline starts no server stand-in: the game's hosts are pointed at a port of this

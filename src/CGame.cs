@@ -828,7 +828,7 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 		l_Data.LifeUsed = m_iLivesUsed;
 		l_Data.TimeSpent = Time.realtimeSinceStartup - m_fSessionStartTime;
 		l_Data.GameMode = m_stateEvent == CGameState.StateEvents.LimitedBall ? CMatchData.EGameModeType.Arcade : CMatchData.EGameModeType.Infinite;
-		CStore l_Store = CGameManager.GetInstance<CStoreManager>().Store;
+		CStore l_Store = StoreManager.Store;
 		l_Data.HeadGear = l_Store.EquipHeadGearID;
 		l_Data.Torso = l_Store.EquipTorsoID;
 		l_Data.Pant = l_Store.EquipLegID;
