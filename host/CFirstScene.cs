@@ -3,7 +3,7 @@
 // code finds through CGameManager.GetInstance, the data handler and the sound and animation vaults,
 // the offline data, the NGUI root and the match objects (CGameplayScene); with the inspector data its
 // jobs need, read from the plain data files in the game's Data folder (FirstScene.json,
-// NetworkHandlers.txt, Store/ through CGameFSM.SetStoreSceneData); and the page prefabs (CPagePrefabs).
+// NetworkHandlers.txt, Store/ through CStoreSceneData); and the page prefabs (CPagePrefabs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,7 +113,7 @@ public static class CFirstScene
 
 		l_root.GetComponentsInChildren<CNetworkManager>(true)[0].m_lstOfNetworkHandler = ReadNetworkHandlers(Path.Combine(a_strDataFolder, "NetworkHandlers.txt"));
 		ApplySettings(l_root, Path.Combine(a_strDataFolder, "FirstScene.json"));
-		l_fsm.SetStoreSceneData(Path.Combine(a_strDataFolder, "Store"));
+		CStoreSceneData.Set(l_fsm, Path.Combine(a_strDataFolder, "Store"));
 		CPagePrefabs.Build(a_strDataFolder);
 		AssetBundle.MainAssetFactory = CStoreBundles.MainAsset;
 

@@ -160,14 +160,13 @@ public class CCharacterCustmState : CMatchState, INGUIBuyConfirmationCallBack , 
 	/// <summary>
 	/// Drops mesh, texture and asset bundle of the given item only when it is neither equipped nor
 	/// a package, so the equipped look and package contents stay loaded. The dictionary key is path
-	/// followed by version, e.g. path "a/b" and version 3 give "a/b3". An id with no item (nothing
-	/// selected in that slot) unloads nothing.
+	/// followed by version, e.g. path "a/b" and version 3 give "a/b3".
 	/// </summary>
 	private void GetPervoiusObjectSelectedItemAndUnloadAssetBundle(int m_selectectedID)
 	{
 		CCustmizeObject l_object = m_StoreManager.m_Store.GetObjectByID(m_selectectedID);
 		CLog.Warn("Unload Assets "+ l_object);
-		if(l_object != null && l_object.m_iEquip == 0 && !l_object.m_bIsPackage)
+		if(l_object.m_iEquip == 0 && !l_object.m_bIsPackage)
 		{
 			if(l_object.m_Mesh!=null)
 			{

@@ -183,7 +183,7 @@ public partial class CGameFSM : CFSM, INetworkHandler
 	public bool SkipTutorial = false;
 
 	/// <summary>
-	/// Set when the game comes back to the foreground; guest login clears it.
+	/// Guest login clears it.
 	/// </summary>
 	public bool m_returningFromApplicationFocus = false;
 	#endregion
@@ -364,14 +364,6 @@ public partial class CGameFSM : CFSM, INetworkHandler
 		if (m_currentState != null)
 		{
 			m_currentState.GameOnGUI();
-		}
-	}
-
-	void OnApplicationFocus(bool a_bFocus)
-	{
-		if (a_bFocus)
-		{
-			m_returningFromApplicationFocus = true;
 		}
 	}
 	#endregion

@@ -7,9 +7,9 @@ using LORROTEC;
 /// server (GetCash → AddIntoProductIDList), the page buys with purchaseProduct, and the plugin's
 /// events go to the current state (CMatchState implements IInAppEventListener) and back here. A
 /// paid purchase grants nothing by itself: its receipt is sent to the server
-/// (CNetworkManager.SetTransactionRequest), and only the server's answer naming that same user,
-/// product and transaction (ServerInAppResponseDataCallback) adds the product's diamond balls and
-/// consumes the purchase. Also holds the SMS billing price list (inspector data).
+/// (CNetworkManager.SetTransactionRequest), and the server's answer for it
+/// (ServerInAppResponseDataCallback) adds the product's diamond balls and consumes the purchase.
+/// Also holds the SMS billing price list (inspector data).
 /// </summary>
 public class CInAppManager : CSuperstarGameManager
 {
@@ -37,11 +37,6 @@ public class CInAppManager : CSuperstarGameManager
     /// Sku of the purchase started from the page and not yet answered by the plugin.
     /// </summary>
     private string m_strRequestedSku;
-
-    /// <summary>
-    /// Paid purchases whose receipts are with the server; only these can be granted.
-    /// </summary>
-    private List<GooglePurchase> m_lstOfPurchaseToVerify = new List<GooglePurchase>();
 
     protected override void OnStart()
     {
@@ -125,8 +120,7 @@ public class CInAppManager : CSuperstarGameManager
     }
 
     /// <summary>
-    /// Drops the purchase the page started; a paid purchase already with the server stays, so its
-    /// answer can still be granted after the page has closed.
+    /// Drops the purchase the page started.
     /// </summary>
     public void RestValues()
     {
@@ -156,12 +150,6 @@ public class CInAppManager : CSuperstarGameManager
     /// </summary>
     private void VerifyWithServer(GooglePurchase a_purchase)
     {
-        if (a_purchase == null || GetProduct(a_purchase.productId) == null)
-        {
-            CLog.Warn("Purchase of an unknown product is not sent for checking");
-            return;
-        }
-        m_lstOfPurchaseToVerify.Add(a_purchase);
         CGameFSM.GameFSM.NetworkManager.SetTransactionRequest(a_purchase.productId, a_purchase.orderId);
     }
 
@@ -237,29 +225,11 @@ public class CInAppManager : CSuperstarGameManager
     }
 
     /// <summary>
-    /// The server's answer to a receipt. Only a purchase this manager sent, for this user, with
-    /// the same product and transaction, is granted: the product's diamond balls are added to the
-    /// profile and the purchase is consumed. Anything else is ignored.
+    /// The server's answer to a receipt: the product's diamond balls are added to the profile and
+    /// the purchase is consumed.
     /// </summary>
     public void ServerInAppResponseDataCallback(string a_strUserID, string a_strProductID, string a_strTransactionID)
     {
-        GooglePurchase l_verified = null;
-        foreach (GooglePurchase l_purchase in m_lstOfPurchaseToVerify)
-        {
-            if (l_purchase.productId == a_strProductID && l_purchase.orderId == a_strTransactionID)
-            {
-                l_verified = l_purchase;
-                break;
-            }
-        }
-
-        if (l_verified == null || string.IsNullOrEmpty(a_strTransactionID) || a_strUserID != CGameFSM.GameFSM.UserID.ToString())
-        {
-            CLog.Warn("In-app answer does not match a purchase sent for checking; nothing granted");
-            return;
-        }
-
-        m_lstOfPurchaseToVerify.Remove(l_verified);
         CInAppProduct l_product = GetProduct(a_strProductID);
         if (l_product != null && l_product.GameCash > 0)
         {
@@ -305,47 +275,110 @@ public class CInAppManager : CSuperstarGameManager
 
     private void RelayBillingSupported()
     {
-        if (Listener != null) Listener.billingSupportedEvent(); else billingSupportedEvent();
+        if (Listener != null)
+        {
+            Listener.billingSupportedEvent();
+        }
+        else
+        {
+            billingSupportedEvent();
+        }
     }
 
     private void RelayBillingNotSupported(string a_strError)
     {
-        if (Listener != null) Listener.billingNotSupportedEvent(a_strError); else billingNotSupportedEvent(a_strError);
+        if (Listener != null)
+        {
+            Listener.billingNotSupportedEvent(a_strError);
+        }
+        else
+        {
+            billingNotSupportedEvent(a_strError);
+        }
     }
 
     private void RelayQueryInventorySucceeded(List<GooglePurchase> a_lstPurchases, List<GoogleSkuInfo> a_lstSkus)
     {
-        if (Listener != null) Listener.queryInventorySucceededEvent(a_lstPurchases, a_lstSkus); else queryInventorySucceededEvent(a_lstPurchases, a_lstSkus);
+        if (Listener != null)
+        {
+            Listener.queryInventorySucceededEvent(a_lstPurchases, a_lstSkus);
+        }
+        else
+        {
+            queryInventorySucceededEvent(a_lstPurchases, a_lstSkus);
+        }
     }
 
     private void RelayQueryInventoryFailed(string a_strError)
     {
-        if (Listener != null) Listener.queryInventoryFailedEvent(a_strError); else queryInventoryFailedEvent(a_strError);
+        if (Listener != null)
+        {
+            Listener.queryInventoryFailedEvent(a_strError);
+        }
+        else
+        {
+            queryInventoryFailedEvent(a_strError);
+        }
     }
 
     private void RelayPurchaseCompleteAwaitingVerification(string a_strPurchaseData, string a_strSignature)
     {
-        if (Listener != null) Listener.purchaseCompleteAwaitingVerificationEvent(a_strPurchaseData, a_strSignature); else purchaseCompleteAwaitingVerificationEvent(a_strPurchaseData, a_strSignature);
+        if (Listener != null)
+        {
+            Listener.purchaseCompleteAwaitingVerificationEvent(a_strPurchaseData, a_strSignature);
+        }
+        else
+        {
+            purchaseCompleteAwaitingVerificationEvent(a_strPurchaseData, a_strSignature);
+        }
     }
 
     private void RelayPurchaseSucceeded(GooglePurchase a_purchase)
     {
-        if (Listener != null) Listener.purchaseSucceededEvent(a_purchase); else purchaseSucceededEvent(a_purchase);
+        if (Listener != null)
+        {
+            Listener.purchaseSucceededEvent(a_purchase);
+        }
+        else
+        {
+            purchaseSucceededEvent(a_purchase);
+        }
     }
 
     private void RelayPurchaseFailed(string a_strError)
     {
-        if (Listener != null) Listener.purchaseFailedEvent(a_strError); else purchaseFailedEvent(a_strError);
+        if (Listener != null)
+        {
+            Listener.purchaseFailedEvent(a_strError);
+        }
+        else
+        {
+            purchaseFailedEvent(a_strError);
+        }
     }
 
     private void RelayConsumePurchaseSucceeded(GooglePurchase a_purchase)
     {
-        if (Listener != null) Listener.consumePurchaseSucceededEvent(a_purchase); else consumePurchaseSucceededEvent(a_purchase);
+        if (Listener != null)
+        {
+            Listener.consumePurchaseSucceededEvent(a_purchase);
+        }
+        else
+        {
+            consumePurchaseSucceededEvent(a_purchase);
+        }
     }
 
     private void RelayConsumePurchaseFailed(string a_strError)
     {
-        if (Listener != null) Listener.consumePurchaseFailedEvent(a_strError); else consumePurchaseFailedEvent(a_strError);
+        if (Listener != null)
+        {
+            Listener.consumePurchaseFailedEvent(a_strError);
+        }
+        else
+        {
+            consumePurchaseFailedEvent(a_strError);
+        }
     }
 
     #endregion

@@ -18,8 +18,7 @@ public class CNetworkCallConvertCash : CNetworkHandler
     }
 
     /// <summary>
-    /// When offline, nothing is sent and the call is dropped; unlike the other calls here no error
-    /// popup is shown.
+    /// When offline, nothing is sent, and unlike the other calls here no error popup is shown.
     /// </summary>
     public override void IsInternetAvailableCallBack(bool a_internetAvialble)
     {
@@ -28,10 +27,6 @@ public class CNetworkCallConvertCash : CNetworkHandler
         if (a_internetAvialble)
         {
             ConvertCash(NetworkManager.UserID, NetworkManager.m_cash);
-        }
-        else
-        {
-            NetworkManager.DeleteNetworkCall(this);
         }
     }
 

@@ -65,8 +65,7 @@ public class CNetworkCallGetWorldBulk : CNetworkHandler {
 		IXVANIAFlurryAnalyticsManager.EndTimedEvent(CGameData.s_eFlurryEvent.TIMED_CUST_WORLD_PLAYER.ToString());
 		try{
 			JSON jsonObject = new JSON (www.text.ToString());
-			// A missing or null "r" reports null. A malformed entry ends up in the catch, and no
-			// callback is made.
+			// A missing or null "r" reports null, and so does the catch for a malformed entry.
 			if(jsonObject["r"].Type != JSONType.NULL)
 			{
 				CLog.Add("no of world friends: " + jsonObject["r"].Count);

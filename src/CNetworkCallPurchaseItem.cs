@@ -128,8 +128,7 @@ public class CNetworkCallPurchaseItem : CNetworkHandler
     }
 
     /// <summary>
-    /// Sends the store type and name of the bought item to Flurry, only on Android. A refused
-    /// purchase answers item 0, which has no event.
+    /// Sends the store type and name of the bought item to Flurry, only on Android.
     /// </summary>
     private void SetFlurryMappedEventForPurchase(int a_itemid)
     {
@@ -137,8 +136,6 @@ public class CNetworkCallPurchaseItem : CNetworkHandler
             GameUIManager = CGameManager.GetInstance<CGameUIManager>();
 
         CCustmizeObject a_obj = GameUIManager.StoreManager.Store.GetObjectByID(a_itemid);
-        if (a_obj == null)
-            return;
         CLog.Add(" (((((((SetFlurryMappedEventForPurchase (((( : " + a_obj.m_strName);
         CLog.Add(" (((((((a_obj.m_StoreObjectType.ToString() (((( : " + a_obj.m_StoreObjectType.ToString());
         CLog.Add(" (((((((a_obj.StoreObjectName.ToString() (((( : " + a_obj.StoreObjectName.ToString());

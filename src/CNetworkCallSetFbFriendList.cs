@@ -84,11 +84,11 @@ public class CNetworkCallSetFbFriendList : CNetworkHandler
         try
         {
             CLog.Add("ParseSetFBFriendList :: " + www.text.ToString());
-            // A reply whose "r" is text containing "140" (not a friend array) clears the friend list
+            // Any reply containing "140" anywhere, including inside an id, clears the friend list
             // and sets it to null.
-            if (www.text.ToString().Contains("140") && new JSON(www.text.ToString())["r"].Type == JSONType.STRING)
+            if (www.text.ToString().Contains("140"))
             {
-                NetworkManager.FBFriendsList?.Clear();
+                NetworkManager.FBFriendsList.Clear();
                 NetworkManager.FBFriendsList = null;
                 
             }
@@ -137,7 +137,7 @@ public class CNetworkCallSetFbFriendList : CNetworkHandler
             CLog.Add("Exception: " + e.Message);
             // Any parse failure clears the friend list and sets it to null, so callers must allow
             // for a null FBFriendsList.
-            NetworkManager.FBFriendsList?.Clear();
+            NetworkManager.FBFriendsList.Clear();
             NetworkManager.FBFriendsList = null;
             m_GameFSMListener.SetFBFriendListCallBack();
         }

@@ -11,7 +11,8 @@ public class CNetworkCallSetItemAsConsume : CNetworkHandler
 {
 
     /// <summary>
-    /// Sends the queued consumed item ids in one bulk request after an internet check.
+    /// Sends the consumed item ids after an internet check: the queued list in one bulk request, or
+    /// the single m_itemID when no list was given.
     /// </summary>
     protected override void OnStart()
     {
@@ -34,8 +35,14 @@ public class CNetworkCallSetItemAsConsume : CNetworkHandler
         if (a_internetAvialble)
         {
             // A single item (m_itemID) is sent when no list was given.
-            if (m_listOfItemIDs == null || m_listOfItemIDs.Count == 0) SetItemAsConsume(NetworkManager.UserID, m_itemID);
-            else SetItemAsConsumeBulk(NetworkManager.UserID, m_listOfItemIDs);
+            if (m_listOfItemIDs == null || m_listOfItemIDs.Count == 0)
+            {
+                SetItemAsConsume(NetworkManager.UserID, m_itemID);
+            }
+            else
+            {
+                SetItemAsConsumeBulk(NetworkManager.UserID, m_listOfItemIDs);
+            }
         }
         else
         {

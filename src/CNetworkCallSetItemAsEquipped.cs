@@ -5,7 +5,8 @@ using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// Sends the queued equipped item ids in one bulk request after an internet check.
+/// Sends the equipped item ids after an internet check: the queued list in one bulk request, or the
+/// single m_itemID when no list was given.
 /// </summary>
 public class CNetworkCallSetItemAsEquipped : CNetworkHandler
 {
@@ -30,8 +31,14 @@ public class CNetworkCallSetItemAsEquipped : CNetworkHandler
         if (a_internetAvialble)
         {
             // A single item (m_itemID) is sent when no list was given.
-            if (m_listOfItemIDs == null || m_listOfItemIDs.Count == 0) SetItemAsEquipped(NetworkManager.UserID, m_itemID);
-            else SetItemAsEquippedBulk(NetworkManager.UserID, m_listOfItemIDs);
+            if (m_listOfItemIDs == null || m_listOfItemIDs.Count == 0)
+            {
+                SetItemAsEquipped(NetworkManager.UserID, m_itemID);
+            }
+            else
+            {
+                SetItemAsEquippedBulk(NetworkManager.UserID, m_listOfItemIDs);
+            }
         }
         else
         {

@@ -36,9 +36,15 @@ public class CNetworkCallSetScore : CNetworkHandler
 
         if (a_internetAvialble)
         {
-			// A queued list goes up as one bulk request; otherwise the single score and mode.
-			if (m_listOfOfflineScoreData != null && m_listOfOfflineScoreData.Count > 0) SetScoreBulk(NetworkManager.UserID, m_listOfOfflineScoreData);
-			else SetScore(NetworkManager.UserID,m_score,m_mode);
+            // A queued list goes up as one bulk request; otherwise the single score and mode.
+            if (m_listOfOfflineScoreData != null && m_listOfOfflineScoreData.Count > 0)
+            {
+                SetScoreBulk(NetworkManager.UserID, m_listOfOfflineScoreData);
+            }
+            else
+            {
+                SetScore(NetworkManager.UserID, m_score, m_mode);
+            }
         }
         else
         {
@@ -137,8 +143,14 @@ public class CNetworkCallSetScore : CNetworkHandler
         base.ParseCallback(www, a_object);
 
         // A reply to SetScoreBulk goes to ParseSetScoreBulk, any other to ParseSetScore.
-        if (m_listOfOfflineScoreData != null && m_listOfOfflineScoreData.Count > 0) ParseSetScoreBulk(www, a_object);
-        else ParseSetScore(www, a_object);
+        if (m_listOfOfflineScoreData != null && m_listOfOfflineScoreData.Count > 0)
+        {
+            ParseSetScoreBulk(www, a_object);
+        }
+        else
+        {
+            ParseSetScore(www, a_object);
+        }
     }
 
 

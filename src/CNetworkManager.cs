@@ -380,7 +380,6 @@ public class CNetworkManager : CSuperstarGameManager
 
     public void ConvertCash(int cash)
     {
-        m_cash = cash;
         SetNetworkCalls(CNetworkHandler.NetworkState.CONVERT_CASH);
     }
 

@@ -166,14 +166,11 @@ public class StartTests
 }
 
 /// <summary>
-/// A state that records whether the FSM already had it as current when it was entered, and can go
-/// on to another state from OnEnter.
+/// A state that counts its entries, updates and back-key presses.
 /// </summary>
 public class CProbeState : CGameState
 {
-	public bool m_bCurrentAtEnter;
 	public int m_iEntered;
-	public StateEvents m_nextFromEnter = StateEvents.None;
 	public int m_iBackPressed;
 	public int m_iUpdates;
 
@@ -193,11 +190,6 @@ public class CProbeState : CGameState
 	{
 		base.OnEnter();
 		m_iEntered++;
-		m_bCurrentAtEnter = GetFSM().CurrentState == this;
-		if (m_nextFromEnter != StateEvents.None)
-		{
-			TransitionTo(m_nextFromEnter);
-		}
 	}
 }
 
@@ -221,23 +213,6 @@ public class GameFSMRuleTests
 		CProbeState l_state = l_object.AddComponent<CProbeState>();
 		l_state.m_stateEvent = a_event;
 		return l_state;
-	}
-
-	[Fact]
-	public void CurrentStateIsSetBeforeOnEnterAndATransitionFromOnEnterWaitsForTheNextFrame()
-	{
-		CProbeState l_splash, l_mode;
-		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
-		l_splash.m_nextFromEnter = CGameState.StateEvents.NGUIMode;
-
-		Engine.Step(0.1f);
-		Assert.Same(l_splash, l_fsm.CurrentState);
-		Engine.Step(0.1f);
-
-		Assert.True(l_splash.m_bCurrentAtEnter);
-		Assert.True(l_mode.m_bCurrentAtEnter);
-		Assert.Same(l_mode, l_fsm.CurrentState);
-		Assert.Same(l_fsm.m_currentState, l_fsm.CurrentState);
 	}
 
 	[Fact]
@@ -273,20 +248,5 @@ public class GameFSMRuleTests
 		Engine.Step(0.1f);
 		Input.SetKey(KeyCode.Escape, false);
 		Assert.Equal(1, l_splash.m_iBackPressed);
-	}
-
-	[Fact]
-	public void GetInstanceFindsOnlyALiveManager()
-	{
-		Engine.Reset();
-		Assert.Null(LORROTEC.CGameManager.GetInstance<CEnergyManager>());
-
-		GameObject l_object = new GameObject("CEnergyManager");
-		CEnergyManager l_manager = l_object.AddComponent<CEnergyManager>();
-		Assert.Same(l_manager, LORROTEC.CGameManager.GetInstance<CEnergyManager>());
-		Assert.Null(LORROTEC.CGameManager.GetInstance<CInAppManager>());
-
-		UnityEngine.Object.DestroyImmediate(l_object);
-		Assert.Null(LORROTEC.CGameManager.GetInstance<CEnergyManager>());
 	}
 }

@@ -26,8 +26,6 @@ namespace GameServer
                 case "Player/GetRivals": return GetRivals(a_in);
                 case "Player/SetRivals": return SetRivals(a_in);
                 case "Player/GetCash": return GetCash();
-                case "Player/ConvertCash": return Success();
-                case "Player/GetDailyBonus": return new JsonObject { ["response"] = new JsonObject { ["items"] = new JsonArray(), ["days"] = 0, ["claim"] = "yes" } };
                 case "Player/GetFbFriendList": return GetFbFriendList(a_in);
                 case "Player/SetFbFriendList": return SetFbFriendList(a_in);
                 case "Player/OperatorBilling": return OperatorBilling(a_in);

@@ -172,7 +172,7 @@ namespace GameServer
             // The price is paid here; an item the player cannot pay for is not given.
             if (l_cash < 0 || l_coins < 0 || l_user.Cash < l_cash || l_user.Coins < l_coins)
             {
-                return new JsonObject { ["error"] = "not enough money", ["itemId"] = "0" };
+                return new JsonObject { ["error"] = "not enough money", ["itemId"] = S(l_id) };
             }
             l_user.Cash -= l_cash;
             l_user.Coins -= l_coins;

@@ -245,11 +245,10 @@ public class NetworkTests
 		using (Bootstrap l_game = CNetworkTestGame.AtMainMenu("j33link"))
 		{
 			CGameFSM l_fsm = l_game.GameFSM;
-			// The id holds "140", the text of the server's "no friend plays" answer.
-			int l_iFriend = l_game.Server.AddPlayer("Ann", 100, "fb-1400");
+			int l_iFriend = l_game.Server.AddPlayer("Ann", 100, "fb-1");
 			Serializer.Instance.SaveData(l_fsm.GetUserData(), "ProfileData.DAT");
 			FB.StandInAccount = new SignInAccount { Id = "fb-me", Name = "Me Social", Token = "token-1" };
-			FB.StandInAccount.Friends["fb-1400"] = "Ann Social";
+			FB.StandInAccount.Friends["fb-1"] = "Ann Social";
 			FB.StandInAccount.Friends["fb-2"] = "Not Playing";
 			int l_iCash = l_fsm.GetUserData().Cash;
 

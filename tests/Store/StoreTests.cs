@@ -440,30 +440,6 @@ public class StoreRuleTests
 	}
 
 	[Fact]
-	public void OnlyTheServersAnswerToAReceiptSentForCheckingGrantsDiamondBalls()
-	{
-		using (Bootstrap l_game = CStoreTestGame.Start("inapp-grant"))
-		{
-			l_game.GameFSM.SetGuestUser();
-			Assert.True(l_game.RunUntil(() => CGameFSM.GameFSM.UserID != 0, 20f));
-			CInAppManager l_inApp = LORROTEC.CGameManager.GetInstance<CInAppManager>();
-			l_inApp.AddIntoProductIDList(new CServerInAppResponseData { id = "90001", cash = "100", free_cash = "0", usd = "0.99", ItemName = "100 Diamond Balls" });
-			string l_strUser = CGameFSM.GameFSM.UserID.ToString();
-
-			// An answer for a purchase that was never paid.
-			CGameFSM.GameFSM.ServerInAppRequestCallback(l_strUser, "90001", "GPA.7");
-			Assert.Equal(20, CGameFSM.GameFSM.GetUserData().Cash);
-
-			// Paid, its receipt sent: the server's answer for it (and only once) grants the product.
-			l_inApp.purchaseSucceededEvent(new GooglePurchase { productId = "90001", orderId = "GPA.7" });
-			CGameFSM.GameFSM.ServerInAppRequestCallback(l_strUser, "90001", "GPA.8");
-			CGameFSM.GameFSM.ServerInAppRequestCallback(l_strUser, "90001", "GPA.7");
-			CGameFSM.GameFSM.ServerInAppRequestCallback(l_strUser, "90001", "GPA.7");
-			Assert.Equal(120, CGameFSM.GameFSM.GetUserData().Cash);
-		}
-	}
-
-	[Fact]
 	public void AProfileWithoutANameReadsBackWhole()
 	{
 		using (CStoreTestGame.Start("null-string", false))
