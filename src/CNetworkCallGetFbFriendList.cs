@@ -27,7 +27,7 @@ public class CNetworkCallGetFbFriendList : CNetworkHandler
 		base.IsInternetAvailableCallBack (a_internetAvialble);
 
 		if (a_internetAvialble == true) {
-			// With no connection nothing happens, so no callback is ever sent.
+			// With no connection the call is dropped, and no callback is ever sent.
 			GetFBFriendList (NetworkManager.UserID, m_limit);
 		} else {
 			NetworkManager.DeleteNetworkCall (this);
