@@ -137,7 +137,6 @@ public static class CGameplayScene
 	{
 		CDeliveryData l_data = new CDeliveryData();
 		l_data.m_iDeliveryID = a_delivery.GetProperty("id").GetInt32();
-		l_data.m_strDeliveryName = a_delivery.GetProperty("name").GetString();
 		l_data.m_eBallType = (CDeliveryData.BallType)Enum.Parse(typeof(CDeliveryData.BallType), a_delivery.GetProperty("type").GetString());
 		l_data.m_eDifficultySet = (CGameData.eDifficultySet)Enum.Parse(typeof(CGameData.eDifficultySet), a_delivery.GetProperty("set").GetString());
 		l_data.m_iBoxID = a_delivery.GetProperty("box").GetInt32();
