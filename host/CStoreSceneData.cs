@@ -11,14 +11,13 @@ using LORROTEC;
 /// </summary>
 public static class CStoreSceneData
 {
-
 	/// <summary>
 	/// Sets the store's inspector data as the first scene holds it, from the files in
 	/// a_strDataFolder (src/Data/Store, copied beside the game): the offline catalogue and guest
 	/// profile (COfflineData), the 15 store categories and a new CStore (CStoreManager), the XP
 	/// table (XPObject), the daily bonus wheel (CDailyBonusManager) and the SMS price list
-	/// (CInAppManager). CFirstScene calls it once the root's components exist and before their first frame.
-	/// Missing components are skipped.
+	/// (CInAppManager). CFirstScene calls it once the root's components exist and before their
+	/// first frame. Missing components are skipped.
 	/// </summary>
 	public static void Set(CGameFSM a_fsm, string a_strDataFolder)
 	{
