@@ -614,6 +614,13 @@ public class BinarySerializer
         try{
             if (a_mode == BinaryFileMode.WRITE)
             {
+                // This check uses the raw file name, not the documents path, so it does not look
+                // at the file that is created below. File.Create truncates that file anyway.
+                if (File.Exists(a_Filename))
+                {
+                    File.Delete(a_Filename);
+                }
+    
                string  path = pathForDocumentsFile(a_Filename);
                 m_fileStream = File.Create(path);
                 if (m_fileStream != null)

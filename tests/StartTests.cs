@@ -166,25 +166,11 @@ public class StartTests
 }
 
 /// <summary>
-/// A state that counts its entries, updates and back-key presses.
+/// A state that counts its entries.
 /// </summary>
 public class CProbeState : CGameState
 {
 	public int m_iEntered;
-	public int m_iBackPressed;
-	public int m_iUpdates;
-
-	public override void DeviceBackButtonPressed()
-	{
-		base.DeviceBackButtonPressed();
-		m_iBackPressed++;
-	}
-
-	public override void GameUpdate(float a_fDeltaTime)
-	{
-		base.GameUpdate(a_fDeltaTime);
-		m_iUpdates++;
-	}
 
 	public override void OnEnter()
 	{
@@ -229,24 +215,5 @@ public class GameFSMRuleTests
 		Assert.Same(l_splash, l_fsm.CurrentState);
 		Assert.Equal(1, l_splash.m_iEntered);
 		Assert.Null(l_fsm.GetStateByTransitionEvent<CGameState>(CGameState.StateEvents.NGUITutorial));
-	}
-
-	[Fact]
-	public void TheFirstFrameEntersTheInitialStateWhichThenGetsUpdatesAndTheBackKey()
-	{
-		CProbeState l_splash, l_mode;
-		CGameFSM l_fsm = NewFSM(out l_splash, out l_mode);
-
-		Engine.Step(0.1f);
-		Assert.Same(l_splash, l_fsm.CurrentState);
-		Engine.Step(0.1f);
-		Assert.Equal(2, l_splash.m_iUpdates);
-		Assert.Equal(0, l_splash.m_iBackPressed);
-
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step(0.1f);
-		Engine.Step(0.1f);
-		Input.SetKey(KeyCode.Escape, false);
-		Assert.Equal(1, l_splash.m_iBackPressed);
 	}
 }

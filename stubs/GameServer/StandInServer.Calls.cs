@@ -1,5 +1,5 @@
 // Stands in for the game's web server: the index.php calls (class/method) answered from the in-memory state, with the
-// reply fields and value kinds (string or number) that the game's parsers read (gaps/network.md §7).
+// reply fields and value kinds (string or number) that the game's parsers read.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -9,15 +9,9 @@ namespace GameServer
 {
     public sealed partial class StandInServer
     {
-        private static readonly string[] s_rowFields =
-        {
-            "name", "pic", "cash", "coins", "display_order", "power", "timing", "accuracy", "level", "discount", "update",
-            "description", "xp_x", "coins_x", "speed", "balltype", "featured", "mesh_asset",
-        };
-
-        private List<JsonObject> m_catalogue = DefaultCatalogue();
-        private Dictionary<int, int> m_startOwned = new Dictionary<int, int> { { 1001, 1 }, { 2001, 1 }, { 3001, 1 }, { 4001, 1 }, { 5001, 1 }, { 6001, 1 }, { 7001, 1 } };
-        private HashSet<int> m_startEquipped = new HashSet<int> { 1001, 2001, 3001, 4001, 5001, 6001, 7001 };
+        private List<JsonObject> m_catalogue = new List<JsonObject>();
+        private Dictionary<int, int> m_startOwned = new Dictionary<int, int>();
+        private HashSet<int> m_startEquipped = new HashSet<int>();
 
         /// <summary>
         /// True when a catalogue row names a_file as its mesh asset (the name of its asset bundle).
@@ -28,8 +22,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Replaces the catalogue with the rows of a store file in the game's own format ({"items":[...]}, every
-        /// value a string). Rows marked owned / equipped there are what a new player starts with.
+        /// Sets the catalogue to the rows of a store file in the game's own format ({"items":[...]}, every
+        /// value a string). Rows marked owned / equipped there are what a player starts with.
         /// </summary>
         public void LoadStoreCatalogue(string a_itemsJson)
         {
@@ -59,42 +53,12 @@ namespace GameServer
                     l_row.Remove("equipped");
                     m_catalogue.Add(l_row);
                 }
-            }
-        }
-
-        private static List<JsonObject> DefaultCatalogue()
-        {
-            List<JsonObject> l_rows = new List<JsonObject>();
-            // id, name, cash, coins, level, balltype: the default outfit (free), a few items to buy, the Splitter
-            // power-up (9004) and the Porker coin doubler (18001, its multiplier kept in balltype).
-            object[][] l_items =
-            {
-                new object[] { 1001, "Cap", 0, 0, 1, 0 }, new object[] { 1002, "Helmet", 0, 500, 1, 0 },
-                new object[] { 2001, "Bat", 0, 0, 1, 0 }, new object[] { 2002, "Long Bat", 20, 0, 2, 0 },
-                new object[] { 3001, "Shirt", 0, 0, 1, 0 }, new object[] { 4001, "Skin", 0, 0, 1, 0 },
-                new object[] { 5001, "Trousers", 0, 0, 1, 0 }, new object[] { 6001, "Shoes", 0, 0, 1, 0 },
-                new object[] { 7001, "Batsman", 0, 0, 1, 0 }, new object[] { 9004, "Splitter", 0, 100, 1, 0 },
-                new object[] { 18001, "Porker", 50, 0, 1, 2 },
-            };
-            for (int i = 0; i < l_items.Length; i++)
-            {
-                JsonObject l_row = new JsonObject { ["itemId"] = S((int)l_items[i][0]), ["package_ids"] = new JsonArray() };
-                foreach (string l_field in s_rowFields)
+                // The world's players, made before the catalogue came, start with its items too.
+                foreach (ServerUser l_user in m_users.Values)
                 {
-                    l_row[l_field] = "0";
+                    GiveStartItems(l_user);
                 }
-                l_row["name"] = (string)l_items[i][1];
-                l_row["pic"] = ((string)l_items[i][1]).ToLowerInvariant().Replace(' ', '_');
-                l_row["cash"] = S((int)l_items[i][2]);
-                l_row["coins"] = S((int)l_items[i][3]);
-                l_row["level"] = S((int)l_items[i][4]);
-                l_row["balltype"] = S((int)l_items[i][5]);
-                l_row["display_order"] = S(i + 1);
-                l_row["description"] = string.Empty;
-                l_row["mesh_asset"] = string.Empty;
-                l_rows.Add(l_row);
             }
-            return l_rows;
         }
 
         /// <summary>A new player's items: the catalogue's starting inventory and outfit.</summary>

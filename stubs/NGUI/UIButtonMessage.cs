@@ -24,7 +24,6 @@ public class UIButtonMessage : MonoBehaviour
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
 
 	void OnHover(bool isOver)
 	{
@@ -47,25 +46,13 @@ public class UIButtonMessage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends the message now, to the target and, with includeChildren, to every active object below it.
-	/// A receiver is not required.
+	/// Sends the message now, to the target. A receiver is not required.
 	/// </summary>
 	public virtual void Send()
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		if (target == null) target = gameObject;
 
-		if (includeChildren)
-		{
-			Transform[] transforms = target.GetComponentsInChildren<Transform>();
-			for (int i = 0; i < transforms.Length; ++i)
-			{
-				transforms[i].gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-			}
-		}
-		else
-		{
-			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -3,23 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Places the children in a grid of cellWidth by cellHeight, rows going down (-y). Runs once at
-/// Start and on the Update after <see cref="repositionNow"/> is set.
+/// Places the children in one row of cells cellWidth apart, left to right. Runs once at Start and
+/// on the Update after <see cref="repositionNow"/> is set.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
-	/// <summary>
-	/// Horizontal fills rows left to right; Vertical fills columns top to bottom.
-	/// </summary>
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	/// <summary>Cells per row (or column); 0 puts every child on one line.</summary>
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	/// <summary>Orders the children by name before placing them.</summary>
@@ -65,21 +53,10 @@ public class UIGrid : MonoBehaviour
 		}
 		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 
-		int x = 0;
-		int y = 0;
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Transform t = list[i];
-			float depth = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, depth) :
-				new Vector3(cellWidth * y, -cellHeight * x, depth);
-
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			t.localPosition = new Vector3(cellWidth * i, 0f, t.localPosition.z);
 		}
 	}
 }

@@ -1,5 +1,5 @@
-// Stands in for NGUI's UISpriteAnimation: plays the atlas sprites whose names start with a prefix,
-// in name order, on the UISprite of its object.
+// Stands in for NGUI's UISpriteAnimation: plays the atlas sprites in name order on the UISprite of
+// its object.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +9,6 @@ using UnityEngine;
 public class UISpriteAnimation : MonoBehaviour
 {
 	public int framesPerSecond = 30;
-	public string namePrefix = "";
 	public bool loop = true;
 
 	[System.NonSerialized] UISprite mSprite;
@@ -54,7 +53,7 @@ public class UISpriteAnimation : MonoBehaviour
 		List<UIAtlas.Sprite> sprites = mSprite.atlas.spriteList;
 		for (int i = 0; i < sprites.Count; ++i)
 		{
-			if (string.IsNullOrEmpty(namePrefix) || sprites[i].name.StartsWith(namePrefix, System.StringComparison.Ordinal)) mSpriteNames.Add(sprites[i].name);
+			mSpriteNames.Add(sprites[i].name);
 		}
 		mSpriteNames.Sort(string.CompareOrdinal);
 	}

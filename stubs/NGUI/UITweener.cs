@@ -5,13 +5,11 @@ using UnityEngine;
 /// <summary>
 /// Tween base. Enabling it starts it; Play(forward) sets the direction and starts it; Reset goes
 /// back to the start of the current direction. At the end (style Once) it sends callWhenFinished
-/// to eventReceiver, calls onFinished and switches itself off. Time is real time unless
+/// to eventReceiver and switches itself off. Time is real time unless
 /// ignoreTimeScale is cleared.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
-	public delegate void OnFinished(UITweener tween);
-
 	public enum Method
 	{
 		Linear,
@@ -34,7 +32,6 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-	[System.NonSerialized] public OnFinished onFinished;
 
 	[System.NonSerialized] float mDuration = 0f;
 	[System.NonSerialized] float mAmountPerDelta = 1f;
@@ -106,7 +103,6 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 
-			if (onFinished != null) onFinished(this);
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 			{
 				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);

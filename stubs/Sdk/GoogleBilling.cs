@@ -14,8 +14,6 @@ public class GooglePurchase
 {
 	public string productId;
 	public string orderId;
-	public string developerPayload;
-	public string purchaseToken;
 }
 
 /// <summary>A product listing as the billing plug-in reports it.</summary>

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.Input and KeyCode: axes, keys, mouse buttons and pointer position read by the game, set by
-// the start or a test through SetAxis / SetKey / SetMouseButton / SetMousePosition. GetKeyDown / GetKeyUp (and the
-// mouse button ones) are true only in the frame after the change was set.
+// Stand-in for UnityEngine.Input and KeyCode: keys, mouse buttons and pointer position read by the game, set by the
+// start or a test through SetKey / SetMouseButton / SetMousePosition; no axis moves off the device. GetKeyDown /
+// GetKeyUp (and the mouse button one) are true only in the frame after the change was set.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,7 +26,6 @@ namespace UnityEngine
 	/// <summary>Input state for the current frame.</summary>
 	public static class Input
 	{
-		private static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		private static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_pendingDown = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_pendingUp = new HashSet<KeyCode>();
@@ -34,10 +33,10 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 		private static Vector3 s_mousePosition = Vector3.zero;
 
+		/// <summary>No joystick or mouse axis moves off the device: every axis reads 0.</summary>
 		public static float GetAxis(string a_axisName)
 		{
-			float l_value;
-			return a_axisName != null && s_axes.TryGetValue(a_axisName, out l_value) ? l_value : 0f;
+			return 0f;
 		}
 
 		public static bool GetKey(KeyCode a_key) { return s_held.Contains(a_key); }
@@ -49,7 +48,6 @@ namespace UnityEngine
 
 		/// <summary>Button 0 left, 1 right, 2 middle (kept as Mouse0..Mouse2 key codes).</summary>
 		public static bool GetMouseButton(int a_button) { return GetKey(MouseKey(a_button)); }
-		public static bool GetMouseButtonDown(int a_button) { return GetKeyDown(MouseKey(a_button)); }
 		public static bool GetMouseButtonUp(int a_button) { return GetKeyUp(MouseKey(a_button)); }
 
 		private static KeyCode MouseKey(int a_button)
@@ -63,18 +61,12 @@ namespace UnityEngine
 			s_mousePosition = a_position;
 		}
 
-		/// <summary>Stand-in: presses or releases a mouse button; the next frame sees GetMouseButtonDown / GetMouseButtonUp.</summary>
+		/// <summary>Stand-in: presses or releases a mouse button; the next frame sees GetMouseButtonUp on a release.</summary>
 		public static void SetMouseButton(int a_button, bool a_pressed)
 		{
 			KeyCode l_key = MouseKey(a_button);
 			if (l_key != KeyCode.None)
 				SetKey(l_key, a_pressed);
-		}
-
-		/// <summary>Stand-in: sets an axis value (kept until changed).</summary>
-		public static void SetAxis(string a_axisName, float a_value)
-		{
-			s_axes[a_axisName] = a_value;
 		}
 
 		/// <summary>Stand-in: presses or releases a key; the next frame sees GetKeyDown / GetKeyUp.</summary>
@@ -104,7 +96,6 @@ namespace UnityEngine
 
 		internal static void ResetState()
 		{
-			s_axes.Clear();
 			s_held.Clear();
 			s_pendingDown.Clear();
 			s_pendingUp.Clear();

@@ -115,11 +115,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Box shape (size and center in local space).</summary>
+	/// <summary>Box shape (size in local space, centred on the object).</summary>
 	public class BoxCollider : Collider
 	{
 		private Vector3 m_size = Vector3.one;
-		private Vector3 m_center = Vector3.zero;
 
 		public Vector3 size
 		{
@@ -127,29 +126,22 @@ namespace UnityEngine
 			set { m_size = value; }
 		}
 
-		public Vector3 center
-		{
-			get { return m_center; }
-			set { m_center = value; }
-		}
-
 		internal override void GetWorldShape(out bool a_isSphere, out Vector3 a_center, out Quaternion a_rotation, out Vector3 a_halfExtents, out float a_radius)
 		{
 			Transform l_transform = transform;
 			Vector3 l_scale = l_transform.lossyScale;
 			a_isSphere = false;
-			a_center = l_transform.TransformPoint(m_center);
+			a_center = l_transform.position;
 			a_rotation = l_transform.rotation;
 			a_halfExtents = new Vector3(Math.Abs(m_size.x * l_scale.x), Math.Abs(m_size.y * l_scale.y), Math.Abs(m_size.z * l_scale.z)) * 0.5f;
 			a_radius = 0f;
 		}
 	}
 
-	/// <summary>Sphere shape (radius and center in local space).</summary>
+	/// <summary>Sphere shape (radius in local space, centred on the object).</summary>
 	public class SphereCollider : Collider
 	{
 		private float m_radius = 0.5f;
-		private Vector3 m_center = Vector3.zero;
 
 		public float radius
 		{
@@ -157,18 +149,12 @@ namespace UnityEngine
 			set { m_radius = value; }
 		}
 
-		public Vector3 center
-		{
-			get { return m_center; }
-			set { m_center = value; }
-		}
-
 		internal override void GetWorldShape(out bool a_isSphere, out Vector3 a_center, out Quaternion a_rotation, out Vector3 a_halfExtents, out float a_radius)
 		{
 			Transform l_transform = transform;
 			Vector3 l_scale = l_transform.lossyScale;
 			a_isSphere = true;
-			a_center = l_transform.TransformPoint(m_center);
+			a_center = l_transform.position;
 			a_rotation = l_transform.rotation;
 			a_halfExtents = Vector3.zero;
 			a_radius = m_radius * Math.Max(Math.Abs(l_scale.x), Math.Max(Math.Abs(l_scale.y), Math.Abs(l_scale.z)));

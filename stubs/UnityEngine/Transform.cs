@@ -28,11 +28,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform a_parent)
-		{
-			SetParent(a_parent, true);
-		}
-
 		public void SetParent(Transform a_parent, bool a_worldPositionStays)
 		{
 			if ((object)a_parent == (object)m_parent)
@@ -140,12 +135,6 @@ namespace UnityEngine
 		{
 			get { return m_localScale; }
 			set { m_localScale = value; }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return m_localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		// ---- world pose ----

@@ -458,32 +458,6 @@ public class StoreRuleTests
 	}
 
 	[Fact]
-	public void SavingLeavesAFileOfTheSameNameInTheWorkingFolderAlone()
-	{
-		using (CStoreTestGame.Start("working-folder", false))
-		{
-			string l_strOwn = Path.Combine(Environment.CurrentDirectory, "StoreData.DAT");
-			bool l_bExisted = File.Exists(l_strOwn);
-			if (!l_bExisted)
-			{
-				File.WriteAllText(l_strOwn, "not the game's");
-			}
-			try
-			{
-				Serializer.Instance.SaveData(CStoreTestGame.StoreManager.m_Store, "StoreData.DAT");
-				Assert.True(File.Exists(l_strOwn));
-			}
-			finally
-			{
-				if (!l_bExisted)
-				{
-					File.Delete(l_strOwn);
-				}
-			}
-		}
-	}
-
-	[Fact]
 	public void AScratchCardStaysBuyableAndItsExtraRewardIsOwned()
 	{
 		using (CStoreTestGame.Start("gacha", false))

@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public Vector3 normalized { get { return Normalize(this); } }
 
 		/// <summary>Makes this vector length 1, or zero when it is too short (as Unity does).</summary>
 		public void Normalize() { this = Normalize(this); }
