@@ -150,7 +150,8 @@ public sealed class Bootstrap : IDisposable
 
 	/// <summary>
 	/// What an NGUI button or UICamera delivers: the message to the first active object of that name,
-	/// or the n-th for "name#n" (with its argument when one is given). False when there is no such object.
+	/// or the n-th for "name#n" (with its argument when one is given). False when there is no such object
+	/// or none of them has that method.
 	/// </summary>
 	public bool Send(string a_strObject, string a_strMethod, string a_strArgument)
 	{
@@ -291,7 +292,7 @@ public sealed class Bootstrap : IDisposable
 				{
 					if (!Send(l_arrWords[1], l_arrWords[2], l_arrWords.Length == 4 ? l_arrWords[3] : null))
 					{
-						Console.Error.WriteLine("no active object named " + l_arrWords[1]);
+						Console.Error.WriteLine(Find(l_arrWords[1], null) == null ? "no active object named " + l_arrWords[1] : "no method " + l_arrWords[2] + " on the active objects named " + l_arrWords[1]);
 					}
 					return true;
 				}

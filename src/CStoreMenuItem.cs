@@ -40,20 +40,12 @@ public class CStoreMenuItem : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap opens the category: its items are listed, and the carousel springs to centre this
-    /// entry the way the page snaps after a drag.
+    /// A tap selects the category as the page's arrows do: the page shows its heading, springs the
+    /// carousel to it and lists its items.
     /// </summary>
     public void OnButtonClick()
     {
-        if (m_INGUINewStoreStateCallBack != null)
-        {
-            m_INGUINewStoreStateCallBack.OnItemClicked(m_StoreObjectType, StoreItem, m_id);
-        }
-
-        if (m_DraggablePanel != null)
-        {
-            Vector3 l_position = m_DraggablePanel.transform.worldToLocalMatrix.MultiplyPoint3x4(transform.position);
-            SpringPanel.Begin(m_DraggablePanel.gameObject, -l_position, 8f);
-        }
+        CNewStorePage l_page = (CNewStorePage)LORROTEC.CGameManager.GetInstance<CGameUIManager>().GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.NewStore);
+        l_page.OnGetStoreItem(m_StoreObjectType);
     }
 }

@@ -62,6 +62,7 @@ public class StoreTests
 
 			// The Long Bat's bundle is fetched from the asset server and worn by the store's batsman.
 			TapItem(l_game, l_store, 2002, CStoreTestGame.Item(2002).m_StoreObjectType);
+			Assert.Equal("BATS", l_store.m_catergory.text);
 
 			CBatsman l_batsman = l_manager.m_Store.BatsmanClone.GetComponent<CBatsman>();
 			Assert.Equal("long_bat", l_batsman.Batgear.m_SkinnedMeshRenderer.sharedMesh.name);
