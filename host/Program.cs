@@ -8,8 +8,9 @@
 // stand-in keeps its state there too (server-state.json), so a later start on the folder goes on with
 // the same player. --offline starts no server stand-in: the game's hosts are pointed at a port of this
 // machine where nothing listens, so the game is offline and no request leaves the machine.
-// GAME_SIGNIN_ACCOUNT="<id>:<name>" gives the social sign-in stand-in that account
-// (without it every sign-in reports cancelled), e.g. GAME_SIGNIN_ACCOUNT="fb-1:Sam Smith".
+// GAME_SIGNIN_ACCOUNT="<id>:<name>[,<friend id>:<friend name>...]" gives the social sign-in stand-in that
+// account and its friends (without it every sign-in reports cancelled), e.g. GAME_SIGNIN_ACCOUNT="fb-1:Sam Smith"
+// or GAME_SIGNIN_ACCOUNT="fb-1:Sam Smith,fb-2:Kim Lee".
 using System;
 using System.IO;
 using UnityEngine;
@@ -49,14 +50,27 @@ public static class Program
 		string l_strAccount = Environment.GetEnvironmentVariable("GAME_SIGNIN_ACCOUNT");
 		if (!string.IsNullOrEmpty(l_strAccount))
 		{
-			int l_iColon = l_strAccount.IndexOf(':');
-			if (l_iColon <= 0 || l_iColon == l_strAccount.Length - 1)
+			// <id>:<name>, then ,<friend id>:<friend name> for each of the account's friends.
+			string[] l_arrPeople = l_strAccount.Split(',');
+			foreach (string l_strPerson in l_arrPeople)
 			{
-				Console.Error.WriteLine("GAME_SIGNIN_ACCOUNT must be <id>:<name>");
-				return 2;
+				int l_iColon = l_strPerson.IndexOf(':');
+				if (l_iColon <= 0 || l_iColon == l_strPerson.Length - 1)
+				{
+					Console.Error.WriteLine("GAME_SIGNIN_ACCOUNT must be <id>:<name>[,<friend id>:<friend name>...]");
+					return 2;
+				}
+				string l_strId = l_strPerson.Substring(0, l_iColon);
+				string l_strName = l_strPerson.Substring(l_iColon + 1);
+				if (FB.StandInAccount == null)
+				{
+					FB.StandInAccount = new SignInAccount { Id = l_strId, Name = l_strName, Token = "stand-in-token-" + l_strId };
+				}
+				else
+				{
+					FB.StandInAccount.Friends[l_strId] = l_strName;
+				}
 			}
-			string l_strId = l_strAccount.Substring(0, l_iColon);
-			FB.StandInAccount = new SignInAccount { Id = l_strId, Name = l_strAccount.Substring(l_iColon + 1), Token = "stand-in-token-" + l_strId };
 		}
 
 		Engine.EchoLog = true;
