@@ -27,7 +27,7 @@ public class StoreTests
 		{
 			CStore l_store = CStoreTestGame.StoreManager.m_Store;
 			Assert.True(CStoreTestGame.Saved("StoreData.DAT"));
-			Assert.Equal(new[] { 2001, 2002 }, l_store.m_lstOfStoreBat.Select(a_item => a_item.m_iID));
+			Assert.Equal(new[] { 2001, 2002, 2003 }, l_store.m_lstOfStoreBat.Select(a_item => a_item.m_iID));
 			Assert.Equal(5, l_store.m_lstOfStorePowerUps.Count);
 			Assert.Equal(15, CStoreTestGame.StoreManager.m_lstOfStoreItem.Count);
 			Assert.Same(l_store.m_lstOfStoreHeadGear, CStoreTestGame.StoreManager.GetItemListByType(CCustmizeObject.EStoreObjectType.Hat));
@@ -113,6 +113,17 @@ public class StoreTests
 			Assert.Equal(600, FSM.GetUserData().Coins);
 			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnBackButtonClicked");
 
+			// The Pro Bat, a package naming the Pro Batsman, for 1200 coins (the 600 short granted as a
+			// match grants them): its badge, the Pro Batsman previewed, its popup, then the purchase.
+			TapItem(l_game, l_store, 2003, CCustmizeObject.EStoreObjectType.Bat);
+			FSM.UpdateProfileData(600, 0, 0, 0);
+			Assert.Equal(1f, l_game.Page<CBuyStoreItem>(CNguiPage.ENguiPageType.BuyStoreItem).m_Pacakge.alpha);
+			Assert.Equal("pro_batsman", CStoreTestGame.StoreManager.m_Store.BatsmanClone.GetComponent<CBatsman>().m_BatsmanPrefab.name);
+			Assert.EndsWith("Buy the Character Package?", Buy(l_game));
+			Assert.Equal(1, CStoreTestGame.Item(2003).m_iOwned);
+			Assert.Equal(0, FSM.GetUserData().Coins);
+			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "OnBackButtonClicked");
+
 			// The night stadium needs level 2: refused, the lock flashes.
 			TapItem(l_game, l_store, 8002, CCustmizeObject.EStoreObjectType.Stadium);
 			l_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "onBuyButtonClick");
@@ -127,7 +138,7 @@ public class StoreTests
 			Assert.Equal(CCustmizeObject.EStoreCurrencyType.Hard, CStoreTestGame.GameUIManager.m_NotEnoughMoneyPageCheckCurrency);
 			Assert.Equal(20, FSM.GetUserData().Cash);
 			Assert.Equal(0, CStoreTestGame.Item(8002).m_iOwned + CStoreTestGame.Item(18001).m_iOwned);
-			Assert.Equal(3, CStoreTestGame.Load<COfflineStoreDataList>("OfflineStorePurchaseData.DAT").OfflineStoreDataCount);
+			Assert.Equal(4, CStoreTestGame.Load<COfflineStoreDataList>("OfflineStorePurchaseData.DAT").OfflineStoreDataCount);
 			l_game.AssertNoErrors();
 		}
 	}
@@ -158,15 +169,16 @@ public class StoreTests
 	}
 
 	/// <summary>
-	/// The buy page's Buy; the popup's text, then its Continue.
+	/// The buy page's Buy; the popup's text, then its Continue (a package's popup: its Buy).
 	/// </summary>
 	internal static string Buy(CPagesTestGame a_game)
 	{
 		a_game.Press(CNguiPage.ENguiPageType.BuyStoreItem, "onBuyButtonClick");
 		a_game.RunUntil(() => a_game.Shown(CNguiPage.ENguiPageType.BuyConfirmationScreen), "the bought popup", 2f);
 		CBuyConfirmationPage l_popup = a_game.Page<CBuyConfirmationPage>(CNguiPage.ENguiPageType.BuyConfirmationScreen);
-		string l_strText = l_popup.DescLbl.text + l_popup.purchaseitem.text;
-		a_game.Press(CNguiPage.ENguiPageType.BuyConfirmationScreen, "OnContinueButtonClicked");
+		bool l_bPackage = l_popup.m_packageButtons.activeSelf;
+		string l_strText = l_bPackage ? l_popup.packagedscrpLabel.text : l_popup.DescLbl.text + l_popup.purchaseitem.text;
+		a_game.Press(CNguiPage.ENguiPageType.BuyConfirmationScreen, l_bPackage ? "OnBuyConfirmationClicked" : "OnContinueButtonClicked");
 		a_game.Game.Step();
 		return l_strText;
 	}
