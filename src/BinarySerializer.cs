@@ -110,6 +110,7 @@ public class BinarySerializer
     /// </summary>
     public void SerializePrimitiveList<T>(List<T> a_lstItems) where T : IConvertible
     {
+        long l_startPos = (Writer != null && Writer.BaseStream.CanSeek) ? Writer.BaseStream.Position : -1;
         try
         {
             if (Writer != null)
@@ -176,6 +177,12 @@ public class BinarySerializer
         catch (Exception ex)
         {
             LORROTEC.CLog.Warn("Exception While Writing list of primitive data types" + ex.Message);
+            if (l_startPos >= 0)
+            {
+                Writer.Flush();
+                Writer.BaseStream.SetLength(l_startPos);
+                Writer.BaseStream.Position = l_startPos;
+            }
             // If the throw above happened because Writer was null, this line throws again and the
             // exception escapes the method.
             Writer.Write(0);
