@@ -51,9 +51,8 @@ public class CAimTrajectoryHelper : MonoBehaviour
         m_vecDirection = Vector2.zero;
 
         Vector3[] meshVertices = m_mesh.GetComponent<MeshFilter>().mesh.vertices;
-        // Every fourth mesh vertex is taken as a point along the arc; the extra slot stays zero
-        // when the count is a multiple of four.
-        m_arcVerticies = new Vector3[meshVertices.Length / 4 + 1];
+        // Every fourth mesh vertex is taken as a point along the arc.
+        m_arcVerticies = new Vector3[(meshVertices.Length + 3) / 4];
 
         int currentCount = 0;
         for (int i = 0; i < meshVertices.Length; i++)
@@ -234,6 +233,13 @@ public class CAimTrajectoryHelper : MonoBehaviour
     {
         if (m_meshModel != null)
             m_meshModel.active = false;
+
+        if (m_colliderObject != null)
+        {
+            //EXIT operation goes here...
+            m_colliderObject.gameObject.SendMessage("TrajectoryNotIntersecting", SendMessageOptions.DontRequireReceiver);
+            m_colliderObject = null;
+        }
     }
 
     public void SetPower(float a_power)
