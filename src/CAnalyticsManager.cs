@@ -180,9 +180,10 @@ public class CAnalyticsManager : CSuperstarGameManager
     }
 
     /// <summary>
-    /// Rebuilds each stored match field by field. Anything not copied here, such as ball id,
-    /// difficulty, type and the computed totals, is not carried into the history. Null matches and
-    /// balls are logged and skipped.
+    /// Rebuilds each stored match field by field, the computed totals included. Anything not
+    /// copied here, such as ball id, difficulty and type, is not carried into the history. A
+    /// per-ball list is made only where the stored match has one, so a ball count read from the
+    /// file stays when the history is saved again. Null matches and balls are logged and skipped.
     /// </summary>
     private void LoadMatchData() 
     {
@@ -211,8 +212,26 @@ public class CAnalyticsManager : CSuperstarGameManager
                     t_TempMatchData.LifeUsed = t_matchData.LifeUsed;
                     t_TempMatchData.TimeSpent = t_matchData.TimeSpent;
                     t_TempMatchData.BallFaced = t_matchData.BallFaced;
+                    t_TempMatchData.TotalCombo = t_matchData.TotalCombo;
+                    t_TempMatchData.TotalOverTheBoundary = t_matchData.TotalOverTheBoundary;
+                    t_TempMatchData.TotalPowerUpsUse = t_matchData.TotalPowerUpsUse;
+                    t_TempMatchData.RegionNone = t_matchData.RegionNone;
+                    t_TempMatchData.RegionLeg = t_matchData.RegionLeg;
+                    t_TempMatchData.RegionOff = t_matchData.RegionOff;
+                    t_TempMatchData.RegionStraight = t_matchData.RegionStraight;
+                    t_TempMatchData.RegionStraightLeg = t_matchData.RegionStraightLeg;
+                    t_TempMatchData.RegionStraightOff = t_matchData.RegionStraightOff;
+                    t_TempMatchData.SlingPower = t_matchData.SlingPower;
+                    t_TempMatchData.DistanceTravel = t_matchData.DistanceTravel;
+                    t_TempMatchData.Early = t_matchData.Early;
+                    t_TempMatchData.EarlyGood = t_matchData.EarlyGood;
+                    t_TempMatchData.EarlyMiss = t_matchData.EarlyMiss;
+                    t_TempMatchData.Late = t_matchData.Late;
+                    t_TempMatchData.LateGood = t_matchData.LateGood;
+                    t_TempMatchData.LateMiss = t_matchData.LateMiss;
+                    t_TempMatchData.Perfect = t_matchData.Perfect;
                     
-                    if (t_TempMatchData.m_listOfPerBallData == null)
+                    if (t_matchData.m_listOfPerBallData != null)
                     {
                         t_TempMatchData.m_listOfPerBallData = new List<CBallData>();
                     }

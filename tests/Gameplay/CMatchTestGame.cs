@@ -23,11 +23,11 @@ internal static class CMatchTestGame
 	/// <summary>
 	/// A game (no server) in the mode, after the gameplay scene is built and the match initialised.
 	/// The shared random source is seeded so the AI's picks repeat; a_beforeMatch runs before the
-	/// match opens.
+	/// match opens. A given save folder starts the game again on it.
 	/// </summary>
-	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode, int a_iSeed = 7, Action a_beforeMatch = null)
+	public static Bootstrap Start(string a_strName, CGameState.StateEvents a_eMode, int a_iSeed = 7, Action a_beforeMatch = null, string a_strSaveFolder = null)
 	{
-		Bootstrap l_game = Bootstrap.Start(CTestSaveFolder.New(a_strName), false);
+		Bootstrap l_game = Bootstrap.Start(a_strSaveFolder ?? CTestSaveFolder.New(a_strName), false);
 		Screen.width = 1280;
 		Screen.height = c_iScreenHeight;
 		// A player past the tutorial (a new one's first match bowls by itself).

@@ -285,8 +285,10 @@ public class MatchTests
 	[Fact]
 	public void J15_TheMatchRecordIsWrittenWithItsBallsAndQueuedForUpload()
 	{
+		string l_strFolder;
 		using (Bootstrap l_game = CMatchTestGame.Start("j15", CGameState.StateEvents.LimitedBall))
 		{
+			l_strFolder = l_game.SaveFolder;
 			CMatchTestGame.Game.m_BallFSM.m_JustBowlThisDelivery = true;
 			CMatchTestGame.PlayBall(l_game, true, 0.6f);
 			CMatchTestGame.PlayBall(l_game, false);
@@ -307,6 +309,17 @@ public class MatchTests
 			// The outfit equipped from the start.
 			Assert.Equal(new[] { 1001, 3001, 5001, 6001, 2001, 4001, 7001 }, new[] { l_match.HeadGear, l_match.Torso, l_match.Pant, l_match.Shoes, l_match.Bat, l_match.Skin, l_match.PackageCharacterID });
 			Assert.False(Serializer.Instance.FileExists("CurrentMatchData.DAT"));
+		}
+
+		// The next start loads the queued record, and the next match's end saves it again whole.
+		using (Bootstrap l_game = CMatchTestGame.Start("j15", CGameState.StateEvents.LimitedBall, 7, null, l_strFolder))
+		{
+			CMatchTestGame.PlayBall(l_game, false);
+			CMatchTestGame.Game.EndMatchDataAnalytics(0, 0);
+
+			CMatchData l_match = Serializer.Instance.LoadData<CMISData>("MatchData.DAT").m_ListOfMatches.First();
+			Assert.Equal(2, l_match.BallFaced);
+			Assert.Equal(1, l_match.Perfect);
 		}
 	}
 }
