@@ -87,8 +87,12 @@ public class CAnimationHandler
 	//This function returns the particular animation on the basis of character and animation state enum
 	public AnimationState GetAnimation(CharacterAnimation a_ECharacterActions)
 	{
-		// An unmatched enum yields an empty name, which is then used as the clip key below.
+		// An unmatched enum yields an empty name, and no state is returned for it.
 		m_AnimationNameAfterSet = GetAnimationName(a_ECharacterActions);
+		if(string.IsNullOrEmpty(m_AnimationNameAfterSet))
+		{
+			return null;
+		}
 
 
 		// Only warns, so a null component still reaches Play on the next line and throws there.
