@@ -393,7 +393,7 @@ public class CBallProjectileState : CBallState
 
                     // Reached by the goto while still before the bounce, so the second leg is
                     // timed from the bounce point.
-                    if (m_eProjectileState == BallProjectileState.BeforeBounce)
+                    if (m_eProjectileState == BallProjectileState.BeforeBounce || m_eProjectileState == BallProjectileState.None)
                     {
                         l_StartZ = m_BallFSM.CurrentDeliveryData.BouncePosition.z;
                         m_fTimeTravelledToReachADepth = ((a_Zdepth - l_StartZ) / (l_EndZ - l_StartZ)) * l_Time;
