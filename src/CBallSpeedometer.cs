@@ -110,6 +110,7 @@ public class CBallSpeedometer : MonoBehaviour
 	
 	public void ResetSpeedometer()
 	{
+		m_bShake = false;
 		m_ColorTween.Play(false);
 		
 		if (m_pinColorTween != null)
