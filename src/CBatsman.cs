@@ -553,9 +553,8 @@ public class CBatsman: CSuperstarCharacter
 				CLog.Warn("Batsman Additions is not set in inspector");
 			}
 			
-			// The additions object is instantiated even when the inspector field is unset, after
-			// the warning above.
-			GameObject batsmanAdditionsObject = (GameObject)Instantiate(m_BatsmanAdditions);
+			// The additions object is instantiated only when the inspector field is set.
+			GameObject batsmanAdditionsObject = m_BatsmanAdditions != null ? (GameObject)Instantiate(m_BatsmanAdditions) : null;
 			
 			
 			if(batsmanContainer.m_FootBone != null)
@@ -630,11 +629,14 @@ public class CBatsman: CSuperstarCharacter
 			
 			// Trail and collider ride on the bat bone, so the bone must be resolved before this
 			// point.
-			batsmanAdditionsObject.transform.parent = m_BoneBat.transform;
-			batsmanAdditionsObject.transform.localPosition = Vector3.zero;
-			
-			m_Trail = batsmanAdditionsObject.GetComponent<MeleeWeaponTrail>();
-			m_BatCollider = batsmanAdditionsObject.GetComponent<BoxCollider>();
+			if (batsmanAdditionsObject != null)
+			{
+				batsmanAdditionsObject.transform.parent = m_BoneBat.transform;
+				batsmanAdditionsObject.transform.localPosition = Vector3.zero;
+				
+				m_Trail = batsmanAdditionsObject.GetComponent<MeleeWeaponTrail>();
+				m_BatCollider = batsmanAdditionsObject.GetComponent<BoxCollider>();
+			}
 			
 		}
 	}
