@@ -37,6 +37,10 @@ public class CChallengesLog : MonoBehaviour, IChallengeLogCallBack
 	public 	GameObject m_Loader;
 
 	private  EChallengeState  m_challengeState = EChallengeState.Pending;
+
+	private  bool  m_isBuilding = false;
+	private  bool  m_refreshPending = false;
+	private  int   m_pendingType = 0;
 	
 	public CGameUIManager GameUIManager
 	{
@@ -101,7 +105,8 @@ public class CChallengesLog : MonoBehaviour, IChallengeLogCallBack
 
 	/// <summary>
 	/// Expiry is checked again here because a record that ran out while the screen was closed would
-	/// otherwise show as active. It may trigger a recursive rebuild through the callback.
+	/// otherwise show as active. It may ask through the callback for the tab to be rebuilt, which
+	/// waits until the build in progress ends.
 	/// </summary>
 	void FillData(GameObject go,CChallengeLogData a_challenge, string a_name, string a_buttonLabel, bool a_bool, bool a_showtick, int a_score, int a_level, int a_type)
 	{	
@@ -130,6 +135,7 @@ public class CChallengesLog : MonoBehaviour, IChallengeLogCallBack
 	public void ShowChallenges(int a_type, ref UIDraggablePanel a_dragPanel, ref UIGrid a_rootGrid, ref CChallengeRecord a_challengeRecord )
 	{
 		LORROTEC.CLog.Warn("inside ShowChallenges: " + a_type);
+		m_isBuilding = true;
 	
 		// The references are stored so that RefreshChallengeLog can rebuild the same tab later.
 		RootGrid = a_rootGrid;
@@ -242,6 +248,12 @@ public class CChallengesLog : MonoBehaviour, IChallengeLogCallBack
 		
 		dragPanel.ResetPosition();
 		RootGrid.repositionNow= true;
+		m_isBuilding = false;
+		if (m_refreshPending)
+		{
+			m_refreshPending = false;
+			ShowChallenges(m_pendingType, ref dragPanel, ref RootGrid, ref m_challengeRecord);
+		}
     }
 
     string TimeSinceChallengeCreted(double a_time)
@@ -258,6 +270,12 @@ public class CChallengesLog : MonoBehaviour, IChallengeLogCallBack
 	}
 	
 	public void RefreshChallengeLog(int a_type) {
+		if (m_isBuilding)
+		{
+			m_refreshPending = true;
+			m_pendingType = a_type;
+			return;
+		}
 		ShowChallenges(a_type, ref dragPanel, ref RootGrid, ref m_challengeRecord);
 	}
 	

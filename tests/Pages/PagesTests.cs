@@ -442,6 +442,26 @@ public class PagesTests
 	}
 
 	[Fact]
+	public void J31_AChallengeThatRunsOutWhileTheInboxIsOpenLeavesOneRowPerChallenge()
+	{
+		using (CPagesTestGame l_game = AtMainMenu("j31-expired"))
+		{
+			l_game.Game.Server.AddChallenge(9002, l_game.FSM.UserID, 30);
+			l_game.Game.Server.AddChallenge(9003, l_game.FSM.UserID, 40);
+			l_game.Press(CNguiPage.ENguiPageType.MainMenu, "OnChallengeInboxButtonClicked");
+			l_game.RunUntil(() => l_game.FSM.GetChallengeLogList() != null && l_game.FSM.GetChallengeLogList().Count == 2, "the challenge log", 10f);
+			l_game.Game.Step();
+
+			// The first challenge's day runs out; the inbox tab is shown again.
+			l_game.FSM.GetChallengeLogList()[0].StartTime -= 24 * 60 * 60;
+			l_game.Press(CNguiPage.ENguiPageType.ChallengeLog, "OnIncomingChallengesSmallClick");
+			CChallengeRecord[] l_rows = l_game.Page<CChallengeInboxPage>(CNguiPage.ENguiPageType.ChallengeLog).RootGrid.GetComponentsInChildren<CChallengeRecord>(true);
+			Assert.Equal(1, Assert.Single(l_rows).RecordID);
+			l_game.AssertNoErrors();
+		}
+	}
+
+	[Fact]
 	public void J38_AnAnsweredChallengesWinLoseScreenStaysForItsButtons()
 	{
 		using (CPagesTestGame l_game = AtMainMenu("j38-winlose"))
