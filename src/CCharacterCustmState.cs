@@ -942,7 +942,8 @@ public class CCharacterCustmState : CMatchState, INGUIBuyConfirmationCallBack , 
 	}
 
 	/// <summary>
-	/// Both pages are assumed active; if either is missing this throws.
+	/// The new store page is assumed active; if it is missing this throws. The buy item page may
+	/// be closed.
 	/// </summary>
 	public override void FillUpdatedCoinsCashData()
 	{
@@ -955,7 +956,10 @@ public class CCharacterCustmState : CMatchState, INGUIBuyConfirmationCallBack , 
 		l_CNewStorePage.ShowUpdatedCashCoinsValue(l_strCashValue , l_strCoinsValue);
 		
 		CBuyStoreItem l_CBuyStoreItem =	(CBuyStoreItem) GameUIManager.GetNguiPageFromActiveListByType (CNguiPage.ENguiPageType.BuyStoreItem);			
-		l_CBuyStoreItem.ShowUpdatedCashCoinsValue(l_strCashValue , l_strCoinsValue);
+		if(l_CBuyStoreItem!=null)
+		{
+			l_CBuyStoreItem.ShowUpdatedCashCoinsValue(l_strCashValue , l_strCoinsValue);
+		}
 	}
 
 	/// <summary>
