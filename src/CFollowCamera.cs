@@ -32,6 +32,10 @@ public class CFollowCamera : CCameraState
 				TransitionTo(CCameraState.StateEvents.Idle);
 			}
 		}
+		else
+		{
+			m_BallTransform = m_Ball.transform;
+		}
 	}
 	
 	public override void GameUpdate(float _deltaTime)
