@@ -46,7 +46,7 @@ public class CFreeCamera : CCameraState
         // Seed both the target and the smoothed angles from the current rotation so that
         // SmoothDamp starts from where the camera already points.
         m_fXSmooth  = m_fX = angles.y;
-        m_fYSmooth  = m_fY = angles.x;
+        m_fYSmooth  = m_fY = ( angles.x > 180f ) ? angles.x - 360f : angles.x;
     }
 
     public override void OnExit()
@@ -57,6 +57,8 @@ public class CFreeCamera : CCameraState
     public override void GameUpdate( float a_fDeltaTime )
     {
         base.GameUpdate( a_fDeltaTime );
+
+        UpdateCamera();
     }
 
     void UpdateCamera()
