@@ -72,7 +72,8 @@ public class CGameplayInstantiator : CGameBehaviour
     public void InstantiateGameObject (String aStr)
     {
         // Path is m_BaseLocation plus the item name; a missing resource leaves null in the list.
-        GameObject l_GameObject     =       GameObject.Instantiate(Resources.Load(m_BaseLocation + aStr)) as GameObject;
+        UnityEngine.Object l_Prefab =       Resources.Load(m_BaseLocation + aStr);
+        GameObject l_GameObject     =       l_Prefab != null ? GameObject.Instantiate(l_Prefab) as GameObject : null;
         m_lstOfInstantiatedGameObjects.Add(l_GameObject);
     }
 
