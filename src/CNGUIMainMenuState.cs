@@ -274,9 +274,10 @@ public class CNGUIMainMenuState : CNGUIPageState, INGUIMainMenuStateCallBack
 		CMainMenuPage menuPage	=	(CMainMenuPage)GameUIManager.GetNguiPageFromActiveListByType( CNguiPage.ENguiPageType.MainMenu );
 
 		string uplabel = menuPage.m_inputLabel.label.text.ToString();
-		// int.Parse throws if the label text is empty or not a number, and this runs for every
+		// Label text that is empty or not a number leaves the code at 0, and this runs for every
 		// mode, not just a typed opponent.
-		int nCode = int.Parse(uplabel);
+		int nCode = 0;
+		int.TryParse(uplabel, out nCode);
 
 		GameUIManager.HideMainMenuPage(false);
 
