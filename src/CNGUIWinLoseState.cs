@@ -180,9 +180,8 @@ public class CNGUIWinLoseState : CNGUIPageState, INGUIGenericLevelUpStateCallBac
                 // The multiplier price base leaves out the score-based part and the permanent
                 // modifier.
                 l_cashForBuyingMultiplier = lStats.m_iWinCoins + SuperstarGameFSM.GetCurrentGameMode().m_CoinsAdditionalEarnedInSession;
-                // The XP multiplier is truncated to int before multiplying, so a value like 1.5
-                // acts as 1.
-                l_XPGranted = lStats.m_iWinXP + (int)SuperstarGameFSM.m_MPXPScoreMultipler * CGameData.s_iTotalScore;
+                // The score-based XP is truncated to int after multiplying by the XP multiplier.
+                l_XPGranted = lStats.m_iWinXP + (int)(SuperstarGameFSM.m_MPXPScoreMultipler * CGameData.s_iTotalScore);
                 l_resultText = "youwin_text";
                 l_SlotUnlocked = false;
                 l_udata.Wins++;
@@ -190,7 +189,7 @@ public class CNGUIWinLoseState : CNGUIPageState, INGUIGenericLevelUpStateCallBac
             case CGame.MatchStatus.Lose:
                 l_coinsGranted = (int)(lStats.m_iLoseCoins + SuperstarGameFSM.m_MPCoinsScoreModifier * CGameData.s_iTotalScore * CGameData.m_iPermentModifierValue) + SuperstarGameFSM.GetCurrentGameMode().m_CoinsAdditionalEarnedInSession;
                 l_cashForBuyingMultiplier = lStats.m_iLoseCoins + SuperstarGameFSM.GetCurrentGameMode().m_CoinsAdditionalEarnedInSession;
-                l_XPGranted = lStats.m_iLoseXP + (int)SuperstarGameFSM.m_MPXPScoreMultipler * CGameData.s_iTotalScore;
+                l_XPGranted = lStats.m_iLoseXP + (int)(SuperstarGameFSM.m_MPXPScoreMultipler * CGameData.s_iTotalScore);
                 l_resultText = "youlose_text";
                 l_SlotUnlocked = false;
                 l_udata.Losses++;
@@ -199,7 +198,7 @@ public class CNGUIWinLoseState : CNGUIPageState, INGUIGenericLevelUpStateCallBac
                 l_coinsGranted = (int)(lStats.m_iTieCoins + SuperstarGameFSM.m_MPCoinsScoreModifier * CGameData.s_iTotalScore * CGameData.m_iPermentModifierValue) + SuperstarGameFSM.GetCurrentGameMode().m_CoinsAdditionalEarnedInSession;
 
                 l_cashForBuyingMultiplier = lStats.m_iTieCoins + SuperstarGameFSM.GetCurrentGameMode().m_CoinsAdditionalEarnedInSession;
-                l_XPGranted = lStats.m_iTieXP + (int)SuperstarGameFSM.m_MPXPScoreMultipler * CGameData.s_iTotalScore;
+                l_XPGranted = lStats.m_iTieXP + (int)(SuperstarGameFSM.m_MPXPScoreMultipler * CGameData.s_iTotalScore);
                 l_resultText = "matchtie_text";
                 l_SlotUnlocked = false;
                 l_udata.Draws++;
