@@ -327,7 +327,7 @@ public class CNetworkCallGetLeaderBoardDaily : CNetworkHandler
     {
         base.ParseCallback(www, a_object);
 
-        LORROTEC.CLog.Add("Leaderboard :: " + m_selectedLeaderboardMode + " :: " + m_selectedLeaderboardSubMode + " :: " + www.text.ToString());
+        LORROTEC.CLog.Add("Leaderboard :: " + m_selectedLeaderboardMode + " :: " + m_selectedLeaderboardSubMode + " :: " + (www != null ? www.text : "null"));
 
         // Ended before parsing, so the timing covers the network round trip only and is recorded
         // even when parsing later fails.
