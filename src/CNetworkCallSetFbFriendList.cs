@@ -137,7 +137,7 @@ public class CNetworkCallSetFbFriendList : CNetworkHandler
             CLog.Add("Exception: " + e.Message);
             // Any parse failure clears the friend list and sets it to null, so callers must allow
             // for a null FBFriendsList.
-            NetworkManager.FBFriendsList.Clear();
+            if (NetworkManager.FBFriendsList != null) NetworkManager.FBFriendsList.Clear();
             NetworkManager.FBFriendsList = null;
             m_GameFSMListener.SetFBFriendListCallBack();
         }
