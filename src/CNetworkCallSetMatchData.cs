@@ -123,6 +123,11 @@ public class CNetworkCallSetMatchData : CNetworkHandler
                     dataList.m_ListOfMatches.RemoveAt(0);
                     if (dataList.m_ListOfMatches.Count <= 0)
                     {
+                        CAnalyticsManager l_object = CGameManager.GetInstance<CAnalyticsManager>();
+                        if (l_object != null)
+                        {
+                            l_object.m_EveryMatchData = dataList;
+                        }
                         Serializer.Instance.DeleteFile("MatchData.DAT");
                     }
                     else

@@ -240,6 +240,25 @@ public class NetworkTests
 	}
 
 	[Fact]
+	public void J15_AnUploadedMatchRecordIsNotQueuedAgainWithTheNextOne()
+	{
+		using (Bootstrap l_game = CNetworkTestGame.AtMainMenu("j15-upload"))
+		{
+			CAnalyticsManager l_analytics = LORROTEC.CGameManager.GetInstance<CAnalyticsManager>();
+			l_analytics.StartMatch();
+			l_analytics.MakeCurrentMatchData();
+			l_analytics.AfterMatchEnd();
+			l_game.GameFSM.MatchDataSync();
+			Assert.True(l_game.RunUntil(() => !Serializer.Instance.FileExists("MatchData.DAT") && CNetworkTestGame.Idle(), 10f));
+
+			l_analytics.StartMatch();
+			l_analytics.MakeCurrentMatchData();
+			l_analytics.AfterMatchEnd();
+			Assert.Single(Serializer.Instance.LoadData<CMISData>("MatchData.DAT").m_ListOfMatches);
+		}
+	}
+
+	[Fact]
 	public void J33_SigningInLinksTheAccountFindsTheFriendsWhoPlayAndMarksItLinked()
 	{
 		using (Bootstrap l_game = CNetworkTestGame.AtMainMenu("j33link"))
