@@ -178,7 +178,14 @@ public class CNetworkCallSetScore : CNetworkHandler
 
         try
         {
-            if (Serializer.Instance.FileExists("OfflineScoreData.DAT"))
+            JSON jsonResult = new JSON(www.text.ToString());
+
+            if (jsonResult["r"].Type == JSONType.NULL || !jsonResult["r"].ToString().Contains("success"))
+            {
+                // Refused: the score stays queued for the next sync, and the replay goes on.
+                CGameFSM.GameFSM.OfflineScoreSyncCallBack();
+            }
+            else if (Serializer.Instance.FileExists("OfflineScoreData.DAT"))
             {
                 COfflineScoreDataList l_OfflineScoreData = Serializer.Instance.LoadData<COfflineScoreDataList>("OfflineScoreData.DAT");
 
