@@ -474,7 +474,7 @@ public class CNewStorePage : CNguiPage
 				}
 			}
 
-			if (tempitem.m_DisplayTexture != null)
+			if (tempitem != null && tempitem.m_DisplayTexture != null)
 			{
 				if (tempitem.m_Atlas != null)
 				{
