@@ -157,7 +157,12 @@ public class CPowerUpManager : CSuperstarGameManager
 		m_CurrentBall++;
 		UpdatePowerUpUsage();
 		
-		ePowerUpType l_type = GetPowerUpToShowForBall();
+		ePowerUpType l_type = ePowerUpType.None;
+		// The schedule covers m_MaxBallsInSession balls and starts over after them.
+		if(m_ArrayForPowerUpExistance.Length > 0 && m_ArrayForPowerUpExistance[(m_CurrentBall - 1) % m_ArrayForPowerUpExistance.Length])
+		{
+			l_type = GetPowerUpToShowForBall();
+		}
 		if(l_type != ePowerUpType.None)
 		{
 			foreach(CPowerUps l_powerUp in m_lstOfPowerupsForBall)

@@ -147,7 +147,7 @@ public class MatchTests
 	public void J12_APowerUpTargetHitTriggersThePowerUpOnOffer()
 	{
 		// Trap-to-target is on offer for the first ball.
-		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall, 3))
+		using (Bootstrap l_game = CMatchTestGame.Start("j12", CGameState.StateEvents.LimitedBall, 20))
 		{
 			CPowerUpManager l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
 			Assert.Equal(CPowerUpManager.ePowerUpType.Trap2Target, l_manager.m_PowerupForCurrentBall.m_PowerUpType);
@@ -198,6 +198,30 @@ public class MatchTests
 			Assert.Contains(l_manager.m_lstOfActivePowerupsForBall, a_powerUp => a_powerUp.m_PowerUpType == CPowerUpManager.ePowerUpType.TimingBooster);
 			// The store item is used up by its trigger.
 			Assert.Equal(0, CStoreTestGame.Item(9005).m_iOwned);
+		}
+	}
+
+	[Fact]
+	public void J12_PowerUpsAreOfferedOnlyOnTheSessionsScheduledBalls()
+	{
+		// The four default power-ups at 10% each schedule 12 of the session's 30 balls; a session
+		// that goes on past its 30th ball follows the schedule again.
+		using (Bootstrap l_game = CMatchTestGame.Start("j12-schedule", CGameState.StateEvents.LimitedBall))
+		{
+			CPowerUpManager l_manager = LORROTEC.CGameManager.GetInstance<CPowerUpManager>();
+			int l_iOffers = l_manager.m_PowerupForCurrentBall != null ? 1 : 0;
+			for (int i = 1; i < 60; i++)
+			{
+				if (i == 30)
+				{
+					Assert.Equal(12, l_iOffers);
+					l_iOffers = 0;
+				}
+				l_manager.PowerUpForCurrentBall();
+				if (l_manager.m_PowerupForCurrentBall != null)
+					l_iOffers++;
+			}
+			Assert.Equal(12, l_iOffers);
 		}
 	}
 
