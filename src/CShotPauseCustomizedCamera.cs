@@ -54,6 +54,7 @@ public class CShotPauseCustomizedCamera : CCameraState
         }
 
         m_DeltaTime = 0.0f;
+        m_prevTime = 0.0f;
 
         // The ball is parented to the bat hit point and zeroed so it stays on the bat while the
         // shot is frozen. DelayedEffect restores the parent.
