@@ -130,11 +130,11 @@ public class CSlingUI : MonoBehaviour
             // 3.
             int iNewIndex = (Mathf.RoundToInt( a_fValue / 1.0f * (iSpriteCount - 1))) ;
 
-            // Steps back only once, so a fixed count more than one above the list size can still
-            // index past the end.
+            // Clamps to the last sprite, so a fixed count above the list size cannot index past
+            // the end.
             if (iNewIndex >= mSpriteNames.Count)
             {
-                iNewIndex--;
+                iNewIndex = mSpriteNames.Count - 1;
             }
 
             // Swaps the sprite and resizes it only when the frame actually changes.
