@@ -118,12 +118,13 @@ public class CStoreManager : CSuperstarGameManager
 		float iCurrentAccuracy = 0;
 		float iCurrentPower = 0;
 		float iCurrentTiming = 0;
+		HashSet<CCustmizeObject> countedItems = new HashSet<CCustmizeObject>();
 		
 		for(int i = 0 ; i < m_lstOfStoreItem.Count ; i++)
 		{
 			for(int j = 0 ; j < m_lstOfStoreItem[i].m_CustmizeObjectList.Count ; j++)
 			{
-				if(m_lstOfStoreItem[i].m_CustmizeObjectList[j].m_iEquip == 1)
+				if(m_lstOfStoreItem[i].m_CustmizeObjectList[j].m_iEquip == 1 && countedItems.Add(m_lstOfStoreItem[i].m_CustmizeObjectList[j]))
 				{
 					iCurrentAccuracy += m_lstOfStoreItem[i].m_CustmizeObjectList[j].m_iAccuracy;
 					iCurrentPower += m_lstOfStoreItem[i].m_CustmizeObjectList[j].m_iPower;
