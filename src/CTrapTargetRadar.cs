@@ -149,6 +149,8 @@ public class CTrapTargetRadar : MonoBehaviour
 	
 	void SetNewInfiniteTrap( CTrapsDataStructure a_trap)
     {
+		if(CGameData.s_PatternSetting == CGameData.ePatternSetting.Only_Targets)
+			return;
        
 	    GameObject aObj = (GameObject)Instantiate(m_InfiniteTrap);
         aObj.transform.parent = transform ;
@@ -223,15 +225,24 @@ public class CTrapTargetRadar : MonoBehaviour
 	
 	void LateUpdate()
 	{
-		// Visibility is reapplied every frame, so a change of setting takes effect at once and
-		// overrides any other activation.
+		// Visibility is reapplied every frame, so a change of setting takes effect at once; the
+		// object itself stays active and only its widgets are shown or hidden.
 		if(	CGameData.s_RadarVisibilty == CGameData.eRadarVisibility.All)
 		{
-			gameObject.active = true;
+			SetWidgetsEnabled(true);
 		}
 		else
 		{
-			gameObject.active = false;
+			SetWidgetsEnabled(false);
+		}
+	}
+	
+	void SetWidgetsEnabled(bool a_bEnabled)
+	{
+		foreach (UIWidget aWidget in GetComponentsInChildren<UIWidget>(true))
+		{
+			if (aWidget.enabled != a_bEnabled)
+				aWidget.enabled = a_bEnabled;
 		}
 	}
 }
