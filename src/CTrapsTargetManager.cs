@@ -277,7 +277,7 @@ public class CTrapsTargetManager : CSuperstarGameManager
 				}
 				case eHitObjectsDepth.Outer:
 				{
-					if(CGameData.s_ShowInfiniteTraps && CGameData.s_PatternSetting != CGameData.ePatternSetting.No_Patterns)
+					if(CGameData.s_ShowInfiniteTraps && CGameData.s_PatternSetting != CGameData.ePatternSetting.Only_Targets && CGameData.s_PatternSetting != CGameData.ePatternSetting.No_Patterns)
 					{
 						if(m_bTrapToTargetsModeActive)
 							{
@@ -356,7 +356,7 @@ public class CTrapsTargetManager : CSuperstarGameManager
 				}
 				case eHitObjectsDepth.Outer:
 				{
-					if(CGameData.s_ShowInfiniteTraps && CGameData.s_PatternSetting != CGameData.ePatternSetting.No_Patterns)
+					if(CGameData.s_ShowInfiniteTraps && CGameData.s_PatternSetting != CGameData.ePatternSetting.Only_Targets && CGameData.s_PatternSetting != CGameData.ePatternSetting.No_Patterns)
 					{
 						if(m_bTrapToTargetsModeActive)
 							{
