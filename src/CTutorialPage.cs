@@ -77,6 +77,7 @@ public class CTutorialPage : CNguiPage
             // Stops every pending step coroutine, including the delayed steps overlay, so a
             // coroutine from the previous screen cannot act after the state changes.
             StopAllCoroutines();
+            m_bReturnFromFaltuObj = false;
             if (CGameData.TutorialOption == 1)
             {
                 CGameData.eTutorialScreens scr = CGameData.LastTutorialScreen;
@@ -521,6 +522,7 @@ public class CTutorialPage : CNguiPage
         else
         {
             StopAllCoroutines();
+            m_bReturnFromFaltuObj = false;
             iTween.Stop(gameObject);
             NGUITools.SetActive(m_Hand.gameObject, false);
         }
