@@ -32,7 +32,7 @@ public class DynamicAtlasManager : CSuperstarGameManager
 				if(obj.m_DisplayTexture != null)
 				{
 					// These statics are overwritten on every texture, so they end up holding the
-					// last preview's size and feed the y flip in Write and GetTextureData.
+					// last preview's size, which Write logs.
 					width = obj.m_DisplayTexture.width;
 					height = obj.m_DisplayTexture.height;
 					Ast.Add(new ImageName(obj,obj.m_DisplayTexture, obj.m_DisplayTexture.name));
@@ -91,6 +91,16 @@ public class DynamicAtlasManager : CSuperstarGameManager
 			
 			foreach(GameObject ob in m_StoreAtlases)
 			{
+				UIAtlas oldAtlas = (ob != null) ? ob.GetComponent<UIAtlas>() : null;
+				if(oldAtlas != null && oldAtlas.spriteMaterial != null)
+				{
+					Material oldMat = oldAtlas.spriteMaterial;
+					if(oldMat.mainTexture != null)
+					{
+						DestroyImmediate(oldMat.mainTexture);
+					}
+					DestroyImmediate(oldMat);
+				}
 				DestroyImmediate(ob);
 			}
 			
@@ -311,10 +321,9 @@ public class DynamicAtlasManager : CSuperstarGameManager
 				tw.WriteLine("\"" + pair.Key + "\":");
 				tw.WriteLine("{");
 				// The y value is flipped because Unity textures start at the bottom-left while
-				// this frame format counts from the top. It uses the static height of the last
-				// preview read in StartCreation, not this atlas's own height. Example: height 512,
-				// rect y 0, h 128 gives y 384.
-				tw.WriteLine("\"frame\":{\"x\":"+r.x+"," + "\"y\":"+(height-(r.y+r.height))+ "," +"\"w\":"+r.width+ "," + "\"h\":"+r.height + "},");
+				// this frame format counts from the top, by this atlas's own height. Example: height
+				// 512, rect y 0, h 128 gives y 384.
+				tw.WriteLine("\"frame\":{\"x\":"+r.x+"," + "\"y\":"+(image.height-(r.y+r.height))+ "," +"\"w\":"+r.width+ "," + "\"h\":"+r.height + "},");
 				
 				// Correlates to whether or not the sprite is rotated as part of atlas optimization
 				tw.WriteLine("\"rotated\":" + rot + ",");
@@ -367,7 +376,7 @@ public class DynamicAtlasManager : CSuperstarGameManager
 				
 				str += "\"" + pair.Key + "\":";
 				str += "{";
-				str += "\"frame\":{\"x\":"+r.x+"," + "\"y\":"+(height-(r.y+r.height))+ "," +"\"w\":"+r.width+ "," + "\"h\":"+r.height + "},";
+				str += "\"frame\":{\"x\":"+r.x+"," + "\"y\":"+(image.height-(r.y+r.height))+ "," +"\"w\":"+r.width+ "," + "\"h\":"+r.height + "},";
 				
 				// Correlates to whether or not the sprite is rotated as part of atlas optimization
 				str += "\"rotated\":" + rot + ",";
