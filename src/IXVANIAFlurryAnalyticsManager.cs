@@ -129,6 +129,10 @@ public class IXVANIAFlurryAnalyticsManager : CSuperstarGameManager
 	/// </summary>
 	public static void SendMappedLogEvent(string a_EventName, Dictionary<string, string> parameters, Boolean a_bFlurryEvent, Boolean a_bDMOEvent)
 	{
+		if(!CPlatform.GetAndroidPlatform())
+		{
+			return;
+		}
 		using(AndroidJavaObject mapParams = new AndroidJavaObject("java.util.HashMap"))
 		{
 			// Looks up HashMap.put once and reuses it for every pair.
@@ -148,15 +152,15 @@ public class IXVANIAFlurryAnalyticsManager : CSuperstarGameManager
 				}
 			}
 			
-			// The plugin handles are not null-checked here, unlike in the other methods.
+			// The plugin handles are null-checked here, as in the other methods.
 			if(CPlatform.GetAndroidPlatform())
 			{
-				if(a_bFlurryEvent == true)
+				if(a_bFlurryEvent == true && flurryPluginInstance != null)
 				{
 					flurryPluginInstance.Call("MappedEvent", a_EventName, mapParams);
 				}
 				
-				if(a_bDMOEvent == true)
+				if(a_bDMOEvent == true && dmoPluginInstance != null)
 				{
 					dmoPluginInstance.Call("DMOLogEventWithContext", a_EventName, mapParams);
 				}
