@@ -83,7 +83,7 @@ public class CNetworkCallUnLinkFacebookAccount : CNetworkHandler
     {
         base.ParseCallback(www, a_object);
 
-        LORROTEC.CLog.Add("ParseUnLinkFBID :: " + www.text.ToString());
+        LORROTEC.CLog.Add("ParseUnLinkFBID :: " + (www != null ? www.text : "null"));
 
 
         if (www != null)
