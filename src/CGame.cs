@@ -901,7 +901,7 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	/// <summary>
 	/// The HUD's distance label is cleared.
 	/// </summary>
-	public void ChangeSomeValue()
+	public void ResetDistance()
 	{
 		m_ScoreCalculation.m_fShotDistance = 0f;
 		GameUIManager.ShowBallDistLabel(false);

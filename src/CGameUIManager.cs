@@ -853,7 +853,7 @@ public class CGameUIManager : CUIManager
 
     public void ResetDistance()
     {
-        ArcadeGameListener.ChangeSomeValue();
+        ArcadeGameListener.ResetDistance();
     }
     #endregion
 
