@@ -890,7 +890,7 @@ public class CGame : CMatchState, IObjectListener, IHitObjects, IPowerUpCallBack
 	/// <summary>
 	/// The sling panel was pressed.
 	/// </summary>
-	public void IsClickNewlyPressed()
+	public void ClickNewlyPressed()
 	{
 		if (m_InternalFSM != null && m_InternalFSM.m_SlingObject != null)
 		{

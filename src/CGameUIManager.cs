@@ -1063,7 +1063,7 @@ public class CGameUIManager : CUIManager
 
     public void SlingPanelClicked()
     {
-        ArcadeGameListener.IsClickNewlyPressed();
+        ArcadeGameListener.ClickNewlyPressed();
     }
 
     public void ShowBallDistLabel(bool a_visible)
