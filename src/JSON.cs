@@ -8,8 +8,9 @@ using System.Text.Json;
 /// null, and such a node compares equal to null, so `json["response"] != null` is false when the
 /// reply has no "response". Text that is not JSON gives a NULL root.
 /// Conversions are strict: only a STRING node turns into a string (a number or a missing field
-/// throws, CNetworkCallGetLeaderBoardDaily.cs:384, CNetworkCallUnLinkFacebookAccount.cs:94) and
-/// only an INTEGER node turns into an int (a numeric string throws, CNetworkCallGetDailyBonus.cs:225).
+/// throws, as CNetworkCallGetLeaderBoardDaily and CNetworkCallUnLinkFacebookAccount expect) and
+/// only an INTEGER node turns into an int (a numeric string throws, as CNetworkCallGetDailyBonus
+/// expects).
 /// </summary>
 public class JSON
 {
@@ -134,8 +135,8 @@ public class JSON
 
 	/// <summary>
 	/// The text of a string node (so `.ToString().Contains("success")` sees the message), "null"
-	/// for a NULL node (never null, CNetworkCallGetWorldBulk.cs:68) and the JSON text of anything
-	/// else.
+	/// for a NULL node (never null, as CNetworkCallGetWorldBulk expects) and the JSON text of
+	/// anything else.
 	/// </summary>
 	public override string ToString()
 	{
