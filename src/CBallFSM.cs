@@ -507,7 +507,7 @@ public class CBallFSM : CFSM
 			m_SpecialDeliverySet[i] = 0;
 		}
 
-		float l_fRange = (float)m_MaxSessionBalls / (float)m_CurrentLevelSet.m_MinSpecialBalls;
+		float l_fRange = (float)m_MaxSessionBalls / m_CurrentLevelSet.m_MinSpecialBalls;
 		int l_a = 0;
 		int l_b = 0;
 		int l_RandomIndex = 0;

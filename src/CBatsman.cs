@@ -389,7 +389,7 @@ public class CBatsman: CSuperstarCharacter
 		
 		if (a_Object != null) 
 		{
-				setBatGear((GameObject)a_Object);
+				setBatGear(a_Object);
 				return a_Object;
 			
 		}
@@ -401,7 +401,7 @@ public class CBatsman: CSuperstarCharacter
 		
 		if (a_Object != null) 
 		{
-				setHeadGear((GameObject)a_Object);
+				setHeadGear(a_Object);
 				// Returns m_HeadGear rather than the passed object, so the caller gets whatever
 				// the inspector field holds.
 				return m_HeadGear;

@@ -120,7 +120,7 @@ public class CDailyBonusPage : CNguiPage
     void AssignBonuses()
     {
         //fetch proper list
-        List<CDailyBonusDataVO> dataList = CGameData.s_DailyBonusData[(int)(CGameData.s_DailyBonusDay - 1)] as List<CDailyBonusDataVO>;
+        List<CDailyBonusDataVO> dataList = CGameData.s_DailyBonusData[CGameData.s_DailyBonusDay - 1] as List<CDailyBonusDataVO>;
 
         // The loop runs over the data list, not over the sprite array. A list longer than
         // m_RegionSprites or m_RegionCountLabels would index past the end of them.
@@ -323,7 +323,7 @@ public class CDailyBonusPage : CNguiPage
     internal void DisplayCongratsScreen(int a_region)
     {
         //fetch proper list
-        List<CDailyBonusDataVO> dataList = CGameData.s_DailyBonusData[(int)(CGameData.s_DailyBonusDay - 1)] as List<CDailyBonusDataVO>;
+        List<CDailyBonusDataVO> dataList = CGameData.s_DailyBonusData[CGameData.s_DailyBonusDay - 1] as List<CDailyBonusDataVO>;
 
         string sSpriteName = string.Empty;
         int icoins = 0;

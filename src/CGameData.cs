@@ -628,7 +628,7 @@ public static class CGameData {
 			// The else branch also covers Screen.width equal to s_fActualWidth. There the divisor
 			// is zero, so the float division gives infinity or NaN and does not throw. Infinity is
 			// clamped to the max. NaN fails both comparisons and is returned unchanged.
-			FontSize = (float)(Screen.width * ((a_iMaxSize - a_iMinSize) / (float)(s_fActualWidth - Screen.width)));
+			FontSize = Screen.width * ((a_iMaxSize - a_iMinSize) / (s_fActualWidth - Screen.width));
 			if(FontSize > a_iMaxSize)
 				FontSize = a_iMaxSize;
 			if(FontSize < a_iMinSize)

@@ -38,7 +38,7 @@ public class CNGUIBuyConfirmationState : CNGUIPageState, INGUIBuyConfirmationCal
             // The cast throws if the active page is not a CBuyConfirmationPage. The page must
             // already be active after ShowBuyConfirmationPage.
             CBuyConfirmationPage l_buyConfirmationPage = (CBuyConfirmationPage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.BuyConfirmationScreen);
-            l_buyConfirmationPage.m_INGUIBuyConfirmationCallBack = (INGUIBuyConfirmationCallBack)this;
+            l_buyConfirmationPage.m_INGUIBuyConfirmationCallBack = this;
         }
     }
 

@@ -37,7 +37,7 @@ public class CNGUIChallengeInboxState : CNGUIPageState, INGUIChallengeInboxState
             // Assumes ShowChallengeInbox has made the ChallengeLog page active. Otherwise the
             // field assignment throws on null.
             CChallengeInboxPage l_challengeInbox = (CChallengeInboxPage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.ChallengeLog);
-            l_challengeInbox.m_INGUIChallengeInboxStateCallBack = (INGUIChallengeInboxStateCallBack)this;
+            l_challengeInbox.m_INGUIChallengeInboxStateCallBack = this;
         }
     }
 
@@ -46,7 +46,7 @@ public class CNGUIChallengeInboxState : CNGUIPageState, INGUIChallengeInboxState
         CChallengeInboxPage l_challengeInbox = (CChallengeInboxPage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.ChallengeLog);
         // The callback is reassigned here, so it works even if the page was recreated since
         // AddAllPagesToUIManagerList.
-        l_challengeInbox.m_INGUIChallengeInboxStateCallBack = (INGUIChallengeInboxStateCallBack)this;
+        l_challengeInbox.m_INGUIChallengeInboxStateCallBack = this;
         l_challengeInbox.ShowChallenges(1);
     }
 

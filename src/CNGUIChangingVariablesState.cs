@@ -31,7 +31,7 @@ public class CNGUIChangingVariablesState : CNGUIPageState, INGUIChangingVariable
             GameUIManager.ShowChangingVariablesPage();
             // Assumes ShowChangingVariablesPage has made the ChangingVariables page active.
             CChangingVariables l_hangingVariables = (CChangingVariables)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.ChangingVariables);
-            l_hangingVariables.m_INGUIChangingVariablesStateCallBack = (INGUIChangingVariablesStateCallBack)this;
+            l_hangingVariables.m_INGUIChangingVariablesStateCallBack = this;
         }
     }
 }

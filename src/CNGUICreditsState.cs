@@ -27,7 +27,7 @@ public class CNGUICreditsState : CNGUIPageState, INGUICreditsStateCallBack
 
             GameUIManager.ShowCreditsScreenPage();
             CCreditsPage l_CreditsPage = (CCreditsPage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.Credits);
-            l_CreditsPage.m_INGUICreditsStateCallBack = (INGUICreditsStateCallBack)this;
+            l_CreditsPage.m_INGUICreditsStateCallBack = this;
         }
     }
 

@@ -31,7 +31,7 @@ public class CNGUIDailyBonusState : CNGUIPageState , INGUIDailyBonusStateCallBac
 			// A null check is made here, unlike the other page states, so a missing page only
 			// skips the callback wiring.
 			if(l_dailyBonusPage != null){
-	            l_dailyBonusPage.m_INGUIDailyBonusStateCallBack = (INGUIDailyBonusStateCallBack)this;
+	            l_dailyBonusPage.m_INGUIDailyBonusStateCallBack = this;
 			}
         }
     }

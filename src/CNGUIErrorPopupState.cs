@@ -30,7 +30,7 @@ public class CNGUIErrorPopupState : CNGUIPageState, INGUIErrorPopupStateCallBack
             // screen.
             GameUIManager.ShowAdditiveErrorPopupPage();
             CErrorPopupPage l_ErrorPopupPage = (CErrorPopupPage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.ErrorPopUp);
-            l_ErrorPopupPage.m_INGUIErrorPopupStateCallBack = (INGUIErrorPopupStateCallBack)this;
+            l_ErrorPopupPage.m_INGUIErrorPopupStateCallBack = this;
 			CLog.Add("m here ..................................................................");
         }
     }

@@ -204,8 +204,8 @@ public class CNGUISendChallengeState : CNGUIPageState, INGUIGenericLevelUpStateC
     public void OnCoinMultiplayerClicked()
     {
         CUserData userData = SuperstarGameFSM.GetUserData();
-        CLog.Add("UserData : " + userData.Cash + " -- : " + (int)m_CashForBuyingMultiplier);
-        if (userData.Cash >= (int)m_CashForBuyingMultiplier)
+        CLog.Add("UserData : " + userData.Cash + " -- : " + m_CashForBuyingMultiplier);
+        if (userData.Cash >= m_CashForBuyingMultiplier)
         {
             IXVANIAFlurryAnalyticsManager.LogEvent(CGameData.s_eFlurryEvent.RESULT_MULTIPLIER.ToString(), true, false);
             // Must match the value shown in ABCallBackSendChallenge, or the displayed reward and
@@ -225,7 +225,7 @@ public class CNGUISendChallengeState : CNGUIPageState, INGUIGenericLevelUpStateC
 			// already granted, so the page shows 600.
 			int m_CashProfitIfMultiplierPressed = m_CashProfitIfNoQuitPressed * m_CoinMultiplierCash;
             // The price is deducted as its own call before the bonus is credited.
-            SuperstarGameFSM.UpdateProfileData(0, -(int)m_CashForBuyingMultiplier, 0, 0, false);
+            SuperstarGameFSM.UpdateProfileData(0, -m_CashForBuyingMultiplier, 0, 0, false);
 			SuperstarGameFSM.UpdateProfileData(m_CashProfitIfMultiplierPressed, 0, 0, 0, false);
 
             CSendChallengePage m_CSendChallengePageRef = (CSendChallengePage)GameUIManager.GetNguiPageFromActiveListByType(CNguiPage.ENguiPageType.SendChallenge);
@@ -333,7 +333,7 @@ public class CNGUISendChallengeState : CNGUIPageState, INGUIGenericLevelUpStateC
         CLog.Add("FillUpdatedCoinsCashData in send challenge: " + m_inAppCurrentData.Cash + " :: " + m_inAppCurrentData.Coins);
         // Buys the multiplier automatically only if the store was opened from a failed multiplier
         // press and cash now covers the price; the flag is cleared first so it fires once.
-        if ((int)(m_inAppCurrentData.Cash) >= m_CashForBuyingMultiplier && (m_CanAutoPurchase == true))
+        if (m_inAppCurrentData.Cash >= m_CashForBuyingMultiplier && (m_CanAutoPurchase == true))
         {
             CLog.Add("Auto purchase should begin");
             m_CanAutoPurchase = false;

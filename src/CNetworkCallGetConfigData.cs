@@ -35,7 +35,7 @@ public class CNetworkCallGetConfigData : CNetworkHandler
 		} else {
 			// With no connection this call is removed and the store list is still built locally,
 			// so the store never waits on the network.
-			NetworkManager.DeleteNetworkCall ((CNetworkHandler)this);
+			NetworkManager.DeleteNetworkCall (this);
 			populateStoreManagerList ();
 		}
 	}
@@ -181,7 +181,7 @@ public class CNetworkCallGetConfigData : CNetworkHandler
 								l_cco.PackageID.Add(l_iTemp);
 							}
 						} else {
-							CLog.Warn("Current Value is require string Type. Now it's contain a type "+ (JSONType)l_jsonObject[l_strKeyName][i]["package_ids"][j].Type);
+							CLog.Warn("Current Value is require string Type. Now it's contain a type "+ l_jsonObject[l_strKeyName][i]["package_ids"][j].Type);
 						}
 					}
 				}

@@ -27,12 +27,12 @@ public class CNetworkCallGetDailyBonus : CNetworkHandler
 		
 		if (a_internetAvialble == true) 
 		{
-			NetworkManager.DeleteNetworkCall ((CNetworkHandler) this);
+			NetworkManager.DeleteNetworkCall (this);
 			OfflineDailyBonusFlow(); // Default Daily Bonus Flow
 		} 
 		else 
 		{
-			NetworkManager.DeleteNetworkCall ((CNetworkHandler) this);
+			NetworkManager.DeleteNetworkCall (this);
 			OfflineDailyBonusFlow();
 		}
 		

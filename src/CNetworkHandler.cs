@@ -196,7 +196,7 @@ public class CNetworkHandler : CGameBehaviour
 
 		// LiveURL picks the server set; all three endpoints are switched together so calls, pings
 		// and receipts never go to different servers.
-		if((CGameFSM.GameFSM as CGameFSM).LiveURL == true)
+		if(CGameFSM.GameFSM.LiveURL == true)
 		{
 			
 			url = "https://www.cricket-game.example/index.php";
@@ -317,7 +317,7 @@ public class CNetworkHandler : CGameBehaviour
 					string a_TransID = data["transactionId"];
 					
 					CLog.Add("a_UserID: " + a_UserID + ", a_productID: " + a_productID + ", a_TransIDL: " + a_TransID);
-					(CGameFSM.GameFSM as CGameFSM).ServerInAppRequestCallback(a_UserID,a_productID,a_TransID);
+					CGameFSM.GameFSM.ServerInAppRequestCallback(a_UserID,a_productID,a_TransID);
 				}
 				else
 				{
@@ -343,14 +343,14 @@ public class CNetworkHandler : CGameBehaviour
 	/// <param name="a_object">A_object.</param>
 	public virtual void ShowErrorPopup(bool isErrorPopup,CNetworkHandler a_object)
 	{
-		(CGameFSM.GameFSM as CGameFSM).m_errorType = CGameFSM.EErrorType.NetworkError;
-		(CGameFSM.GameFSM as CGameFSM).ShowErrorPopup(true,this);
+		CGameFSM.GameFSM.m_errorType = CGameFSM.EErrorType.NetworkError;
+		CGameFSM.GameFSM.ShowErrorPopup(true,this);
 	}
 
 	public void populateStoreManagerList( )
 	{
 		
-		(CGameFSM.GameFSM as CGameFSM).m_WaitingForInternet = false;
+		CGameFSM.GameFSM.m_WaitingForInternet = false;
 		CStoreManager l_storeManager = CGameManager.GetInstance<CStoreManager>();
 		if(l_storeManager != null)
 		{
@@ -413,8 +413,8 @@ public class CNetworkHandler : CGameBehaviour
 
 	public void InternetNotAvailableError()
 	{
-		(CGameFSM.GameFSM as CGameFSM).m_errorType = CGameFSM.EErrorType.NetworkError;
-		(CGameFSM.GameFSM as CGameFSM).ShowErrorPopup(true,this);
+		CGameFSM.GameFSM.m_errorType = CGameFSM.EErrorType.NetworkError;
+		CGameFSM.GameFSM.ShowErrorPopup(true,this);
 	
 	}
 	/// <summary>
@@ -459,8 +459,8 @@ public class CNetworkHandler : CGameBehaviour
 					a_www = null;
 					StopCoroutine("WaitForPostRequest");
 					
-					(CGameFSM.GameFSM as CGameFSM).m_errorType = l_error.Contains("500 Internal Server Error") ? CGameFSM.EErrorType.InternalServerError500 : CGameFSM.EErrorType.NetworkError;
-					(CGameFSM.GameFSM as CGameFSM).ShowErrorPopup(true,this);
+					CGameFSM.GameFSM.m_errorType = l_error.Contains("500 Internal Server Error") ? CGameFSM.EErrorType.InternalServerError500 : CGameFSM.EErrorType.NetworkError;
+					CGameFSM.GameFSM.ShowErrorPopup(true,this);
 					
 					NetworkManager.IsInternetAvailable = false;
 					
@@ -471,8 +471,8 @@ public class CNetworkHandler : CGameBehaviour
 			// is shown.
 			if(Time.time - startTime > timeout)
 			{
-				(CGameFSM.GameFSM as CGameFSM).m_errorType = CGameFSM.EErrorType.NetworkError;
-				(CGameFSM.GameFSM as CGameFSM).ShowErrorPopup(true,this);
+				CGameFSM.GameFSM.m_errorType = CGameFSM.EErrorType.NetworkError;
+				CGameFSM.GameFSM.ShowErrorPopup(true,this);
 				CLog.Add("Network Handler Unload Called Here");
 				break;
 			
@@ -509,11 +509,11 @@ public class CNetworkHandler : CGameBehaviour
 	{
 		CChallengeLogData l_ChallengeData = new CChallengeLogData();
 		
-		CUserData l_UserData = (CGameFSM.GameFSM as CGameFSM).GetUserData();
-		COpponentData l_OpponentData = (CGameFSM.GameFSM as CGameFSM).GetOpponentData();
+		CUserData l_UserData = CGameFSM.GameFSM.GetUserData();
+		COpponentData l_OpponentData = CGameFSM.GameFSM.GetOpponentData();
 		
 		
-		l_ChallengeData.iMatchId 		= (CGameFSM.GameFSM as CGameFSM).MatchID;
+		l_ChallengeData.iMatchId 		= CGameFSM.GameFSM.MatchID;
 		l_ChallengeData.iUid 			= l_UserData.Id; 
 		l_ChallengeData.iOpponentId 	= l_OpponentData.iID; 
 			
@@ -550,7 +550,7 @@ public class CNetworkHandler : CGameBehaviour
 		
 		// Converting the timestamp to a string and back loses no value; it only yields a double
 		// for the start field.
-		string l_newCurrentDate 		= (CGameFSM.GameFSM as CGameFSM).DateTimeToUnixTimestamp(System.DateTime.Now).ToString();
+		string l_newCurrentDate 		= CGameFSM.GameFSM.DateTimeToUnixTimestamp(System.DateTime.Now).ToString();
 		l_ChallengeData.start 		= double.Parse(l_newCurrentDate);
 		
 		CLog.Add("Start Time: " + CGameFSM.GameFSM.UnixTimeStampToDateTime(l_ChallengeData.start));
@@ -561,7 +561,7 @@ public class CNetworkHandler : CGameBehaviour
 		l_ChallengeData.oppwin 	 	= 0;
 		l_ChallengeData.claimtime 	= 0; 
 		
-		List<CChallengeLogData> l_listOfChallengeLogData = (CGameFSM.GameFSM as CGameFSM).GetChallengeLogList();
+		List<CChallengeLogData> l_listOfChallengeLogData = CGameFSM.GameFSM.GetChallengeLogList();
 		
 		l_listOfChallengeLogData.Add(l_ChallengeData);
 	}
@@ -572,8 +572,8 @@ public class CNetworkHandler : CGameBehaviour
 	/// </summary>
 	public void RemoveRecordManually()
 	{
-		List<CChallengeLogData> l_listOfChallengeLogData = (CGameFSM.GameFSM as CGameFSM).GetChallengeLogList();
-		l_listOfChallengeLogData.RemoveAt((CGameFSM.GameFSM as CGameFSM).CurrentChallengeRecordIndex);
+		List<CChallengeLogData> l_listOfChallengeLogData = CGameFSM.GameFSM.GetChallengeLogList();
+		l_listOfChallengeLogData.RemoveAt(CGameFSM.GameFSM.CurrentChallengeRecordIndex);
 	}
 	
 	
@@ -587,7 +587,7 @@ public class CNetworkHandler : CGameBehaviour
 		{
 			if(m_GameFSM == null)
 			{
-				m_GameFSM = (CGameFSM.GameFSM as CGameFSM);
+				m_GameFSM = CGameFSM.GameFSM;
 			}
 			return m_GameFSM;
 		}
@@ -716,7 +716,7 @@ public class CNetworkHandler : CGameBehaviour
 		
 		if(!a_internetAvialble)
 		{
-			(CGameFSM.GameFSM as CGameFSM).m_WaitingForInternet = false;
+			CGameFSM.GameFSM.m_WaitingForInternet = false;
 		}
 	}
 

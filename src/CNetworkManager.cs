@@ -1037,7 +1037,7 @@ public class CNetworkManager : CSuperstarGameManager
             {
                 foreach (CChallengeLogData CLDobj in challengeListObj.ChallengeLogDataList)
                 {
-                    if (CLDobj.State == (int)CGameState.CHALLENGE_COMPLETED)
+                    if (CLDobj.State == CGameState.CHALLENGE_COMPLETED)
                     {
                         completedChallenges++;
                     }

@@ -69,7 +69,7 @@ public class CBallData : IBinarySerializable
 	{
 		// Enums are cast to int so the stored width does not depend on the enum declaration.
 		a_serializer.SerializePrimitive((int)RegionOfShot);
-		a_serializer.SerializePrimitive((float)SlingPower);
+		a_serializer.SerializePrimitive(SlingPower);
 		a_serializer.SerializeBoolPrimitive(PowerUps);
 		a_serializer.SerializePrimitive((int)Timing);
 		a_serializer.SerializePrimitive(DistanceTravel);
