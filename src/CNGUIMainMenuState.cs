@@ -316,8 +316,8 @@ public class CNGUIMainMenuState : CNGUIPageState, INGUIMainMenuStateCallBack
 					{
 						CChallengeLogData l_record = l_challengeLogList[i];
 
-						// Only the first record in state 2 is taken; the loop breaks after it.
-						if ( l_record.State == 2 ) // State.Challenged
+						// Only the first pending record is taken; the loop breaks after it.
+						if ( l_record.State == (int)CChallengesLog.EChallengeState.Pending )
 						{
 							challengeCountFromGetLog = challengeCountFromGetLog + 1;
 							SuperstarGameFSM.m_currentChallengeMode	= CGameFSM.CurrentChallengeMode.Accept;

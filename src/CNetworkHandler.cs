@@ -544,8 +544,8 @@ public class CNetworkHandler : CGameBehaviour
 		l_ChallengeData.strUserpic 	= string.Empty;
 		l_ChallengeData.strOppuserpic = string.Empty;
 
-		// The state is set to 3 for a locally added record.
-		l_ChallengeData.state 		= 3;
+		// A locally added record is a sent challenge, so it waits for the opponent.
+		l_ChallengeData.state 		= (int)CChallengesLog.EChallengeState.Waiting;
 		
 		
 		// Converting the timestamp to a string and back loses no value; it only yields a double
