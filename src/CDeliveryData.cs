@@ -184,8 +184,7 @@ public class ProjectileData
     public ProjectileData DeepCopy()
     {
         // MemberwiseClone is shallow, so the copy shares both position lists with the original.
-        ProjectileData other = (ProjectileData)this.MemberwiseClone();
-        return other;
+        return (ProjectileData)this.MemberwiseClone();
     }
 
 }
@@ -221,7 +220,6 @@ public class InvisibleBallParameters
     public InvisibleBallParameters DeepCopy()
     {
         
-        InvisibleBallParameters other = (InvisibleBallParameters)this.MemberwiseClone();
-        return other;
+        return (InvisibleBallParameters)this.MemberwiseClone();
     }
 }

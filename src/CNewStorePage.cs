@@ -389,8 +389,7 @@ public class CNewStorePage : CNguiPage
 				// cellWidth 200 and index 3 spring the panel to x = -600, which brings that cell
 				// to the origin.
 				float ypos = RootGrid.cellWidth * i;
-				float newypos = ypos;
-				Vector3 target = new Vector3(newypos, 0f, 0f);
+				Vector3 target = new Vector3(ypos, 0f, 0f);
 				SpringPanel.Begin(m_DraggablePanel.gameObject, -target, 8f);
 				// Only the first matching category is selected. If no child has this type, neither
 				// the label nor the callback changes.

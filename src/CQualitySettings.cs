@@ -18,7 +18,6 @@ public class CQualitySettings : MonoBehaviour {
 	
 	public string GetDeviceData()
 	{
-		string qualityFlag = "L";
-		return qualityFlag;
+		return "L";
 	}
 }

@@ -30,8 +30,7 @@ public class CScoreElementAtoms {
     /// original.
     /// </summary>
     public CScoreElementAtoms DeepCopy() {
-        CScoreElementAtoms newcopy = (CScoreElementAtoms)this.MemberwiseClone();
-        return newcopy;
+        return (CScoreElementAtoms)this.MemberwiseClone();
     }
    
 }

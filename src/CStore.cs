@@ -859,8 +859,7 @@ public class CStore : IBinarySerializable
 
                 if (_tempdownloadablebundle != null)
                 {
-                    Texture _texureItem = (Texture)_tempdownloadablebundle.mainAsset;
-                    return _texureItem;
+                    return (Texture)_tempdownloadablebundle.mainAsset;
                 }
                 else
                 {
