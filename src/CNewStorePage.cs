@@ -388,8 +388,8 @@ public class CNewStorePage : CNguiPage
 				// The panel moves opposite to the content, so the target is negated. For example,
 				// cellWidth 200 and index 3 spring the panel to x = -600, which brings that cell
 				// to the origin.
-				float ypos = RootGrid.cellWidth * i;
-				Vector3 target = new Vector3(ypos, 0f, 0f);
+				float xpos = RootGrid.cellWidth * i;
+				Vector3 target = new Vector3(xpos, 0f, 0f);
 				SpringPanel.Begin(m_DraggablePanel.gameObject, -target, 8f);
 				// Only the first matching category is selected. If no child has this type, neither
 				// the label nor the callback changes.
