@@ -41,7 +41,7 @@ public abstract class UIWidget : MonoBehaviour
 	public float alpha
 	{
 		get { return mColor.a; }
-		set { Color c = mColor; c.a = value; mColor = c; }
+		set { mColor.a = value; }
 	}
 
 	public Pivot pivot

@@ -175,12 +175,12 @@ namespace UnityEngine
 
 		public Vector3 forward
 		{
-			get { return rotation * new Vector3(0f, 0f, 1f); }
+			get { return rotation * Vector3.forward; }
 		}
 
 		public Vector3 up
 		{
-			get { return rotation * new Vector3(0f, 1f, 0f); }
+			get { return rotation * Vector3.up; }
 		}
 
 		public Vector3 right
@@ -228,7 +228,7 @@ namespace UnityEngine
 			Vector3 l_forward = a_worldPosition - position;
 			if (l_forward.sqrMagnitude < 1e-10f)
 				return;
-			rotation = Quaternion.LookRotation(l_forward, new Vector3(0f, 1f, 0f));
+			rotation = Quaternion.LookRotation(l_forward, Vector3.up);
 		}
 
 		/// <summary>Moves along the transform's own axes (Unity's default, Space.Self).</summary>

@@ -588,15 +588,14 @@ public class iTween : MonoBehaviour
 	/// <summary>Progress t (0..1) through the curve; back and elastic curves leave 0..1 on the way.</summary>
 	private static float Ease(EaseType a_ease, float t)
 	{
-		const float PI = (float)Math.PI;
 		switch (a_ease)
 		{
 			case EaseType.easeInSine:
-				return 1f - (float)Math.Cos(t * PI / 2f);
+				return 1f - (float)Math.Cos(t * Mathf.PI / 2f);
 			case EaseType.easeOutSine:
-				return (float)Math.Sin(t * PI / 2f);
+				return (float)Math.Sin(t * Mathf.PI / 2f);
 			case EaseType.easeInOutSine:
-				return -0.5f * ((float)Math.Cos(PI * t) - 1f);
+				return -0.5f * ((float)Math.Cos(Mathf.PI * t) - 1f);
 			case EaseType.easeOutCubic:
 			{
 				float u = t - 1f;
@@ -632,7 +631,7 @@ public class iTween : MonoBehaviour
 				if (t >= 1f) return 1f;
 				const float p = 0.3f;
 				float u = t - 1f;
-				return -(float)(Math.Pow(2, 10 * u) * Math.Sin((u - p / 4f) * (2f * PI) / p));
+				return -(float)(Math.Pow(2, 10 * u) * Math.Sin((u - p / 4f) * (2f * Mathf.PI) / p));
 			}
 			default:
 				return t;

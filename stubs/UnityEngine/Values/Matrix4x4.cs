@@ -48,11 +48,10 @@ namespace UnityEngine
 		/// <summary>Translation * Rotation * Scale: scales first, then rotates, then moves.</summary>
 		public static Matrix4x4 TRS(Vector3 a_pos, Quaternion a_q, Vector3 a_s)
 		{
-			Quaternion q = a_q;
-			float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
-			float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2;
-			float xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
-			float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
+			float x2 = a_q.x * 2f, y2 = a_q.y * 2f, z2 = a_q.z * 2f;
+			float xx = a_q.x * x2, yy = a_q.y * y2, zz = a_q.z * z2;
+			float xy = a_q.x * y2, xz = a_q.x * z2, yz = a_q.y * z2;
+			float wx = a_q.w * x2, wy = a_q.w * y2, wz = a_q.w * z2;
 			Matrix4x4 m = new Matrix4x4();
 			m.m00 = (1f - (yy + zz)) * a_s.x; m.m01 = (xy - wz) * a_s.y; m.m02 = (xz + wy) * a_s.z; m.m03 = a_pos.x;
 			m.m10 = (xy + wz) * a_s.x; m.m11 = (1f - (xx + zz)) * a_s.y; m.m12 = (yz - wx) * a_s.z; m.m13 = a_pos.y;
@@ -117,8 +116,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			CultureInfo c = CultureInfo.InvariantCulture;
-			return string.Format(c, "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
+			return string.Format(CultureInfo.InvariantCulture, "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
 				m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
 		}
 	}
