@@ -1,5 +1,5 @@
 // J1 and J2 of the jobs (start the game; splash to main menu) through the start's own first-scene
-// builder, and the game FSM rules they rest on.
+// builder, and the game FSM rules they rest on; J8 as the start's typed commands play it.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
-// J27 to J35 of the jobs (the game-server client and the social account) against the server stand-in,
-// through the game FSM of the game as the start builds it, plus the rules of the network manager where
-// a fault would hide (which call a reply removes, what a retry sends again).
+// J27 to J35 of the jobs (the game-server client and the social account) and J15's upload against the
+// server stand-in, through the game FSM of the game as the start builds it, plus the rules of the
+// network manager where a fault would hide (which call a reply removes, what a retry sends again).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,6 @@
-// J3, J4, J5 and J36 to J40 of the jobs: the pages as the start builds them (their handler prefabs and
-// additive scenes from Data/Pages.txt), pressed through their button methods, reaching their states.
+// J3, J4, J5, J31 and J36 to J40 of the jobs: the pages as the start builds them (their handler
+// prefabs and additive scenes from Data/Pages.txt), pressed through their button methods, reaching
+// their states.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

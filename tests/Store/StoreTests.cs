@@ -426,11 +426,6 @@ public class StoreTests
 			Assert.False(FSM.UserBatting.GetBattingPowerUp(CBatting.eBattingPowerUp.AccuracyAdd));
 		}
 	}
-
-	private static IEnumerable<T> Shown<T>() where T : Component
-	{
-		return Engine.SceneObjects.Where(a_object => a_object.activeInHierarchy).Select(a_object => a_object.GetComponent<T>()).Where(a_component => a_component != null);
-	}
 }
 
 public class StoreRuleTests
