@@ -109,6 +109,12 @@ public class CNetworkCallSendChallenge : CNetworkHandler
     {
         base.ParseCallback(www, a_object);
         CLog.Add("ParseSendCHallenge: " + www.text.ToString());
+        // A refused challenge is neither recorded nor reported as sent: the error popup shows.
+        if (!new JSON(www.text)["r"].ToString().Contains("success"))
+        {
+            ShowErrorPopup(true, this);
+            return;
+        }
         // The challenge is recorded locally before the FSM is told, so the listener already sees
         // the new record.
         AddChallengeRecordManually();

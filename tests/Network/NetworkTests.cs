@@ -158,11 +158,19 @@ public class NetworkTests
 		{
 			CGameFSM l_fsm = l_game.GameFSM;
 			COpponentData l_opponent = new COpponentData();
-			l_opponent.iID = 9003;
-			l_opponent.strName = "Chloe";
-			l_fsm.SetOpponentData(l_opponent);
 			CGameData.s_iTotalScore = 42;
 
+			// A player the server does not know: it refuses, so nothing is logged and the error
+			// popup shows.
+			l_opponent.iID = 9999;
+			l_fsm.SetOpponentData(l_opponent);
+			l_fsm.OnResultPageSendChallengeClicked();
+			Assert.True(l_game.RunUntil(() => GameObject.FindGameObjectsWithTag("ErrorPopupPrefab").Length > 0, 10f));
+			Assert.Empty(l_fsm.GetChallengeLogList());
+			l_fsm.ErrorPopupOk();
+
+			l_opponent.iID = 9003;
+			l_opponent.strName = "Chloe";
 			l_fsm.OnResultPageSendChallengeClicked();
 
 			Assert.True(l_game.RunUntil(() => l_fsm.GetChallengeLogList().Count == 1, 10f));
