@@ -380,6 +380,7 @@ public class CNetworkManager : CSuperstarGameManager
 
     public void ConvertCash(int cash)
     {
+        m_cash = cash;
         SetNetworkCalls(CNetworkHandler.NetworkState.CONVERT_CASH);
     }
 
@@ -544,6 +545,7 @@ public class CNetworkManager : CSuperstarGameManager
 
     public void GetSpecificStoreItemWithOwned(int a_iItemId)
     {
+        m_itemID = a_iItemId;
         SetNetworkCalls(CNetworkHandler.NetworkState.GET_SPECIFIC_STORE_ITEM_WITH_OWNED);
     }
 

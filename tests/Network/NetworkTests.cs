@@ -1,6 +1,7 @@
 // J27 to J35 of the jobs (the game-server client and the social account) and J15's upload against the
 // server stand-in, through the game FSM of the game as the start builds it, plus the rules of the
-// network manager where a fault would hide (which call a reply removes, what a retry sends again).
+// network manager where a fault would hide (which call a reply removes, what a retry sends again, the
+// amount a cash conversion sends).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -244,6 +245,18 @@ public class NetworkTests
 			Assert.Equal(l_fsm.UserID, l_score.Uid);
 			Assert.Equal(321, l_score.Score);
 			Assert.Equal((int)CNGUILeaderBoardState.ELeaderboardMode.Endless, l_score.Mode);
+		}
+	}
+
+	[Fact]
+	public void ConvertingCashSendsTheAmountAskedFor()
+	{
+		using (Bootstrap l_game = CNetworkTestGame.AtMainMenu("convert-cash"))
+		{
+			l_game.GameFSM.NetworkManager.ConvertCash(500);
+
+			Assert.True(l_game.RunUntil(() => l_game.Server.Calls.Any(c => c.Method == "ConvertCash"), 10f));
+			Assert.Contains("\"cash\":500", l_game.Server.Calls.Last(c => c.Method == "ConvertCash").PostData);
 		}
 	}
 
